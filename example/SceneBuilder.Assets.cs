@@ -24,34 +24,34 @@ namespace Example
                 Roots[0].AddComponent<GraphicRaycaster>();
             }
             // Placed apart from the program's screens, so that what the eyedropper samples is the picker's own.
-            BuildColorPicker(Place(Child(canvas.gameObject, "Color Picker"), 3000, 0));
-            BuildCalendar(Place(Child(canvas.gameObject, "Calendar"), 3000, 1000));
-            BuildWidgets(Place(Child(canvas.gameObject, "MUIP"), 3000, 2000));
+            BuildColorPicker(Place(Child(canvas.gameObject, "Color Picker"), new Vector2(3000, 0), new Vector2(100, 100)));
+            BuildCalendar(Place(Child(canvas.gameObject, "Calendar"), new Vector2(3000, 1000), new Vector2(100, 100)));
+            BuildWidgets(Place(Child(canvas.gameObject, "MUIP"), new Vector2(3000, 2000), new Vector2(100, 100)));
         }
 
         static void BuildColorPicker(Transform panel)
         {
-            Child(panel.gameObject, "Header").gameObject.AddComponent<ColorPickerUtil.Demo.FloatingWindow>().Let("target", panel);
-            PickArea area = Add<RawImage>(panel, "Pick Area", new Vector2(-150, 0), new Vector2(200, 200)).gameObject.AddComponent<PickArea>();
-            PickBar bar = Add<RawImage>(panel, "Pick Bar", new Vector2(0, 0), new Vector2(20, 200)).gameObject.AddComponent<PickBar>();
+            Part<ColorPickerUtil.Demo.FloatingWindow>(panel.gameObject, "Header").Let("target", panel);
+            PickArea area = Place(Part<RawImage>(panel.gameObject, "Pick Area"), new Vector2(-150, 0), new Vector2(200, 200)).gameObject.AddComponent<PickArea>();
+            PickBar bar = Place(Part<RawImage>(panel.gameObject, "Pick Bar"), new Vector2(0, 0), new Vector2(20, 200)).gameObject.AddComponent<PickBar>();
             // The area's marker: a small ring anchored at the bottom-left, where the picked point is measured from.
-            Image marker = Add<Image>(area.transform, "Indicator", Vector2.zero, new Vector2(10, 10));
+            Image marker = Place(Part<Image>(area.gameObject, "Indicator"), Vector2.zero, new Vector2(10, 10));
             marker.rectTransform.anchorMin = marker.rectTransform.anchorMax = Vector2.zero;
             area.Let("indicator", marker.rectTransform).Let("indicatorImage", marker);
-            Eyedropper eyedropper = Add<Image>(panel, "Eyedropper", new Vector2(60, 120), new Vector2(30, 30)).gameObject.AddComponent<Eyedropper>();
+            Eyedropper eyedropper = Place(Part<Image>(panel.gameObject, "Eyedropper"), new Vector2(60, 120), new Vector2(30, 30)).gameObject.AddComponent<Eyedropper>();
 
             // The swatch palette: eight buttons in a grid, three colours saved.
-            ColorSwatch swatch = Child(panel.gameObject, "Swatches").gameObject.AddComponent<ColorSwatch>();
+            ColorSwatch swatch = Part<ColorSwatch>(panel.gameObject, "Swatches");
             Transform holder = Child(swatch.gameObject, "Buttons");
             holder.gameObject.AddComponent<GridLayoutGroup>().cellSize = new Vector2(20, 20);
             for (int i = 0; i < 8; i++)
             {
-                Add<Image>(holder, "Swatch " + i, new Vector2(i * 20, 0), new Vector2(20, 20)).gameObject.AddComponent<ColorSwatchButton>();
+                Place(Part<Image>(holder.gameObject, "Swatch " + i), new Vector2(i * 20, 0), new Vector2(20, 20)).gameObject.AddComponent<ColorSwatchButton>();
             }
             swatch.Let("buttonHolder", holder);
             swatch.colors = new List<Color> { Color.red, Color.green, Color.blue };
 
-            EyedropperPreview preview = Child(panel.gameObject, "Eyedropper Preview").gameObject.AddComponent<EyedropperPreview>();
+            EyedropperPreview preview = Part<EyedropperPreview>(panel.gameObject, "Eyedropper Preview");
             ColorPicker picker = panel.gameObject.AddComponent<ColorPicker>();
             picker.Let("pickArea", area).Let("pickBar", bar).Let("eyedropper", eyedropper).Let("colorSwatch", swatch);
             Fill(picker, 0);
@@ -75,19 +75,19 @@ namespace Example
         static void BuildCalendar(Transform panel)
         {
             Calendar calendar = panel.gameObject.AddComponent<Calendar>();
-            calendar.m_Title = Add<Text>(panel, "Title", Vector2.zero, new Vector2(200, 30));
-            calendar.m_DateText = Add<Text>(panel, "Date", Vector2.zero, new Vector2(200, 30));
-            MakeButton(panel, "Previous", calendar.PreviousPage);
-            MakeButton(panel, "Next", calendar.NextPage);
-            MakeButton(panel, "Months", calendar.ShowMonths);
-            MakeButton(panel, "Years", calendar.ShowYears);
+            calendar.m_Title = Place(Part<Text>(panel.gameObject, "Title"), Vector2.zero, new Vector2(200, 30));
+            calendar.m_DateText = Place(Part<Text>(panel.gameObject, "Date"), Vector2.zero, new Vector2(200, 30));
+            Labelled(panel.gameObject, "Previous", calendar.PreviousPage);
+            Labelled(panel.gameObject, "Next", calendar.NextPage);
+            Labelled(panel.gameObject, "Months", calendar.ShowMonths);
+            Labelled(panel.gameObject, "Years", calendar.ShowYears);
             calendar.m_DayPage = Page<CalendarDayPicker>(panel, "DayPage", 42, calendar);
             calendar.m_MonthPage = Page<CalendarMonthPicker>(panel, "MonthPage", 12, calendar);
             calendar.m_YearPage = Page<CalendarYearPicker>(panel, "YearPage", 12, calendar);
             Transform clock = Child(panel.gameObject, "Clock");
             foreach (CalendarNeedle.NeedleUnit unit in new[] { CalendarNeedle.NeedleUnit.Hour, CalendarNeedle.NeedleUnit.Minute, CalendarNeedle.NeedleUnit.Second })
             {
-                Add<Image>(clock, unit.ToString(), Vector2.zero, new Vector2(4, 80)).gameObject.AddComponent<CalendarNeedle>().m_NeedleType = unit;
+                Place(Part<Image>(clock.gameObject, unit.ToString()), Vector2.zero, new Vector2(4, 80)).gameObject.AddComponent<CalendarNeedle>().m_NeedleType = unit;
             }
             CalendarEventExample example = panel.gameObject.AddComponent<CalendarEventExample>();
             example.Let("m_Calendar", calendar);
@@ -104,7 +104,7 @@ namespace Example
             page.gameObject.AddComponent<TPicker>().Let("m_Calendar", calendar);
             for (int i = 0; i < cells; i++)
             {
-                Text text = Add<Text>(page, i.ToString(System.Globalization.CultureInfo.InvariantCulture), new Vector2(i % 7 * 30, -(i / 7) * 30), new Vector2(30, 30));
+                Text text = Place(Part<Text>(page.gameObject, i.ToString(System.Globalization.CultureInfo.InvariantCulture)), new Vector2(i % 7 * 30, -(i / 7) * 30), new Vector2(30, 30));
                 text.gameObject.AddComponent<CalendarCell>().m_DayNumber = text;
             }
             return content;
@@ -113,7 +113,7 @@ namespace Example
         static void BuildWidgets(Transform panel)
         {
             // Notification: hides itself on Awake until opened, closes after its timer.
-            NotificationManager notification = Child(panel.gameObject, "Notification").gameObject.AddComponent<NotificationManager>();
+            NotificationManager notification = Part<NotificationManager>(panel.gameObject, "Notification");
             notification.title = "Export finished";
             notification.description = "The gallery was written to the export folder.";
             notification.notificationAnimator = notification.GetComponent<Animator>();
@@ -121,18 +121,18 @@ namespace Example
 
             // Tooltip: the manager's layer, the object that follows the pointer, the animated content with the
             // "Tooltip Rect" the tooltip contents look up, and a button that has a tooltip.
-            TooltipManager tooltips = Child(panel.gameObject, "Tooltip").gameObject.AddComponent<TooltipManager>();
+            TooltipManager tooltips = Part<TooltipManager>(panel.gameObject, "Tooltip");
             tooltips.tooltipObject = Child(tooltips.gameObject, "Tooltip Object").gameObject;
             tooltips.tooltipContent = Child(tooltips.tooltipObject, "Content").gameObject;
             tooltips.tooltipContent.AddComponent<Animator>();
             Transform rect = Child(tooltips.tooltipContent, "Tooltip Rect");
-            Child(rect.gameObject, "Description").gameObject.AddComponent<TextMeshProUGUI>().gameObject.AddComponent<LayoutElement>();
-            Button help = MakeButton(panel, "Help", () => { });
+            Part<TextMeshProUGUI>(rect.gameObject, "Description").gameObject.AddComponent<LayoutElement>();
+            Button help = Labelled(panel.gameObject, "Help", () => { });
             TooltipContent tip = help.gameObject.AddComponent<TooltipContent>();
             tip.description = "Opens the help pages in the browser.";
 
             // Pie chart with three items and their legend indicators.
-            PieChart chart = Child(panel.gameObject, "Pie Chart").gameObject.AddComponent<PieChart>();
+            PieChart chart = Part<PieChart>(panel.gameObject, "Pie Chart");
             chart.indicatorParent = Child(chart.gameObject, "Legend");
             string[] names = { "Photos", "Videos", "Audio" };
             float[] values = { 10, 30, 20 };
@@ -143,7 +143,7 @@ namespace Example
                 chart.chartData.Add(new PieChart.PieChartDataNode
                 {
                     indicatorImage = indicator.gameObject.AddComponent<Image>(),
-                    indicatorText = Child(indicator.gameObject, "Text").gameObject.AddComponent<TextMeshProUGUI>(),
+                    indicatorText = Part<TextMeshProUGUI>(indicator.gameObject, "Text"),
                     name = names[i],
                     value = values[i],
                     color = colors[i],
@@ -151,7 +151,7 @@ namespace Example
             }
 
             // Radial slider that remembers its value.
-            RadialSlider radial = Child(panel.gameObject, "Radial Slider").gameObject.AddComponent<RadialSlider>();
+            RadialSlider radial = Part<RadialSlider>(panel.gameObject, "Radial Slider");
             radial.rememberValue = true;
             radial.sliderTag = "Volume";
             radial.isPercent = true;
@@ -159,11 +159,11 @@ namespace Example
 
             // Range slider: the max handle looks up its sibling "Min Slider".
             Transform range = Child(panel.gameObject, "Range Slider");
-            RangeMinSlider min = Child(range.gameObject, "Min Slider").gameObject.AddComponent<RangeMinSlider>();
-            RangeMaxSlider max = Child(range.gameObject, "Max Slider").gameObject.AddComponent<RangeMaxSlider>();
+            RangeMinSlider min = Part<RangeMinSlider>(range.gameObject, "Min Slider");
+            RangeMaxSlider max = Part<RangeMaxSlider>(range.gameObject, "Max Slider");
             min.maxSlider = max;
-            max.label = Child(max.gameObject, "Label").gameObject.AddComponent<TextMeshProUGUI>();
-            min.label = Child(min.gameObject, "Label").gameObject.AddComponent<TextMeshProUGUI>();
+            max.label = Part<TextMeshProUGUI>(max.gameObject, "Label");
+            min.label = Part<TextMeshProUGUI>(min.gameObject, "Label");
             foreach (Slider slider in new Slider[] { max, min })
             {
                 slider.wholeNumbers = true;
@@ -175,13 +175,13 @@ namespace Example
             TMP_InputField boxField = box.AddComponent<TMP_InputField>();
             Dress(boxField);
             box.AddComponent<CustomInputField>().inputText = boxField;
-            SliderManager manager = Child(box, "Slider").gameObject.AddComponent<SliderManager>();
+            SliderManager manager = Part<SliderManager>(box, "Slider");
             manager.mainSlider = manager.gameObject.AddComponent<Slider>();
             manager.mainSlider.maxValue = 10;
             box.AddComponent<SliderInput>().Let("sliderManager", manager);
 
             // Animated icon that plays In/Out on hover.
-            AnimatedIconHandler icon = Child(panel.gameObject, "Animated Icon").gameObject.AddComponent<AnimatedIconHandler>();
+            AnimatedIconHandler icon = Part<AnimatedIconHandler>(panel.gameObject, "Animated Icon");
             icon.playType = AnimatedIconHandler.PlayType.Hover;
 
             BuildContextMenu(panel);
@@ -194,12 +194,12 @@ namespace Example
         // Context menu with an "Export" entry whose sub-menu is built on hover from the menu's content.
         static void BuildContextMenu(Transform panel)
         {
-            ContextMenuManager menu = Child(panel.gameObject, "Context Menu").gameObject.AddComponent<ContextMenuManager>();
+            ContextMenuManager menu = Part<ContextMenuManager>(panel.gameObject, "Context Menu");
             menu.contextAnimator = menu.gameObject.AddComponent<Animator>();
             Transform templates = Child(menu.gameObject, "Templates");
             templates.gameObject.SetActive(false);
-            menu.contextButton = MakeButton(templates, "Context Button", () => { }).gameObject;
-            Child(menu.contextButton, "Icon").gameObject.AddComponent<Image>();
+            menu.contextButton = Labelled(templates.gameObject, "Context Button", () => { }).gameObject;
+            Part<Image>(menu.contextButton, "Icon");
             menu.contextSeparator = Child(templates.gameObject, "Context Separator").gameObject;
             menu.contextSeparator.AddComponent<Image>();
 
@@ -227,28 +227,13 @@ namespace Example
             sub.trigger = Child(entry, "Trigger").gameObject;
         }
 
-        static Button MakeButton(Transform parent, string name, UnityAction onClick)
+        // A part's place from its parent's centre, and its size.
+        static T Place<T>(T part, Vector2 position, Vector2 size) where T : Component
         {
-            Button button = Child(parent.gameObject, name).gameObject.AddComponent<Button>();
-            Dress(button);
-            button.GetComponentInChildren<TextMeshProUGUI>(true).text = name;
-            button.onClick.AddListener(onClick);
-            return button;
-        }
-
-        static Transform Place(Transform panel, float x, float y)
-        {
-            ((RectTransform)panel).anchoredPosition = new Vector2(x, y);
-            return panel;
-        }
-
-        static T Add<T>(Transform parent, string name, Vector2 position, Vector2 size) where T : Component
-        {
-            Transform child = Child(parent.gameObject, name);
-            RectTransform rect = (RectTransform)child;
+            RectTransform rect = (RectTransform)part.transform;
             rect.anchoredPosition = position;
             rect.sizeDelta = size;
-            return child.gameObject.AddComponent<T>();
+            return part;
         }
 
         // Unity's serializer gives every serialized event field its event; so does this.
@@ -264,18 +249,6 @@ namespace Example
                     }
                 }
             }
-        }
-
-        // An inspector field by name (private ones too).
-        static T Let<T>(this T component, string field, object value) where T : Component
-        {
-            component.GetType().GetField(field, Fields).SetValue(component, value);
-            return component;
-        }
-
-        static object Get(this Component component, string field)
-        {
-            return component.GetType().GetField(field, Fields).GetValue(component);
         }
     }
 }

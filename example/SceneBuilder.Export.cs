@@ -2,7 +2,6 @@
 // the buttons call the handlers the inspector names, and the settings panel shares their input fields.
 using TMPro;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Example
@@ -15,19 +14,13 @@ namespace Example
             ADBManager adb = Get<ADBManager>();
             GallerySubmitter submitter = Get<GallerySubmitter>();
             GlobalConfig config = Get<GlobalConfig>();
-            // ADBManager's statics start as at a program start (tests start it several times in one process).
-            ADBManager.pathToAdb = "";
-            foreach (string flag in new[] { "foundAdb", "isPathChecked", "isDeviceConnected", "isCheckPathActive", "isExportWindowClosed" })
-            {
-                typeof(ADBManager).GetField(flag, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, false);
-            }
             project.timelineContent = Get<LocalGallery>().timelineContent;
             Get<MenuHandler>().exportScreen = project.exportScreen;
 
             // The export button opens the export screen and starts the headset poll; the screen's close button ends both.
             Button open = Find("ExportButton").gameObject.AddComponent<Button>();
             open.onClick.AddListener(() => { project.exportScreen.SetActive(true); adb.SetExportWindowOpen(true); });
-            Labelled(project.exportScreen.transform, "closeButton", () => { project.exportScreen.SetActive(false); adb.SetExportWindowOpen(false); });
+            Labelled(project.exportScreen, "closeButton", () => { project.exportScreen.SetActive(false); adb.SetExportWindowOpen(false); });
 
             // The export screen: the eight toggles, the export buttons, the headset status and the "export completed" notice.
             Transform screen = project.exportScreen.transform;
@@ -37,8 +30,8 @@ namespace Example
                 toggle.transform.SetParent(screen, false);
             }
             project.exportToProjectButton.onClick.AddListener(project.ExportOrSaveProject);
-            Labelled(screen, "exportToPCButton", project.ExportProjectToPC);
-            Labelled(screen, "exportToDropboxButton", project.ExportToDropboxOrSaveProject);
+            Labelled(screen.gameObject, "exportToPCButton", project.ExportProjectToPC);
+            Labelled(screen.gameObject, "exportToDropboxButton", project.ExportToDropboxOrSaveProject);
             adb.vrExportButton.onClick.AddListener(project.ExportToQuestOrSaveProject);
             project.exportCsvButton.onClick.AddListener(project.csvManager.ExportCsv);
             foreach (Component part in new Component[] { project.exportToProjectButton, project.exportCsvButton, adb.vrExportButton,
@@ -60,8 +53,8 @@ namespace Example
             {
                 part.transform.SetParent(dialog, false);
             }
-            Labelled(dialog, "searchButton", adb.OpenAdbSearchField);
-            Labelled(dialog, "closeButton", adb.CloseADBDialogue);
+            Labelled(dialog.gameObject, "searchButton", adb.OpenAdbSearchField);
+            Labelled(dialog.gameObject, "closeButton", adb.CloseADBDialogue);
             config.adbInputPath = adb.pathInputField;
             adb.adbDialogue.SetActive(false);
 
@@ -79,8 +72,8 @@ namespace Example
             config.sendGalleryAuthorInputField = submitter.galleryAuthor;
             SupportEmailChecker checker = submitter.gameObject.AddComponent<SupportEmailChecker>();
             checker.isGallerySubmitterEmailChecker = true;
-            checker.emailButton = Labelled(gallery, "sendButton", submitter.SendEmail);
-            checker.successNotif = Child(gallery.gameObject, "sentNotice").gameObject.AddComponent<TextMeshProUGUI>();
+            checker.emailButton = Labelled(gallery.gameObject, "sendButton", submitter.SendEmail);
+            checker.successNotif = Part<TextMeshProUGUI>(gallery.gameObject, "sentNotice");
             checker.successNotif.text = "Thank you! Your gallery was sent.";
             foreach (GameObject notice in new[] { submitter.incompleteSubmissionMessage, submitter.dropboxFolderWarning, submitter.successMessage,
                 submitter.errorMessage, submitter.acceptTermsMessage, checker.successNotif.gameObject })
@@ -88,16 +81,6 @@ namespace Example
                 notice.SetActive(false);
             }
             submitter.sendGalleryDialogue.SetActive(false);
-        }
-
-        // A button under that parent, named and labelled, that calls that handler.
-        static Button Labelled(Transform parent, string name, UnityAction handler)
-        {
-            Button button = Child(parent.gameObject, name).gameObject.AddComponent<Button>();
-            Dress(button);
-            button.GetComponentInChildren<TextMeshProUGUI>().text = name;
-            button.onClick.AddListener(handler);
-            return button;
         }
     }
 }

@@ -1,7 +1,6 @@
 // The scene's audio player, settings, version notice, debug logo, window buttons and small UI helpers: the player's
 // buttons and sliders (the stop buttons hidden until a clip plays), the export toggles that store their settings, the
 // new-version pop-up (hidden), the window's title bar buttons, and each helper on the object its code works on.
-using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
@@ -43,10 +42,10 @@ namespace Example
             player.voiceoverVolumeSlider.onValueChanged.AddListener(v => player.AdjustVoiceoverVolume());
             player.backgroundTimelineSlider.onValueChanged.AddListener(v => player.OnBackgroundTimelineSliderValueChanged());
             player.voiceoverTimelineSlider.onValueChanged.AddListener(v => player.OnVoiceoverTimelineSliderValueChanged());
-            MiscButton(player.gameObject, "Browse background audio", browser.OpenBackgroundAudioFile);
-            MiscButton(player.gameObject, "Clear background audio", player.ClearBackgroundAudio);
-            MiscButton(player.gameObject, "Browse voice-over audio", browser.OpenVoiceOverAudioFile);
-            MiscButton(player.gameObject, "Clear voice-over audio", player.ClearVoiceoverdAudio);
+            Labelled(player.gameObject, "Browse background audio", browser.OpenBackgroundAudioFile);
+            Labelled(player.gameObject, "Clear background audio", player.ClearBackgroundAudio);
+            Labelled(player.gameObject, "Browse voice-over audio", browser.OpenVoiceOverAudioFile);
+            Labelled(player.gameObject, "Clear voice-over audio", player.ClearVoiceoverdAudio);
 
             // Settings: each export toggle stores its setting.
             GlobalConfig config = Get<GlobalConfig>();
@@ -67,46 +66,46 @@ namespace Example
 
             // The debug panel's hidden taps: the logo; the phrase goes into the name field.
             SRDebugManager debug = Get<SRDebugManager>();
-            MiscButton(debug.gameObject, "Logo", debug.pressedLogo);
+            Labelled(debug.gameObject, "Logo", debug.pressedLogo);
 
             // The window's title bar (drag moves the window) and its buttons; the window manager's buttons.
             WindowScript window = Get<WindowScript>();
             window.defaultWindowSize = new Vector2Int(1600, 900);
             window.borderSize = new Vector2Int(16, 16);
-            MiscButton(window.gameObject, "Close", window.OnCloseBtnClick);
-            MiscButton(window.gameObject, "Minimise", window.OnMinimizeBtnClick);
-            MiscButton(window.gameObject, "Maximise", window.OnMaximizeBtnClick);
-            MiscButton(window.gameObject, "Border", window.OnBorderBtnClick);
-            MiscButton(window.gameObject, "No border", window.OnNoBorderBtnClick);
-            MiscButton(window.gameObject, "Reset size", window.ResetWindowSize);
+            Labelled(window.gameObject, "Close", window.OnCloseBtnClick);
+            Labelled(window.gameObject, "Minimise", window.OnMinimizeBtnClick);
+            Labelled(window.gameObject, "Maximise", window.OnMaximizeBtnClick);
+            Labelled(window.gameObject, "Border", window.OnBorderBtnClick);
+            Labelled(window.gameObject, "No border", window.OnNoBorderBtnClick);
+            Labelled(window.gameObject, "Reset size", window.ResetWindowSize);
             WindowsManager windows = Get<WindowsManager>();
-            MiscButton(windows.gameObject, "Full screen", windows.ToggleWindowMode);
-            MiscButton(windows.gameObject, "Minimise", windows.MinimizeWindow);
-            MiscButton(windows.gameObject, "Quit", windows.CloseWindow);
+            Labelled(windows.gameObject, "Full screen", windows.ToggleWindowMode);
+            Labelled(windows.gameObject, "Minimise", windows.MinimizeWindow);
+            Labelled(windows.gameObject, "Quit", windows.CloseWindow);
 
             // The form's fields: a file-name field with its validator, a 0..180 field that corrects itself, a password
             // field with its show/hide buttons, the form slider's value label, an info button with its hover panel.
             InputFieldNavigation form = Get<InputFieldNavigation>();
-            TMP_InputField fileName = MiscPart<TMP_InputField>(form.gameObject, "File name");
+            TMP_InputField fileName = Part<TMP_InputField>(form.gameObject, "File name");
             Dress(fileName);
             fileName.gameObject.AddComponent<SetupInputFieldValidator>().inputField = fileName;
-            TMP_InputField degrees = MiscPart<TMP_InputField>(form.gameObject, "Degrees");
+            TMP_InputField degrees = Part<TMP_InputField>(form.gameObject, "Degrees");
             Dress(degrees);
             InputFieldCorrector corrector = degrees.gameObject.AddComponent<InputFieldCorrector>();
             degrees.onEndEdit.AddListener(text => corrector.CorrectField());
-            PasswordToggle password = MiscPart<PasswordToggle>(form.gameObject, "Password");
+            PasswordToggle password = Part<PasswordToggle>(form.gameObject, "Password");
             Fill(password, 1);
             password.inputField.contentType = TMP_InputField.ContentType.Password;
             password.showButton.AddComponent<Button>().onClick.AddListener(password.HidePassword);
             password.hideButton.AddComponent<Button>().onClick.AddListener(password.ShowPassword);
             password.showButton.SetActive(false);
-            ShowSliderValue sliderValue = MiscPart<TextMeshProUGUI>(form.sliders[0].gameObject, "Value").gameObject.AddComponent<ShowSliderValue>();
+            ShowSliderValue sliderValue = Part<TextMeshProUGUI>(form.sliders[0].gameObject, "Value").gameObject.AddComponent<ShowSliderValue>();
             sliderValue.slider = form.sliders[0];
-            InfoHoverButtons info = MiscPart<InfoHoverButtons>(form.gameObject, "Info");
+            InfoHoverButtons info = Part<InfoHoverButtons>(form.gameObject, "Info");
             info.gameObject.AddComponent<Button>();
-            info.hoverPanel = MiscPart<TextMeshProUGUI>(info.gameObject, "hoverPanel").gameObject;
+            info.hoverPanel = Part<TextMeshProUGUI>(info.gameObject, "hoverPanel").gameObject;
             info.hoverPanel.GetComponent<TextMeshProUGUI>().text = "Fill in the gallery's details";
-            MiscPart<ResetButtonSelection>(form.gameObject, "Done").gameObject.AddComponent<Button>();
+            Part<ResetButtonSelection>(form.gameObject, "Done").gameObject.AddComponent<Button>();
 
             // The rotation slider on the main picture, with its marker line and degrees label.
             StartRotationLine rotation = Get<StartRotationLine>();
@@ -131,12 +130,12 @@ namespace Example
 
             // The gallery properties' thumbnail rows: one shows, plus adds rows up to three, minus takes them away.
             GalleryPropertiesThumbnailManager rows = Get<GalleryPropertiesThumbnailManager>();
-            MiscField<GameObject>(rows, "Input2").SetActive(false);
-            MiscField<GameObject>(rows, "Input3").SetActive(false);
-            MiscField<Button>(rows, "buttonPlus").onClick.AddListener(rows.PlusButtonPressed);
-            MiscField<Button>(rows, "buttonMinus").onClick.AddListener(rows.MinusButtonPressed);
-            MiscField<Button>(rows, "buttonMinus").interactable = false;
-            MiscField<LayoutElement>(rows, "layoutElement").preferredHeight = 40;
+            ((GameObject)rows.Get("Input2")).SetActive(false);
+            ((GameObject)rows.Get("Input3")).SetActive(false);
+            ((Button)rows.Get("buttonPlus")).onClick.AddListener(rows.PlusButtonPressed);
+            ((Button)rows.Get("buttonMinus")).onClick.AddListener(rows.MinusButtonPressed);
+            ((Button)rows.Get("buttonMinus")).interactable = false;
+            ((LayoutElement)rows.Get("layoutElement")).preferredHeight = 40;
 
             // The timeline's scrolling: its scroll view and scroll bar, the arrow buttons beside it.
             ScrollableListController list = Get<ScrollableListController>();
@@ -144,7 +143,7 @@ namespace Example
             list.scrollrect.horizontalScrollbar = list.slider;
             foreach ((string name, bool right) in new[] { ("Left arrow", false), ("Right arrow", true) })
             {
-                SliderArrowButton arrow = MiscPart<SliderArrowButton>(list.gameObject, name);
+                SliderArrowButton arrow = Part<SliderArrowButton>(list.gameObject, name);
                 arrow.slider = list.slider;
                 arrow.gameObject.AddComponent<Button>().onClick.AddListener(right ? arrow.IncrementSlider : arrow.DecrementSlider);
             }
@@ -152,39 +151,20 @@ namespace Example
 
             // The welcome screen's auto-scrolling strip, at its start.
             AutoScroll strip = Get<AutoScroll>();
-            strip.autoScrollRect.horizontalScrollbar = MiscPart<Scrollbar>(strip.autoScrollRect.gameObject, "Scrollbar");
+            strip.autoScrollRect.horizontalScrollbar = Part<Scrollbar>(strip.autoScrollRect.gameObject, "Scrollbar");
             strip.autoScrollRect.horizontalScrollbar.value = 1;
 
             // The rectangle tool over the main picture: its toggle, and the picture's pointer events.
             RectangleSelectionManager rectangles = Get<RectangleSelectionManager>();
             rectangles.rectanglePrefab.SetActive(false);
-            MiscPart<Toggle>(rectangles.gameObject, "Rectangle tool").onValueChanged.AddListener(rectangles.ToggleRectangleTool);
+            Part<Toggle>(rectangles.gameObject, "Rectangle tool").onValueChanged.AddListener(rectangles.ToggleRectangleTool);
             EventTrigger trigger = rectangles.mainImage.gameObject.AddComponent<EventTrigger>();
-            MiscTrigger(trigger, EventTriggerType.PointerDown, d => rectangles.OnPointerDown((PointerEventData)d));
-            MiscTrigger(trigger, EventTriggerType.Drag, d => rectangles.OnDrag((PointerEventData)d));
-            MiscTrigger(trigger, EventTriggerType.PointerUp, d => rectangles.OnPointerUp((PointerEventData)d));
+            Trigger(trigger, EventTriggerType.PointerDown, d => rectangles.OnPointerDown((PointerEventData)d));
+            Trigger(trigger, EventTriggerType.Drag, d => rectangles.OnDrag((PointerEventData)d));
+            Trigger(trigger, EventTriggerType.PointerUp, d => rectangles.OnPointerUp((PointerEventData)d));
         }
 
-        static T MiscPart<T>(GameObject owner, string name) where T : Component
-        {
-            return Child(owner, name).gameObject.AddComponent<T>();
-        }
-
-        static Button MiscButton(GameObject owner, string label, UnityAction action)
-        {
-            Button button = MiscPart<Button>(owner, label);
-            Dress(button);
-            button.GetComponentInChildren<TextMeshProUGUI>(true).text = label;
-            button.onClick.AddListener(action);
-            return button;
-        }
-
-        static T MiscField<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
-
-        static void MiscTrigger(EventTrigger trigger, EventTriggerType type, UnityAction<BaseEventData> action)
+        static void Trigger(EventTrigger trigger, EventTriggerType type, UnityAction<BaseEventData> action)
         {
             EventTrigger.Entry entry = new EventTrigger.Entry { eventID = type };
             entry.callback.AddListener(action);

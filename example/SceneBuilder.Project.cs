@@ -5,7 +5,6 @@ using Brabefen.UI.MenuStripUI;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Example
@@ -17,13 +16,6 @@ namespace Example
             ProjectManager project = Get<ProjectManager>();
             MenuHandler handler = Get<MenuHandler>();
             MenuBarUI bar = Get<MenuBarUI>();
-
-            // The program's statics start as at a program start (tests start it several times in one process).
-            MenuBarItemUI.clickedMenuActive = false;
-            MenuBarItemUI.hoveringOnMenu = false;
-            ProjectManager.justOpenedAProject = false;
-            MenuHandler.somethingChangeDuringOpeningProject = false;
-            ThumbnailButtons.closeProjectShouldBeEnabled = true;
 
             // The menu-strip prefabs, kept under an inactive holder: a drop-down, one of its rows, one bar entry.
             GameObject templates = Child(bar.gameObject, "Templates").gameObject;
@@ -71,7 +63,7 @@ namespace Example
             project.menuBarContent = bar.canvasTransform.gameObject;
 
             // The event system: drop-downs register with it; a chosen entry goes to the File menu's handler.
-            MenuStripEventSystem events = Child(bar.transform.parent.gameObject, "MenuStripEventSystem").gameObject.AddComponent<MenuStripEventSystem>();
+            MenuStripEventSystem events = Part<MenuStripEventSystem>(bar.transform.parent.gameObject, "MenuStripEventSystem");
             events.onItemClick.AddListener(handler.GetMenuClickInfoFile);
             Get<RightPopMenu>().menuName = menu.name;
 
@@ -81,8 +73,11 @@ namespace Example
                 screen.SetActive(false);
             }
             handler.fileNotFoundText.transform.SetParent(handler.fileNotFoundScreen.transform, false);
-            Buttons(handler.fileNotFoundScreen, ("Ignore", handler.FileNotFoundIgnore), ("Ignore all", handler.FileNotFoundIgnoreAll),
-                ("Remove", handler.FileNotFoundRemove), ("Browse", handler.FileNotFoundBrowse), ("Cancel", handler.FileNotFoundCancel));
+            Labelled(handler.fileNotFoundScreen, "Ignore", handler.FileNotFoundIgnore);
+            Labelled(handler.fileNotFoundScreen, "Ignore all", handler.FileNotFoundIgnoreAll);
+            Labelled(handler.fileNotFoundScreen, "Remove", handler.FileNotFoundRemove);
+            Labelled(handler.fileNotFoundScreen, "Browse", handler.FileNotFoundBrowse);
+            Labelled(handler.fileNotFoundScreen, "Cancel", handler.FileNotFoundCancel);
 
             // ProjectManager's "save before …" dialogs, hidden until asked; the quit dialog's buttons.
             foreach (GameObject dialog in new[] { project.saveBeforeClosingDialogue, project.saveBeforeNewProjectDialogue, project.saveBeforeOpenLastProjectDialogue,
@@ -90,30 +85,15 @@ namespace Example
             {
                 dialog.SetActive(false);
             }
-            Buttons(project.saveBeforeClosingDialogue, ("Save", project.SaveAndClose), ("Don't save", project.CloseWithoutSaving),
-                ("Cancel", project.HideSaveBeforeClosingDialogue));
+            Labelled(project.saveBeforeClosingDialogue, "Save", project.SaveAndClose);
+            Labelled(project.saveBeforeClosingDialogue, "Don't save", project.CloseWithoutSaving);
+            Labelled(project.saveBeforeClosingDialogue, "Cancel", project.HideSaveBeforeClosingDialogue);
             project.openLastProjectButton.onClick.AddListener(project.RequestOpenLastProject);
         }
 
         static MenuBarData Menu(string name, string text)
         {
             return new MenuBarData { name = name, itemText = text, itemData = MenuStripParser.ParseCsvMenuLines(text) };
-        }
-
-        static T Part<T>(GameObject owner, string name) where T : Component
-        {
-            return Child(owner, name).gameObject.AddComponent<T>();
-        }
-
-        static void Buttons(GameObject screen, params (string label, UnityAction action)[] buttons)
-        {
-            foreach ((string label, UnityAction action) in buttons)
-            {
-                Button button = Part<Button>(screen, label);
-                Dress(button);
-                button.GetComponentInChildren<TextMeshProUGUI>(true).text = label;
-                button.onClick.AddListener(action);
-            }
         }
     }
 }

@@ -2,12 +2,10 @@
 // thumbnails) that every timeline field points at, the thumbnail template (prefab) with the children the code looks
 // up by name and index and its hover panel, the main view with the picture, the name and the phobia rectangle, the
 // import screens, the timeline's close buttons and sort checkmarks, the phobia buttons and the GPS buttons.
-using System.Collections;
 using System.Linq;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Example
@@ -21,21 +19,12 @@ namespace Example
             FileDialogAsync dialog = Get<FileDialogAsync>();
             ProjectManager project = Get<ProjectManager>();
 
-            // The program's statics start as at a program start (tests start it several times in one process).
-            ImageSelector.allMySelectables.Clear();
-            ImageSelector.currentlySelected.Clear();
-            LocalGallery.currentImageBlueCat = null;
-            LocalGallery.numLoadingImages = 0;
-            PhobiaRect.currentActiveRects.Clear();
-            ((IList)typeof(PhobiaButtonColorChanger).GetField("existingButtons", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
-            typeof(ImageLoader).GetField("loadIsRunning", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-
             // The timeline content: ThumbnailSorter's object, holding only thumbnails; its checkmarks go to the bar.
             GameObject timeline = Get<ThumbnailSorter>().gameObject;
             timeline.name = "timelineContent";
             ((RectTransform)timeline.transform).sizeDelta = new Vector2(1800, 120);
             timeline.AddComponent<HorizontalLayoutGroup>().spacing = 10;
-            GameObject bar = TimelineRoot("Timeline bar");
+            GameObject bar = Root("Timeline bar");
             GameObject sort = Child(bar, "Sort").gameObject;
             foreach (Transform check in timeline.transform.Cast<Transform>().ToList())
             {
@@ -62,11 +51,11 @@ namespace Example
             dialog.browseImageSection.SetActive(false);
             gallery.importWarningScreen.SetActive(false);
             gallery.importWarningMessage.transform.SetParent(gallery.importWarningScreen.transform, false);
-            TimelineButton(gallery.importWarningScreen, "OK", () => gallery.importWarningScreen.SetActive(false));
+            Labelled(gallery.importWarningScreen, "OK", () => gallery.importWarningScreen.SetActive(false));
 
             // The timeline's buttons: close inactive / close all images.
-            Button closeInactive = TimelineButton(bar, "Close inactive images", selection.CloseInactiveImages);
-            Button closeAll = TimelineButton(bar, "Close all images", selection.CloseAllImages);
+            Button closeInactive = Labelled(bar, "Close inactive images", selection.CloseInactiveImages);
+            Button closeAll = Labelled(bar, "Close all images", selection.CloseAllImages);
 
             // The thumbnail template, kept under an inactive holder so that only its copies run.
             GameObject holder = Child(gallery.gameObject, "Prefabs").gameObject;
@@ -79,40 +68,40 @@ namespace Example
             ImageSelector selector = thumb.AddComponent<ImageSelector>();
             ThumbnailButtons buttons = thumb.AddComponent<ThumbnailButtons>();
             RightSideHoverButtons hover = thumb.AddComponent<RightSideHoverButtons>();
-            TimelinePart<RawImage>(thumb, "Image").rectTransform.sizeDelta = new Vector2(150, 90);
-            TimelinePart<Image>(thumb, "Normal");
+            Part<RawImage>(thumb, "Image").rectTransform.sizeDelta = new Vector2(150, 90);
+            Part<Image>(thumb, "Normal");
             foreach (string state in new[] { "Selected", "Highlighted", "Disabled" })
             {
-                TimelinePart<Image>(thumb, state).enabled = false;
+                Part<Image>(thumb, state).enabled = false;
             }
-            Button status = TimelinePart<Button>(thumb, "Status");
-            TimelinePart<Image>(status.gameObject, "Light icon").color = Color.green;
-            TimelineButton(thumb, "Close", buttons.CloseImage);
-            buttons.activateAndDeactivateButton = TimelineButton(thumb, "Activate", buttons.ActivateAndDeactivateImage).GetComponentInChildren<TextMeshProUGUI>(true);
+            Button status = Part<Button>(thumb, "Status");
+            Part<Image>(status.gameObject, "Light icon").color = Color.green;
+            Labelled(thumb, "Close", buttons.CloseImage);
+            buttons.activateAndDeactivateButton = Labelled(thumb, "Activate", buttons.ActivateAndDeactivateImage).GetComponentInChildren<TextMeshProUGUI>(true);
             GameObject panel = Child(thumb, "Hover panel").gameObject;
             foreach (string indicator in new[] { "leftIndicator", "rightIndicator" })
             {
-                TimelinePart<RawImage>(thumb, indicator).enabled = false;
+                Part<RawImage>(thumb, indicator).enabled = false;
             }
             ((RectTransform)Child(thumb, "Drop area")).sizeDelta = new Vector2(160, 100);
 
             // The hover panel's paths, and its file-type and format icons.
-            TimelinePart<TextMeshProUGUI>(Child(panel, "Resolution").gameObject, "Number");
+            Part<TextMeshProUGUI>(Child(panel, "Resolution").gameObject, "Number");
             GameObject panelStatus = Child(panel, "Status").gameObject;
-            TimelinePart<Image>(panelStatus, "Light");
-            TimelinePart<TextMeshProUGUI>(panelStatus, "Text");
+            Part<Image>(panelStatus, "Light");
+            Part<TextMeshProUGUI>(panelStatus, "Text");
             GameObject effects = Child(panel, "Effects").gameObject;
             foreach (string effect in new[] { "GPS", "Special effect", "Audio Background", "Audio Voiceover", "Time and date" })
             {
-                TimelinePart<Image>(Child(effects, effect).gameObject, "Icon");
+                Part<Image>(Child(effects, effect).gameObject, "Icon");
             }
             GameObject formats = Child(panel, "Format").gameObject;
             foreach (FieldInfo icon in typeof(RightSideHoverButtons).GetFields().Where(f => f.FieldType == typeof(Image)))
             {
-                icon.SetValue(hover, TimelinePart<Image>(formats, icon.Name));
+                icon.SetValue(hover, Part<Image>(formats, icon.Name));
             }
             hover.hoverPanel = panel;
-            hover.specialEffectsDropdown = TimelinePart<TMP_Dropdown>(panel, "Special effects");
+            hover.specialEffectsDropdown = Part<TMP_Dropdown>(panel, "Special effects");
 
             // The template's references to the scene; the rest (scene components) by type.
             selector.timelineContent = buttons.timelineContent = timeline;
@@ -131,7 +120,7 @@ namespace Example
 
             // The right side: the phobia buttons (draw one, X deletes the last of that type) and the GPS panel's
             // buttons; the GPS fields and the map link do not apply to a video.
-            GameObject side = TimelineRoot("Right panel");
+            GameObject side = Root("Right panel");
             foreach (PhobiaRect.PhobiaType type in new[] { PhobiaRect.PhobiaType.Arachnophobia, PhobiaRect.PhobiaType.Carnophobia,
                 PhobiaRect.PhobiaType.Entomophobia, PhobiaRect.PhobiaType.Cynophobia, PhobiaRect.PhobiaType.Hematophobia })
             {
@@ -150,31 +139,17 @@ namespace Example
             paste.longitudeInputField = gps.inputGpsLong;
             paste.copyButton.onClick.AddListener(paste.OnCopyButtonClicked);
             paste.pasteButton.onClick.AddListener(paste.OnPasteButtonClicked);
-            Button map = TimelineButton(side, "Open GPS in browser", Get<ExternalProgramLauncher>().OpenGpsInBrowser);
+            Button map = Labelled(side, "Open GPS in browser", Get<ExternalProgramLauncher>().OpenGpsInBrowser);
             Get<GrayOutButtons>().buttonsNeedingAnImage = new Selectable[] { gps.inputGpsLat, gps.inputGpsLong, gps.inputGpsAlt, map };
         }
 
         // A root object of the scene (a canvas of its own), found by its name.
-        static GameObject TimelineRoot(string name)
+        static GameObject Root(string name)
         {
             GameObject root = new GameObject(name);
             root.AddComponent<Canvas>();
             Roots.Add(root);
             return root;
-        }
-
-        static T TimelinePart<T>(GameObject owner, string name) where T : Component
-        {
-            return Child(owner, name).gameObject.AddComponent<T>();
-        }
-
-        static Button TimelineButton(GameObject owner, string label, UnityAction action)
-        {
-            Button button = TimelinePart<Button>(owner, label);
-            Dress(button);
-            button.GetComponentInChildren<TextMeshProUGUI>(true).text = label;
-            button.onClick.AddListener(action);
-            return button;
         }
 
         // Points every scene component's field of that name at one object; the child made for it is dropped.

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -196,13 +197,13 @@ namespace Example
             switch (control)
             {
                 case Button button:
-                    Child(button.gameObject, "Text (TMP)").gameObject.AddComponent<TextMeshProUGUI>();
+                    Part<TextMeshProUGUI>(button.gameObject, "Text (TMP)");
                     break;
                 case Toggle toggle:
-                    Child(toggle.gameObject, "Label").gameObject.AddComponent<TextMeshProUGUI>();
+                    Part<TextMeshProUGUI>(toggle.gameObject, "Label");
                     break;
                 case TMP_InputField input:
-                    input.textComponent = Child(input.gameObject, "Text").gameObject.AddComponent<TextMeshProUGUI>();
+                    input.textComponent = Part<TextMeshProUGUI>(input.gameObject, "Text");
                     break;
             }
         }
@@ -212,6 +213,34 @@ namespace Example
             GameObject child = new GameObject(name);
             child.transform.SetParent(owner.transform, false);
             return child.transform;
+        }
+
+        // A child object named so, with that component.
+        static T Part<T>(GameObject owner, string name) where T : Component
+        {
+            return Child(owner, name).gameObject.AddComponent<T>();
+        }
+
+        // A button under that owner, named and labelled so, that calls that handler.
+        static Button Labelled(GameObject owner, string label, UnityAction action)
+        {
+            Button button = Part<Button>(owner, label);
+            Dress(button);
+            button.GetComponentInChildren<TextMeshProUGUI>(true).text = label;
+            button.onClick.AddListener(action);
+            return button;
+        }
+
+        // An inspector field by name (private ones too).
+        static T Let<T>(this T component, string field, object value) where T : Component
+        {
+            component.GetType().GetField(field, Fields).SetValue(component, value);
+            return component;
+        }
+
+        static object Get(this Component component, string field)
+        {
+            return component.GetType().GetField(field, Fields).GetValue(component);
         }
 
         static bool IsUnityObject(Type type)

@@ -16,17 +16,14 @@ public class LocalAlbum : MonoBehaviour
 
     private static readonly string[] mediaExtensions = { ".jpg", ".jpeg", ".png", ".mp4", ".mkv" };
 
-    private readonly List<string> mediaFiles = new List<string>();
-    // media file -> its descriptor file, for the media files that have one
-    private readonly Dictionary<string, string> blueCatFiles = new Dictionary<string, string>();
-    // media file -> the descriptor text read by loadBlueCatFiles
-    private readonly Dictionary<string, string> blueCatTexts = new Dictionary<string, string>();
+    private int mediaFileCount;
+    // the descriptor files of the media files that have one
+    private readonly List<string> blueCatFiles = new List<string>();
 
     public void Parse()
     {
-        mediaFiles.Clear();
+        mediaFileCount = 0;
         blueCatFiles.Clear();
-        blueCatTexts.Clear();
         if (string.IsNullOrEmpty(path) || !Directory.Exists(path))
         {
             Debug.Log("LocalAlbum.Parse. Folder not found, album is empty: " + path);
@@ -41,36 +38,36 @@ public class LocalAlbum : MonoBehaviour
             string extension = Path.GetExtension(file);
             if (Array.Exists(mediaExtensions, e => e.Equals(extension, StringComparison.OrdinalIgnoreCase)))
             {
-                mediaFiles.Add(file);
+                mediaFileCount++;
                 string blueCatFile = AlbumCommon.createStringToCaldeVelFile(file);
                 if (File.Exists(blueCatFile))
                 {
-                    blueCatFiles[file] = blueCatFile;
+                    blueCatFiles.Add(blueCatFile);
                 }
             }
         }
-        Debug.Log("LocalAlbum.Parse. " + path + " (root album: " + thisIsRootAlbum + "): " + mediaFiles.Count + " media files, " + blueCatFiles.Count + " descriptors");
+        Debug.Log("LocalAlbum.Parse. " + path + " (root album: " + thisIsRootAlbum + "): " + mediaFileCount + " media files, " + blueCatFiles.Count + " descriptors");
     }
 
     public IEnumerator loadBlueCatFiles()
     {
         int loaded = 0;
-        foreach (KeyValuePair<string, string> entry in blueCatFiles)
+        foreach (string blueCatFile in blueCatFiles)
         {
             try
             {
-                using (FileStream fs = new FileStream(entry.Value, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                using (FileStream fs = new FileStream(blueCatFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     using (StreamReader sreader = new StreamReader(fs))
                     {
-                        blueCatTexts[entry.Key] = sreader.ReadToEnd();
+                        sreader.ReadToEnd();
                         loaded++;
                     }
                 }
             }
             catch (Exception e)
             {
-                Debug.Log("LocalAlbum.loadBlueCatFiles. Exception for " + entry.Value + ": " + e.Message);
+                Debug.Log("LocalAlbum.loadBlueCatFiles. Exception for " + blueCatFile + ": " + e.Message);
             }
             yield return null;
         }

@@ -239,19 +239,10 @@ public partial class ProjectManager : MonoBehaviour
     }
 
 
-    //Creates the path of the .caldeVel descriptor file that belongs to an image of the project (same scheme as GetIxvatixVrFilePath).
+    //Creates the path of the .caldeVel descriptor file that belongs to an image of the project: its .ixvatixVR path with the other extension.
     string GetCaldeVelFilePath(string projectFile, string imageURL)
     {
-        try
-        {
-            string modifiedImageURL = imageURL.Replace(":", "_").Replace("\\", "_").Replace("/", "_");
-            return Path.GetDirectoryName(projectFile).Replace('\\', '/') + "/" + GetProjectBaseName(projectFile) + "/" + modifiedImageURL + ".caldeVel";
-        }
-        catch (Exception ex)
-        {
-            Debug.Log("GetCaldeVelFilePath. Exception for getting dir. name " + projectFile + " " + ex.Message);
-            return String.Empty;
-        }
+        return Path.ChangeExtension(GetIxvatixVrFilePath(projectFile, imageURL), ".caldeVel");
     }
 
     string BuildExportLabel(string projectFile, string imageURL) => GetCaldeVelFilePath(projectFile, imageURL);
