@@ -69,7 +69,7 @@ namespace Example
                     Input.SetMousePosition(new Vector3(Float(args[0]), Float(args[1]), 0));
                     if (args.Count > 2)
                     {
-                        Input.SetMouseButton(0, args[2] == "down");
+                        Input.SetMouseButton(args[2].StartsWith("r") ? 1 : 0, args[2].EndsWith("down"));
                     }
                     break;
                 case "menu":

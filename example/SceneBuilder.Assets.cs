@@ -112,12 +112,19 @@ namespace Example
 
         static void BuildWidgets(Transform panel)
         {
-            // Notification: hides itself on Awake until opened, closes after its timer.
-            NotificationManager notification = Part<NotificationManager>(panel.gameObject, "Notification");
-            notification.title = "Export finished";
-            notification.description = "The gallery was written to the export folder.";
-            notification.notificationAnimator = notification.GetComponent<Animator>();
-            Fill(notification, 0);
+            // Notifications: each hides itself on Awake and registers with the stacking component on its parent, which
+            // opens them in turn, the next once the shown one has closed after its timer.
+            NotificationStacking stacking = Part<NotificationStacking>(panel.gameObject, "Notifications");
+            string[] notices = { "Export finished", "The gallery was written to the export folder.", "Gallery sent", "The gallery was mailed to the gallery team." };
+            for (int i = 0; i < notices.Length; i += 2)
+            {
+                NotificationManager notification = Part<NotificationManager>(stacking.gameObject, "Notification " + (i / 2 + 1));
+                notification.title = notices[i];
+                notification.description = notices[i + 1];
+                notification.useStacking = true;
+                notification.notificationAnimator = notification.GetComponent<Animator>();
+                Fill(notification, 0);
+            }
 
             // Tooltip: the manager's layer, the object that follows the pointer, the animated content with the
             // "Tooltip Rect" the tooltip contents look up, and a button that has a tooltip.

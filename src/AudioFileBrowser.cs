@@ -49,11 +49,11 @@ public class AudioFileBrowser : MonoBehaviour
 
 	private void OnOpenBackgroundAudioFilesComplete(bool selectfor360trueFor180False, string path, string[] paths)
 	{
+		// Both handlers listen on the same browser event, so each one unsubscribes itself first,
+		// whatever was picked. Otherwise a later pick would also run this handler.
+		Singleton<FileBrowser>.Instance.OnOpenFilesComplete -= OnOpenBackgroundAudioFilesComplete;
 		if (string.IsNullOrEmpty(path))
 		{
-			// Both handlers listen on the same browser event, so each one unsubscribes itself.
-			// Otherwise a later pick would also run this handler.
-			Singleton<FileBrowser>.Instance.OnOpenFilesComplete -= OnOpenBackgroundAudioFilesComplete;
 			return;
 		}
 		else if (
@@ -78,14 +78,13 @@ public class AudioFileBrowser : MonoBehaviour
 		StartCoroutine(soundLoader.loadClip(path, LocalGallery.currentImageBlueCat, true));
 		Debug.Log("onOpenBackgroundFilesComplete. Background Audio selection is " + path);
 		backgroundAudioInputField.text = path;
-		Singleton<FileBrowser>.Instance.OnOpenFilesComplete -= OnOpenBackgroundAudioFilesComplete;
 	}
 
 	private void OnOpenVoiceOverAudioFilesComplete(bool selectfor360trueFor180False, string path, string[] paths)
 	{
+		Singleton<FileBrowser>.Instance.OnOpenFilesComplete -= OnOpenVoiceOverAudioFilesComplete;
 		if (string.IsNullOrEmpty(path))
 		{
-			Singleton<FileBrowser>.Instance.OnOpenFilesComplete -= OnOpenVoiceOverAudioFilesComplete;
 			return;
 		}
 		else if (
@@ -105,7 +104,6 @@ public class AudioFileBrowser : MonoBehaviour
 		StartCoroutine(soundLoader.loadClip(path, LocalGallery.currentImageBlueCat, false));
 		Debug.Log("onOpenVoiceOverFilesComplete. VoiceOver Audio selection is " + path);
 		voiceoverInputField.text = path;
-		Singleton<FileBrowser>.Instance.OnOpenFilesComplete -= OnOpenVoiceOverAudioFilesComplete;
 	}
 
 	public void OpenVoiceOverAudioFile()

@@ -127,6 +127,8 @@ public partial class ImageBlueCat : MonoBehaviour {
 					string fileContents = sr.ReadToEnd ();
 					// The whole file is read into memory before parsing; any exception thrown
 					// during parsing is logged by the final catch and never reaches the caller.
+					// The descriptor holds every phobia region, so those of the sidecar read before go.
+					phobiaElements.Clear ();
 					fillInformationFromBlueCatFile (fileContents,"");
 				}
 			}

@@ -163,6 +163,7 @@ public class LocalGallery : MonoBehaviour {
         }
         
         // If not all files are imported, show warning screen: one or more files do not exist or are already imported.
+        importWarningMessage.text = "";
         if (skippedDueToNotExisting > 0) {
             bool plural = skippedDueToNotExisting > 1;
             importWarningMessage.text = String.Format("{0} file{1} {2} skipped during Import.\n\n", skippedDueToNotExisting, plural ? "s" : "", plural ? "were" : "was");
@@ -173,7 +174,7 @@ public class LocalGallery : MonoBehaviour {
         }
         if (skippedDueToAlreadyLoaded > 0) {
             bool plural = skippedDueToAlreadyLoaded > 1;
-            importWarningMessage.text = String.Format("{0} file{1} {2} skipped during Import.\n\n", skippedDueToAlreadyLoaded, plural ? "s" : "", plural ? "were" : "was");
+            importWarningMessage.text += String.Format("{0} file{1} {2} skipped during Import.\n\n", skippedDueToAlreadyLoaded, plural ? "s" : "", plural ? "were" : "was");
             importWarningMessage.text += plural ? "Because the files are already imported." : "Because the file is already imported.";
             importWarningMessage.text += "\n\nSkipped file" + (plural ? "s" : "") + ":\n";
             importWarningMessage.text += skippedAsAlreadyThere + "\n\n\n";
@@ -302,6 +303,8 @@ public class LocalGallery : MonoBehaviour {
             // real position at 0,0,0 would be treated the same way.
             if(currentImageBlueCat.gpsLatLongAltitude == new Vector3(0,0,0) ) {
                 dataUpdater.UseGpsData(currentImageBlueCat.jpegGPSLatitude, currentImageBlueCat.jpegGPSLongitude, currentImageBlueCat.jpegGPSAltitude);                        
+            } else {
+                dataUpdater.UseGpsData(currentImageBlueCat.gpsLatLongAltitude.x, currentImageBlueCat.gpsLatLongAltitude.y, currentImageBlueCat.gpsLatLongAltitude.z);
             }
             
             grayOutButtons.UpdateImageBlueCatAfterImageSwitch();

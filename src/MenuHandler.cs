@@ -466,6 +466,7 @@ public class MenuHandler : MonoBehaviour
        else if(data.name == "Import media after selection...") { FileDialogAsync.insertMediaAfterSelection = true; fileDialog.OpenFiles(); }
        else if(data.name == "Close project") projectManager.RequestCloseProject();
        else if(data.name == "Exit") projectManager.RequestQuitConfirmation();
+       else if(data.name == "Export...") { exportScreen.SetActive(true); adbManager.SetExportWindowOpen(true); }
        else if(data.name == "Android Debug Bridge (ADB)...") adbManager.OpenADBDialogue();
        else if(data.name == "ixvatixConverter for 3D Canon...") dualFisheyeScreen.SetActive(true);
        else if(data.name == "Report a bug...") reportBugScreen.SetActive(true);

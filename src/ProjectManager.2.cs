@@ -105,6 +105,7 @@ public partial class ProjectManager : MonoBehaviour {
         // The flag is reset after every import, so the warning screen shows for the import that
         // failed and not for later ones.
         errorWhileImportingFiles = false;
+        justOpenedAProject = false;
     }
 
     public void CheckSkippedAudioFiles(string selectedImagesDropboxPath)
@@ -307,6 +308,8 @@ public partial class ProjectManager : MonoBehaviour {
         {
             Destroy(t.gameObject);
         }
+        // Destroy waits for the end of the frame; detaching empties the timeline for an open in this frame.
+        timelineContent.transform.DetachChildren();
     }
 
     private string ExtractTrailingName(string input)
@@ -660,7 +663,7 @@ public partial class ProjectManager : MonoBehaviour {
             {
                 // Starting the process can throw, for example when no handler exists for "open".
                 // The failure is logged so the export still reaches the send-gallery screen.
-                System.Diagnostics.Process.Start("open", exportFolderPath);
+                System.Diagnostics.Process.Start("open", "\"" + exportFolderPath + "\"");
             }
             catch (Exception e)
             {

@@ -741,7 +741,7 @@ public partial class ProjectManager : MonoBehaviour
             try
             {
                 Debug.Log("ExportToProjectFolder. Calling Process.Start to: " + imageFolderPath);
-                System.Diagnostics.Process.Start("open", imageFolderPath);
+                System.Diagnostics.Process.Start("open", "\"" + imageFolderPath + "\"");
             }
             catch (Exception ex)
             {

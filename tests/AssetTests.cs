@@ -112,10 +112,11 @@ namespace Tests
         [Fact]
         public void J30_MuipWidgetsOpenShowBuildAndKeepTheirValues()
         {
-            Run("call NotificationManager.Open");
-            Assert.Contains("Notification [animator In]", Show("Canvas/MUIP"));
-            Run("wait 4.2");
-            Assert.Contains("Notification (hidden) [animator Out]", Show("NotificationManager"));
+            Assert.Contains("Notification 1 [animator In]", Show("Canvas/MUIP/Notifications"));
+            Assert.DoesNotContain("Notification 2", Show("Canvas/MUIP/Notifications"));
+            Run("wait 3.2");
+            Assert.Contains("Notification 1 [animator Out]", Show("Canvas/MUIP/Notifications"));
+            Assert.Contains("Notification 2 [animator In]", Show("Canvas/MUIP/Notifications"));
 
             Run("hover TooltipContent", "frames 2");
             Assert.Contains("Content [animator In]", Show("TooltipManager"));

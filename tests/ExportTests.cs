@@ -97,6 +97,30 @@ namespace Tests
         }
 
         [Fact]
+        public void J16_OpenFolderHandsAPathWithASpaceToOpenAsOneArgument()
+        {
+            string open = Path.Combine(Directory.CreateDirectory(Path.Combine(Temp, "bin")).FullName, "open");
+            File.WriteAllText(open, "#!/bin/sh\necho $# > " + Path.Combine(Temp, "open.txt") + "\n");
+            Process.Start("chmod", new[] { "+x", open }).WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", Path.GetDirectoryName(open) + ":" + path);
+            try
+            {
+                Import("alps.jpg");
+                Directory.CreateDirectory(Path.Combine(Temp, "My Projects"));
+                Run("set ProjectManager.openFolderToggle true");
+                Answer(Path.Combine(Temp, "My Projects", "Trip.ixvatixGallery"));
+                Export("ProjectManager.exportToProjectButton");
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+
+            Assert.Equal("1", File.ReadAllText(Path.Combine(Temp, "open.txt")).Trim());
+        }
+
+        [Fact]
         public void J16_ExportToQuestPushesTheExportToTheHeadsetAndDeletesTheLocalCopy()
         {
             UseHeadset(true);
@@ -109,6 +133,22 @@ namespace Tests
             Assert.StartsWith("Trip ", Path.GetFileName(pushed));
             Assert.Equal(new[] { "alps.caldeVel", "alps.jpg" }, Names(pushed));
             Assert.Empty(Directory.GetDirectories(Path.Combine(Temp, "projects", "Trip", "Export")));
+        }
+
+        [Fact]
+        public void J16_ExportInTheMenuOpensTheExportScreenWithTheHeadsetStatusOnceThereArePictures()
+        {
+            UseHeadset(true);
+            OpenAdbDialogWith(Adb);
+            Run("menu Export...", "frames 2");
+            Assert.Contains("menu item Export... is greyed out", Output.ToString());
+            Assert.StartsWith("exportScreen (hidden)", Show("ProjectManager.exportScreen"));
+
+            Import("alps.jpg", "lake.jpg");
+            Run("menu Export...", "frames 2");
+            Assert.DoesNotContain("(hidden)", Show("ProjectManager.exportScreen").Split('\n')[0]);
+            Assert.Contains("\"Meta Quest connected\"", Show("ADBManager.connectedDeviceText"));
+            Run("call ADBManager.SetExportWindowOpen false", "wait 1.1");
         }
 
         [Fact]

@@ -109,6 +109,20 @@ namespace Tests
         }
 
         [Fact]
+        public void AfterAPicturePickedForTheBackgroundAVoiceOverPickSetsOnlyTheVoiceOver()
+        {
+            ImportAndSelectImage();
+            string voice = Wav("voice.wav", 1);
+            Answer(Path.Combine(Temp, "photo.jpg"));
+            Run("call AudioFileBrowser.OpenBackgroundAudioFile", "frames 2");
+            Answer(voice);
+            Run("call AudioFileBrowser.OpenVoiceOverAudioFile", "frames 3");
+
+            Assert.Equal(voice, LocalGallery.currentImageBlueCat.audioVoiceOverFile);
+            Assert.NotEqual(voice, LocalGallery.currentImageBlueCat.audioBackgroundFile);
+        }
+
+        [Fact]
         public void SoundLoaderLoadsResourcePathsThroughResourcesAndReportsMissingOnes()
         {
             ImportAndSelectImage();

@@ -85,16 +85,14 @@ namespace Tests
         }
 
         [Fact]
-        public void RightMouseButtonShowsThePopupMenuAtThePointer()
+        public void J27_RightMouseButtonShowsThePopupMenuAtThePointerAndItsRowsReachTheMenuHandler()
         {
-            Input.SetMousePosition(new Vector3(300, 200, 0));
-            Input.SetMouseButton(1, true);
-            Run("frames 2");
-            Input.SetMouseButton(1, false);
+            Run("mouse 300 200 rdown", "mouse 300 200 rup");
 
             MenuStripUI shown = SceneBuilder.All<MenuStripUI>().Single(m => m.gameObject.activeInHierarchy);
             Assert.Equal(new Vector3(300, 200, 0), shown.transform.position);
-            Assert.Contains("\"Save project as...\"", Show("MenuBarUI.canvasTransform"));
+            Run("click MenuBarUI.canvasTransform/0/Content/3", "frames 2");
+            Assert.Contains("GetMenuClickInfoFile: Save project...", Output.ToString());
         }
 
         [Fact]
@@ -187,6 +185,37 @@ namespace Tests
             Run("drop " + empty, "frames 5");
             Assert.Equal(0, Timeline.childCount);
             Assert.Equal("Empty.ixvatixGallery", Project.titleTextMesh.text);
+        }
+
+        [Fact]
+        public void ReopeningTheOpenProjectKeepsItsPictures()
+        {
+            PlayerPrefs.SetString("lastProjectFilenameAndPath", ProjectFile("Trip", Jpeg("a.jpg")));
+            Run("menu Open last project", "frames 5", "menu Open last project", "frames 5");
+
+            Assert.Equal(1, Timeline.childCount);
+        }
+
+        [Fact]
+        public void ImportIntoAnOpenedEmptyProjectMarksItUnsaved()
+        {
+            Answer(ProjectFile("Empty"), Jpeg("a.jpg") + "|" + Jpeg("b.jpg"));
+            Run("menu Open project...", "frames 2", "menu Import media...", "frames 5");
+
+            Assert.Equal("Empty.ixvatixGallery*", Project.titleTextMesh.text);
+        }
+
+        [Fact]
+        public void OpeningAPictureWithASidecarReadsEachPhobiaRegionOnce()
+        {
+            string a = Jpeg("a.jpg"), project = ProjectFile("Trip", a);
+            File.WriteAllText(Path.Combine(Temp, "a.caldeVel"), "phobia spider 1 2 30 40\n");
+            Directory.CreateDirectory(Path.Combine(Temp, "Trip"));
+            File.WriteAllText(Descriptor(project, a), "phobia spider 1 2 30 40\n");
+            Answer(project);
+            Run("menu Open project...", "frames 5");
+
+            Assert.Single(First.phobiaElements);
         }
 
         [Fact]

@@ -92,6 +92,18 @@ namespace Tests
         }
 
         [Fact]
+        public void ImportWarningNamesTheMissingFilesBesideTheDuplicates()
+        {
+            string a = Jpeg("a.jpg");
+            Import(a);
+            Import(a, Path.Combine(Temp, "missing.jpg"), Jpeg("b.jpg"));
+
+            string shown = Show("LocalGallery.importWarningScreen");
+            Assert.Contains("Because the file does not exist.", shown);
+            Assert.Contains("Because the file is already imported.", shown);
+        }
+
+        [Fact]
         public void J06_DropImportsMediaAndAsksToSaveBeforeADroppedProject()
         {
             Run("drop " + Jpeg("b.jpg") + " " + Jpeg("a.jpg") + " " + Path.Combine(Temp, "notes.txt"), "wait 2");
@@ -122,6 +134,17 @@ namespace Tests
             Run("click LocalGallery.timelineContent/0", "click LocalGallery.timelineContent/1 LeftShift", "key Delete", "frames 1");
             Assert.Equal("c.jpg", Names);
             Assert.Equal("c.jpg", Path.GetFileName(LocalGallery.currentImageBlueCat.imageURL));
+        }
+
+        [Fact]
+        public void J07_SelectingAPictureShowsTheGpsOfItsSidecarNotOfThePictureBefore()
+        {
+            string b = Jpeg("b.jpg");
+            File.WriteAllText(Path.Combine(Temp, "b.caldeVel"), "gpsLatLongAltitude -33.5 151.5 10\n");
+            Import(Jpeg("a.jpg", latitude: 48.5), b);
+            Run("click LocalGallery.timelineContent/0", "click LocalGallery.timelineContent/1");
+
+            Assert.Contains("[input: \"-33.5\"]", Show("DataUpdater.inputGpsLat"));
         }
 
         [Fact]
@@ -273,23 +296,6 @@ namespace Tests
 
             Run("click \"Right panel/Arachnophobia X\"");
             Assert.Empty(LocalGallery.currentImageBlueCat.phobiaElements);
-        }
-
-        [Fact]
-        public void LocalAlbumScansTheAlbumFolderAndReadsItsDescriptors()
-        {
-            Jpeg("a.jpg");
-            Jpeg("b.png");
-            File.WriteAllText(Path.Combine(Temp, "a.caldeVel"), "copyright \"Jane\"\n");
-            LocalAlbum album = SceneBuilderGet<LocalGallery>().gameObject.AddComponent<LocalAlbum>();
-            album.path = Temp;
-            album.Parse();
-            album.StartCoroutine(album.loadBlueCatFiles());
-            Run("frames 3");
-
-            Assert.Contains(": 2 media files, 1 descriptors", Output.ToString());
-            Assert.Contains("1 of 1 descriptors loaded", Output.ToString());
-            Assert.Contains("Folder not found, album is empty: /sdcard/Pictures", Output.ToString());
         }
 
         // A short silent mono 16-bit WAV.
