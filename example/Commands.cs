@@ -1,4 +1,5 @@
 // The typed commands of the console host: what a person would do with the mouse and keyboard (see README).
+using Brabefen.UI.MenuStripUI;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -207,12 +208,12 @@ namespace Example
         // row with that text (the text before the shortcut's tabs), as a person would.
         static void Menu(string text)
         {
-            foreach (Brabefen.UI.MenuStripUI.MenuBarItemUI entry in SceneBuilder.All<Brabefen.UI.MenuStripUI.MenuBarItemUI>().Where(e => e.gameObject.activeInHierarchy).ToList())
+            foreach (MenuBarItemUI entry in SceneBuilder.All<MenuBarItemUI>().Where(e => e.gameObject.activeInHierarchy).ToList())
             {
-                Brabefen.UI.MenuStripUI.MenuStripEventSystem.instance.CloseAllMenu();
+                MenuStripEventSystem.instance.CloseAllMenu();
                 ExecuteEvents.Execute(entry.gameObject, Pointer(entry.gameObject), ExecuteEvents.pointerDownHandler);
                 EngineLoop.Frame();
-                foreach (Brabefen.UI.MenuStripUI.MenuStripItemUI item in SceneBuilder.All<Brabefen.UI.MenuStripUI.MenuStripItemUI>())
+                foreach (MenuStripItemUI item in SceneBuilder.All<MenuStripItemUI>())
                 {
                     if (item.gameObject.activeInHierarchy && item.itemData != null && item.text.text.Split('\t')[0].Trim() == text.Trim())
                     {
@@ -225,7 +226,7 @@ namespace Example
                     }
                 }
             }
-            Brabefen.UI.MenuStripUI.MenuStripEventSystem.instance.CloseAllMenu();
+            MenuStripEventSystem.instance.CloseAllMenu();
             throw new ArgumentException("no menu item " + text);
         }
 

@@ -1,6 +1,5 @@
 // The start of the program: a console host that plays the engine's part. It builds the scene, runs the
 // frames and reads one typed command a line from standard input (see README).
-using System;
 using UnityEngine;
 
 namespace Example

@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Reflection;
 using TMPro;
-using UnityEngine;
 
 namespace Example
 {

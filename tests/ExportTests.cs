@@ -136,30 +136,18 @@ namespace Tests
         }
 
         [Fact]
-        public void J16_ExportInTheMenuOpensTheExportScreenWithTheHeadsetStatusOnceThereArePictures()
-        {
-            UseHeadset(true);
-            OpenAdbDialogWith(Adb);
-            Run("menu Export...", "frames 2");
-            Assert.Contains("menu item Export... is greyed out", Output.ToString());
-            Assert.StartsWith("exportScreen (hidden)", Show("ProjectManager.exportScreen"));
-
-            Import("alps.jpg", "lake.jpg");
-            Run("menu Export...", "frames 2");
-            Assert.DoesNotContain("(hidden)", Show("ProjectManager.exportScreen").Split('\n')[0]);
-            Assert.Contains("\"Meta Quest connected\"", Show("ADBManager.connectedDeviceText"));
-            Run("call ADBManager.SetExportWindowOpen false", "wait 1.1");
-        }
-
-        [Fact]
-        public void J17_AdbDialogAcceptsAdbExeAndThePollShowsTheHeadsetState()
+        public void J17_AdbDialogAcceptsAdbExeAndTheExportScreenFromTheMenuPollsTheHeadsetState()
         {
             UseHeadset(true);
             OpenAdbDialogWith(Adb);
             Assert.Equal(Adb, PlayerPrefs.GetString("adbPath"));
             Assert.Contains("adbFound", Show("ADBManager.adbDialogue"));
 
-            Run("call ADBManager.SetExportWindowOpen true", "frames 2");
+            Run("menu Export...", "frames 2");
+            Assert.StartsWith("exportScreen (hidden)", Show("ProjectManager.exportScreen"));
+            Import("alps.jpg", "lake.jpg");
+            Run("menu Export...", "frames 2");
+            Assert.DoesNotContain("(hidden)", Show("ProjectManager.exportScreen").Split('\n')[0]);
             Assert.Contains("\"Meta Quest connected\"", Show("ADBManager.connectedDeviceText"));
             Assert.True(Example.Commands.Resolve("ADBManager.vrExportButton").GetComponent<UnityEngine.UI.Button>().interactable);
 

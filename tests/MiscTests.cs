@@ -95,7 +95,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AudioNeedsASelectedImageAndIgnoresPictures()
+        public void AudioNeedsASelectedImageAndIgnoresPicturesWithoutTakingTheNextPick()
         {
             Answer(Wav("music.wav", 1));
             Run("call AudioFileBrowser.OpenBackgroundAudioFile", "frames 2");
@@ -106,15 +106,8 @@ namespace Tests
             Run("call AudioFileBrowser.OpenBackgroundAudioFile", "frames 2", "click AudioPlaybackManager.backgroundPlayButton");
             Assert.Null(LocalGallery.currentImageBlueCat.audioBackgroundClip);
             Assert.False(SceneBuilder.Get<GlobalAudioSource>().backgroundAudio.isPlaying);
-        }
 
-        [Fact]
-        public void AfterAPicturePickedForTheBackgroundAVoiceOverPickSetsOnlyTheVoiceOver()
-        {
-            ImportAndSelectImage();
             string voice = Wav("voice.wav", 1);
-            Answer(Path.Combine(Temp, "photo.jpg"));
-            Run("call AudioFileBrowser.OpenBackgroundAudioFile", "frames 2");
             Answer(voice);
             Run("call AudioFileBrowser.OpenVoiceOverAudioFile", "frames 3");
 

@@ -153,12 +153,13 @@ namespace Tests
         }
 
         [Fact]
-        public void J03_OpenProjectRebuildsTheTimelineWithDescriptorsAndAudio()
+        public void J03_OpenProjectRebuildsTheTimelineWithDescriptorsOverSidecarsAndAudio()
         {
             string a = Jpeg("a.jpg"), b = Jpeg("b.jpg");
             string project = ProjectFile("Trip", a, b);
             Directory.CreateDirectory(Path.Combine(Temp, "Trip"));
-            File.WriteAllText(Descriptor(project, b), "copyright \"Me 2024\"\naudioBackgroundFile " + Wav(Path.Combine(Temp, "sea.wav")) + "\n");
+            File.WriteAllText(Path.Combine(Temp, "b.caldeVel"), "phobia spider 1 2 30 40\n");
+            File.WriteAllText(Descriptor(project, b), "copyright \"Me 2024\"\naudioBackgroundFile " + Wav(Path.Combine(Temp, "sea.wav")) + "\nphobia spider 1 2 30 40\n");
             Answer(project);
 
             Run("menu Open project...", "frames 10");
@@ -167,55 +168,29 @@ namespace Tests
             ImageBlueCat second = Timeline.GetChild(1).GetComponent<ImageBlueCat>();
             Assert.Equal("Me 2024", second.copyright);
             Assert.Equal(1f, second.audioBackgroundClip.length, 2);
+            Assert.Single(second.phobiaElements);
             Assert.Equal(a, LocalGallery.currentImageBlueCat.imageURL);
             Assert.Equal("Trip.ixvatixGallery", Project.titleTextMesh.text);
             Assert.False(Project.unsavedChangesExist);
         }
 
         [Fact]
-        public void OpenLastProjectDroppedProjectAndEmptyProjectOpen()
+        public void OpenLastProjectTwiceKeepsItsPicturesAndAnImportIntoADroppedEmptyProjectIsAChange()
         {
             string a = Jpeg("a.jpg");
             string trip = ProjectFile("Trip", a), empty = ProjectFile("Empty");
             PlayerPrefs.SetString("lastProjectFilenameAndPath", trip);
 
-            Run("menu Open last project", "frames 5");
+            Run("menu Open last project", "frames 5", "menu Open last project", "frames 5");
             Assert.Equal(1, Timeline.childCount);
 
             Run("drop " + empty, "frames 5");
             Assert.Equal(0, Timeline.childCount);
             Assert.Equal("Empty.ixvatixGallery", Project.titleTextMesh.text);
-        }
 
-        [Fact]
-        public void ReopeningTheOpenProjectKeepsItsPictures()
-        {
-            PlayerPrefs.SetString("lastProjectFilenameAndPath", ProjectFile("Trip", Jpeg("a.jpg")));
-            Run("menu Open last project", "frames 5", "menu Open last project", "frames 5");
-
-            Assert.Equal(1, Timeline.childCount);
-        }
-
-        [Fact]
-        public void ImportIntoAnOpenedEmptyProjectMarksItUnsaved()
-        {
-            Answer(ProjectFile("Empty"), Jpeg("a.jpg") + "|" + Jpeg("b.jpg"));
-            Run("menu Open project...", "frames 2", "menu Import media...", "frames 5");
-
+            Answer(Jpeg("b.jpg"));
+            Run("menu Import media...", "frames 5");
             Assert.Equal("Empty.ixvatixGallery*", Project.titleTextMesh.text);
-        }
-
-        [Fact]
-        public void OpeningAPictureWithASidecarReadsEachPhobiaRegionOnce()
-        {
-            string a = Jpeg("a.jpg"), project = ProjectFile("Trip", a);
-            File.WriteAllText(Path.Combine(Temp, "a.caldeVel"), "phobia spider 1 2 30 40\n");
-            Directory.CreateDirectory(Path.Combine(Temp, "Trip"));
-            File.WriteAllText(Descriptor(project, a), "phobia spider 1 2 30 40\n");
-            Answer(project);
-            Run("menu Open project...", "frames 5");
-
-            Assert.Single(First.phobiaElements);
         }
 
         [Fact]

@@ -85,22 +85,11 @@ namespace Tests
 
             Assert.Equal("a.jpg,b.jpg", Names);
             Assert.Contains("1 file was skipped during Import.\n\nBecause the file is already imported.", Show("LocalGallery.importWarningScreen"));
+            Assert.Contains("Because the file does not exist.", Show("LocalGallery.importWarningScreen"));
 
             Run("click LocalGallery.importWarningScreen/OK");
             Import(a);
             Assert.Contains("All files were skipped during import.\n\nBecause the files are already imported.", Show("LocalGallery.importWarningScreen"));
-        }
-
-        [Fact]
-        public void ImportWarningNamesTheMissingFilesBesideTheDuplicates()
-        {
-            string a = Jpeg("a.jpg");
-            Import(a);
-            Import(a, Path.Combine(Temp, "missing.jpg"), Jpeg("b.jpg"));
-
-            string shown = Show("LocalGallery.importWarningScreen");
-            Assert.Contains("Because the file does not exist.", shown);
-            Assert.Contains("Because the file is already imported.", shown);
         }
 
         [Fact]
@@ -116,11 +105,14 @@ namespace Tests
         [Fact]
         public void J07_ClicksAndKeysSelectAndShowImages()
         {
+            File.WriteAllText(Path.Combine(Temp, "b.caldeVel"), "gpsLatLongAltitude -33.5 151.5 10\n");
             Import(Jpeg("a.jpg", latitude: 48.5), Jpeg("b.jpg"), Jpeg("c.jpg"));
             Run("click LocalGallery.timelineContent/0");
             Assert.Contains("[input: \"48.5\"]", Show("DataUpdater.inputGpsLat"));
+            Run("click LocalGallery.timelineContent/1");
+            Assert.Contains("[input: \"-33.5\"]", Show("DataUpdater.inputGpsLat"));
 
-            Run("key RightArrow", "key RightArrow", "key RightArrow", "frames 1");
+            Run("key RightArrow", "key RightArrow", "frames 1");
             Assert.Equal("a.jpg", Path.GetFileName(LocalGallery.currentImageBlueCat.imageURL));
             Assert.Single(ImageSelector.currentlySelected);
             Run("key End");
@@ -134,17 +126,6 @@ namespace Tests
             Run("click LocalGallery.timelineContent/0", "click LocalGallery.timelineContent/1 LeftShift", "key Delete", "frames 1");
             Assert.Equal("c.jpg", Names);
             Assert.Equal("c.jpg", Path.GetFileName(LocalGallery.currentImageBlueCat.imageURL));
-        }
-
-        [Fact]
-        public void J07_SelectingAPictureShowsTheGpsOfItsSidecarNotOfThePictureBefore()
-        {
-            string b = Jpeg("b.jpg");
-            File.WriteAllText(Path.Combine(Temp, "b.caldeVel"), "gpsLatLongAltitude -33.5 151.5 10\n");
-            Import(Jpeg("a.jpg", latitude: 48.5), b);
-            Run("click LocalGallery.timelineContent/0", "click LocalGallery.timelineContent/1");
-
-            Assert.Contains("[input: \"-33.5\"]", Show("DataUpdater.inputGpsLat"));
         }
 
         [Fact]
