@@ -47,7 +47,7 @@ namespace Brabefen.UI.MenuStripUI
                     clickedMenuActive = false;
                 }
 
-                MenuStripEventSystem.instance.CloseAllMenu();
+                if (MenuStripEventSystem.instance != null) MenuStripEventSystem.instance.CloseAllMenu();
             }
         }
 
@@ -59,7 +59,7 @@ namespace Brabefen.UI.MenuStripUI
 
             if (!clickedMenuActive)
             {
-                MenuStripEventSystem.instance.CloseAllMenu();
+                if (MenuStripEventSystem.instance != null) MenuStripEventSystem.instance.CloseAllMenu();
             }
 
         }
