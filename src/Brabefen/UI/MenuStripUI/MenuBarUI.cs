@@ -142,7 +142,7 @@ namespace Brabefen.UI.MenuStripUI
                 // entry sits at -138 and the next at -86.
                 menuRectTransform.localPosition = new Vector3(
                     barRectTransform.rect.width / -2 + xOffset,
-                    barRectTransform.rect.height - menuRectTransform.rect.height / 2,
+                    barRectTransform.rect.height / 2 - menuRectTransform.rect.height / 2,
                     0
                 );
 
