@@ -207,7 +207,7 @@ namespace Brabefen.UI.MenuStripUI
             if (text != null)
             {
                 text.color = menuStripUI.theme.itemTheme.normalTextColor;
-                textShortcut.color = menuStripUI.theme.itemTheme.normalTextColor;
+                if (textShortcut != null) textShortcut.color = menuStripUI.theme.itemTheme.normalTextColor;
             }
 
             if (arrow != null) arrow.color = menuStripUI.theme.itemTheme.normalTextColor;
@@ -311,25 +311,29 @@ namespace Brabefen.UI.MenuStripUI
             switch (itemData.shortcutKey)
             {
                 case MenuStripItemData.ShortcutKey.Alt:
-                    if (Input.GetKey(KeyCode.LeftAlt) || Input.GetKey(KeyCode.RightAlt))
+                    if ((Input.GetKey(KeyCode.LeftAlt) || Input.GetKey(KeyCode.RightAlt))
+                        && !(Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl)))
                     {
                         isClick = true;
                     }
                     break;
                 case MenuStripItemData.ShortcutKey.Shift:
-                    if (Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift))
+                    if ((Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift))
+                        && !(Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl)))
                     {
                         isClick = true;
                     }
                     break;
                 case MenuStripItemData.ShortcutKey.Ctrl:
-                    if (Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl))
+                    if ((Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl))
+                        && !(Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift))
+                        && !(Input.GetKey(KeyCode.LeftAlt) || Input.GetKey(KeyCode.RightAlt)))
                     {
                         isClick = true;
                     }
                     break;
-                // Ctrl_Shift and Ctrl_Alt require both modifiers; the extra modifier is not
-                // checked as absent, so Ctrl+Shift+S also satisfies a plain Ctrl+S entry.
+                // Ctrl_Shift and Ctrl_Alt require both modifiers; a plain Ctrl entry requires
+                // Shift and Alt to be released, so Ctrl+Shift+S does not also fire Ctrl+S.
                 case MenuStripItemData.ShortcutKey.Ctrl_Shift:
                     if (Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl))
                     {
@@ -405,7 +409,7 @@ namespace Brabefen.UI.MenuStripUI
             if (text != null)
             {
                 text.color = menuStripUI.theme.itemTheme.enterTextColor;
-                textShortcut.color = menuStripUI.theme.itemTheme.enterTextColor;
+                if (textShortcut != null) textShortcut.color = menuStripUI.theme.itemTheme.enterTextColor;
             }
 
             if (arrow != null) arrow.color = menuStripUI.theme.itemTheme.enterTextColor;
@@ -447,12 +451,17 @@ namespace Brabefen.UI.MenuStripUI
             {
                 return;
             }
+            // An item with a submenu is not a choice; its submenu stays open.
+            if (menuStripUIChild != null)
+            {
+                return;
+            }
             // The highlight is cleared before the click is reported and the menus are closed.
             if (selector != null) selector.color = menuStripUI.theme.itemTheme.normalBackground;
             if (text != null)
             {
                 text.color = menuStripUI.theme.itemTheme.normalTextColor;
-                textShortcut.color = menuStripUI.theme.itemTheme.normalTextColor;
+                if (textShortcut != null) textShortcut.color = menuStripUI.theme.itemTheme.normalTextColor;
             }
 
             if (border != null) border.gameObject.SetActive(false);
