@@ -378,9 +378,9 @@ namespace Brabefen.UI.MenuStripUI
 
 		public void parseItemText()
 		{
-			// When the parse yields nothing, items stays null, and AddItemMenus would then fail on
-			// items.Count.
-			items = null;
+			// When the parse yields nothing, the items already set are kept, so AddItemMenus can
+			// still read items.Count.
+			items = items ?? new List<MenuStripItemData>();
 			List<MenuStripItemData> itemDatas = MenuStripParser.ParseCsvMenuLines(itemText);
 			if(itemDatas.Count > 0)
 			{
