@@ -85,7 +85,21 @@ namespace ColorPickerUtil
         /// <summary>
         /// ピッカーの中の新しく選択された色をアルファ付き <see cref="Color"/> 形式で取得・設定する
         /// </summary>
-        public Color RgbaColor { get { return new Color(newColor.r, newColor.g, newColor.b, alpha); } set { SetNewRGBColor(value); } }
+        public Color RgbaColor
+        {
+            get { return new Color(newColor.r, newColor.g, newColor.b, alpha); }
+            set
+            {
+                alpha = value.a;
+                _isTextInputting = true;
+                if (alphaSlider != null)
+                    alphaSlider.value = alpha;
+                if (input_Alpha != null)
+                    input_Alpha.text = (alpha * 100f).ToString("0");
+                _isTextInputting = false;
+                SetNewRGBColor(value);
+            }
+        }
         /// <summary>
         /// Setting the current colour also makes it the new colour, so both swatches start equal.
         /// </summary>
