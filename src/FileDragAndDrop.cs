@@ -125,7 +125,7 @@ public class FileDragAndDrop : MonoBehaviour {
 		                	fileDialogAsync.ShowBrowseSection();
 		                	projectManager.LoadProjectFromFile(openDragString);  // open project
 		                }else{
-		                	projectManager.saveBeforeDragOpenOtherProjectDialogue.SetActive(false);
+		                	projectManager.saveBeforeDragOpenOtherProjectDialogue.SetActive(true);
 		                }
 	                
 	                StartCoroutine(SomeMethod());
