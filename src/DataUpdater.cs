@@ -1,5 +1,6 @@
 using UnityEngine;
 using TMPro;
+using System.Globalization;
 using UnityEngine.Networking;
 
 /// <summary>
@@ -14,9 +15,9 @@ public class DataUpdater : MonoBehaviour
     // public function to update GPS location data to UI block
     public void UseGpsData(float _useGpsLat, float _useGpsLong, float _useGpsAlt)
     {
-        // ToString uses the current culture, so the decimal separator may be a comma.
-        inputGpsLat.text = (_useGpsLat).ToString();
-        inputGpsLong.text = (_useGpsLong).ToString();
+        // Latitude and longitude use the invariant culture, as GPSPasteManager parses them.
+        inputGpsLat.text = (_useGpsLat).ToString(CultureInfo.InvariantCulture);
+        inputGpsLong.text = (_useGpsLong).ToString(CultureInfo.InvariantCulture);
         inputGpsAlt.text = (_useGpsAlt).ToString();
     }
 

@@ -107,8 +107,8 @@ public class GPSPasteManager : MonoBehaviour
         }
         try
         {
-            float parsedLatitude = float.Parse(parts[0].Trim());
-            float parsedLongitude = float.Parse(parts[1].Trim());
+            float parsedLatitude = float.Parse(parts[0].Trim(), CultureInfo.InvariantCulture);
+            float parsedLongitude = float.Parse(parts[1].Trim(), CultureInfo.InvariantCulture);
             latitude = parsedLatitude;
             longitude = parsedLongitude;
             return true;
@@ -130,7 +130,7 @@ public class GPSPasteManager : MonoBehaviour
         value = 0f;
         try
         {
-            value = float.Parse(input.Trim());
+            value = float.Parse(input.Trim(), CultureInfo.InvariantCulture);
             return true;
         }
         catch
@@ -187,16 +187,16 @@ public class GPSPasteManager : MonoBehaviour
         if (TryParseCoordinatePair(clipboard, out lat, out lon, ','))
         {
             Debug.Log("Parsed coordinates from comma-separated string.");
-            latitudeInputField.text = lat.ToString();
-            longitudeInputField.text = lon.ToString();
+            latitudeInputField.text = lat.ToString(CultureInfo.InvariantCulture);
+            longitudeInputField.text = lon.ToString(CultureInfo.InvariantCulture);
             return;
         }
         // B) Space-separated pair
         if (TryParseCoordinatePair(clipboard, out lat, out lon, ' '))
         {
             Debug.Log("Parsed coordinates from space-separated string.");
-            latitudeInputField.text = lat.ToString();
-            longitudeInputField.text = lon.ToString();
+            latitudeInputField.text = lat.ToString(CultureInfo.InvariantCulture);
+            longitudeInputField.text = lon.ToString(CultureInfo.InvariantCulture);
             return;
         }
         // C) Single value → fill in first empty box
@@ -210,13 +210,13 @@ public class GPSPasteManager : MonoBehaviour
             bool lonEmpty = string.IsNullOrWhiteSpace(longitudeInputField.text);
             if (latEmpty)
             {
-                latitudeInputField.text = val.ToString();
+                latitudeInputField.text = val.ToString(CultureInfo.InvariantCulture);
                 Debug.Log("Set single coordinate to LatitudeInputField.");
                 return;
             }
             if (lonEmpty)
             {
-                longitudeInputField.text = val.ToString();
+                longitudeInputField.text = val.ToString(CultureInfo.InvariantCulture);
                 Debug.Log("Set single coordinate to LongitudeInputField.");
                 return;
             }
