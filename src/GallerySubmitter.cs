@@ -89,7 +89,7 @@ public class GallerySubmitter : MonoBehaviour
         // A cancelled send is treated the same as a failed one and shows the error notice.
         if (e.Cancelled || e.Error != null)
         {
-            Debug.Log(Time.frameCount.ToString() + "Feedback not sent: " + e.Error.ToString());
+            Debug.Log(Time.frameCount.ToString() + "Feedback not sent: " + (e.Error != null ? e.Error.ToString() : "cancelled"));
             incompleteSubmissionMessage.SetActive(false);
             dropboxFolderWarning.SetActive(false);
             successMessage.SetActive(false);
