@@ -141,7 +141,7 @@ public partial class ImageBlueCat : MonoBehaviour
 					if (phobiaElement.Bounds == Rect.zero) {
 						fileContent += "phobia " + phobiaElement.Name + " " + phobiaElement.Quality.ToString () + "\n";
 					} else {
-						fileContent += "phobia " + phobiaElement.Name + " " + phobiaElement.Bounds.x.ToString () + " " + phobiaElement.Bounds.y.ToString () + " " + phobiaElement.Bounds.width.ToString () + " " + phobiaElement.Bounds.height.ToString () + "\n";
+						fileContent += "phobia " + phobiaElement.Name + " " + phobiaElement.Bounds.x.ToString (CultureInfo.InvariantCulture) + " " + phobiaElement.Bounds.y.ToString (CultureInfo.InvariantCulture) + " " + phobiaElement.Bounds.width.ToString (CultureInfo.InvariantCulture) + " " + phobiaElement.Bounds.height.ToString (CultureInfo.InvariantCulture) + "\n";
 					}
 				}
 			}
@@ -182,7 +182,7 @@ public partial class ImageBlueCat : MonoBehaviour
 			if (!String.IsNullOrEmpty (aesInitVector)) {
 				fileContent += "aesInitVector " + aesInitVector + "\n";
 			}
-			if (gpsLatLongAltitude != Vector3.zero) {
+			if (gpsLongLatAltitude != Vector3.zero) {
 				fileContent += "gpsLongLatAltitude " + gpsLongLatAltitude.x.ToString ("F6", CultureInfo.InvariantCulture) + " " + gpsLongLatAltitude.y.ToString ("F6", CultureInfo.InvariantCulture) + " " + gpsLongLatAltitude.z.ToString (CultureInfo.InvariantCulture) + "\n";
 			}
 			if (compassDirection != 0f) {
@@ -520,7 +520,7 @@ public partial class ImageBlueCat : MonoBehaviour
 		} else if (imageFormat == ImageFormat.VR_180_mono_fisheye) {
 			return true;
 		} else if (imageFormat == ImageFormat.VR_180_mono) {
-			return false;
+			return true;
 		} else if (imageFormat == ImageFormat.VR_180_mono_fisheye) {
 			return true;
 		} else if (imageFormat == ImageFormat._180_mono_cubemap) {
@@ -541,7 +541,7 @@ public partial class ImageBlueCat : MonoBehaviour
 		try {
 			// Create an instance of StreamReader to read from a file.
 			// The using statement also closes the StreamReader.
-			using (FileStream tofs = new FileStream (path, FileMode.OpenOrCreate, (FileAccess)0, FileShare.Write)) {
+			using (FileStream tofs = new FileStream (path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)) {
 				using (StreamReader sr = new StreamReader (tofs)) {
 					string line = sr.ReadToEnd ();
 					fillInformationFromBlueCatFile (line, "Cylindrical 3D Panorama half L/R");
