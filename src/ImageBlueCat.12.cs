@@ -184,7 +184,7 @@ public partial class ImageBlueCat : MonoBehaviour
 
                     // The whole file is passed on as one string. Any parse failure inside it ends
                     // up in the general handler below and is only logged.
-                    fillInformationFromBlueCatFile(readText, "/Download");
+                    fillInformationFromBlueCatFile(readText, path);
                 }
             }
         }
@@ -239,9 +239,8 @@ public partial class ImageBlueCat : MonoBehaviour
         string tag = string.Empty;
 
         // The make is left out when the model string already contains it, so the same name is not
-        // shown twice. This line reads jpegCameraModel whenever the make is set, so the model must
-        // not be null in that case.
-        if (!string.IsNullOrEmpty(jpegCameraMake) && !jpegCameraModel.Contains(jpegCameraMake, System.StringComparison.InvariantCulture))
+        // shown twice. A missing model counts as not containing the make.
+        if (!string.IsNullOrEmpty(jpegCameraMake) && (string.IsNullOrEmpty(jpegCameraModel) || !jpegCameraModel.Contains(jpegCameraMake, System.StringComparison.InvariantCulture)))
         {
             if (tag.Length > 1)
                 tag += " / ";
@@ -432,7 +431,7 @@ public partial class ImageBlueCat : MonoBehaviour
                     imageinfo = imageinfo + "" + audioVoiceOverFilenameAndPath + "";
                 }
 
-                imageinfo = imageinfo + "H" + scaleAudioVoiceOverVolume.ToString("C", System.Globalization.CultureInfo.InvariantCulture) + "\n";
+                imageinfo = imageinfo + "H" + scaleAudioVoiceOverVolume.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\n";
 
                 if (loopAudioVoiceOver == true)
                     imageinfo = imageinfo + "Q" + loopAudioVoiceOver.ToString() + "P";
@@ -550,9 +549,9 @@ public partial class ImageBlueCat : MonoBehaviour
             if (!string.IsNullOrEmpty(aesInitVector))
                 imageinfo = imageinfo + "z" + aesInitVector + "\n";
 
-            // The record is written only when gpsLatLongAltitude is non-zero, but the three
+            // The record is written only when gpsLongLatAltitude is non-zero, and the three
             // numbers come from gpsLongLatAltitude.
-            if (gpsLatLongAltitude != Vector3.zero)
+            if (gpsLongLatAltitude != Vector3.zero)
             {
                 imageinfo = imageinfo + "O" + gpsLongLatAltitude.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " ";
                 // The middle component is written with six decimals, so 12.3456789 becomes
