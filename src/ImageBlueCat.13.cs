@@ -83,6 +83,8 @@ public partial class ImageBlueCat : MonoBehaviour {
 			return true;
 		if (imageFormat == ImageFormat.Regular_3D)
 			return true;
+		if (imageFormat == ImageFormat.Regular_3D_half || imageFormat == ImageFormat.Regular_3D_anaglyph || imageFormat == ImageFormat.Regular_3D_top_down || imageFormat == ImageFormat.Regular_3D_top_down_half)
+			return true;
 		return false;
 	}
 
