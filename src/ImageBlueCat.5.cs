@@ -135,7 +135,7 @@ public partial class ImageBlueCat : MonoBehaviour
             }
 
 
-            if (phobiaElements.Count > 1)
+            if (phobiaElements.Count > 0)
             {
                 foreach (var item in phobiaElements)
                 {
@@ -408,7 +408,7 @@ public partial class ImageBlueCat : MonoBehaviour
 
             try
             {
-                using (var stream = new FileStream(pathOfImageBlueCat, FileMode.Open, FileAccess.Write, FileShare.Write))
+                using (var stream = new FileStream(pathOfImageBlueCat, FileMode.Create, FileAccess.Write, FileShare.Write))
                 {
                     using (var writer = new StreamWriter(stream))
                     {
