@@ -93,7 +93,7 @@ public partial class ImageBlueCat : MonoBehaviour
                 }
                 if (!string.IsNullOrEmpty(imageThumbURL))
                 {
-                    fileContent += "depthImageURL=" + this.depthImageURL + "\n";
+                    fileContent += "depthImageURL=" + this.imageThumbURL + "\n";
                 }
                 if (!string.IsNullOrEmpty(imageThumbMediumURL))
                 {
@@ -231,9 +231,9 @@ public partial class ImageBlueCat : MonoBehaviour
 
             }
 
-            // Overlay entries are written only when the list holds more than one element. An empty
-            // list or a single element adds nothing.
-            if (phobiaElements.Count > 1)
+            // Overlay entries are written only when the list holds at least one element. An empty
+            // list adds nothing.
+            if (phobiaElements.Count > 0)
             {
                 foreach (NamedRect p in phobiaElements)
                 {
@@ -322,11 +322,10 @@ public partial class ImageBlueCat : MonoBehaviour
             }
 
 
-            // The zero test is on gpsLatLongAltitude, while the values written come from
-            // gpsLongLatAltitude.
+            // The zero test and the values written both use gpsLatLongAltitude.
             if (gpsLatLongAltitude != Vector3.zero)
             {
-                fileContent += "gpsLatLongAltitude=" + this.gpsLongLatAltitude.x.ToString(CultureInfo.InvariantCulture) + "," + this.gpsLongLatAltitude.y.ToString(CultureInfo.InvariantCulture) + "," + this.gpsLongLatAltitude.z.ToString(CultureInfo.InvariantCulture) + @" 
+                fileContent += "gpsLatLongAltitude=" + this.gpsLatLongAltitude.x.ToString(CultureInfo.InvariantCulture) + "," + this.gpsLatLongAltitude.y.ToString(CultureInfo.InvariantCulture) + "," + this.gpsLatLongAltitude.z.ToString(CultureInfo.InvariantCulture) + @" 
 ";
             }
 
