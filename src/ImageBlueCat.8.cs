@@ -140,7 +140,7 @@ public partial class ImageBlueCat : MonoBehaviour
         {
             return false;
         }
-        else if (imageFormat == ImageFormat.VR_180_stereo_fisheye_INSP_left_right)
+        else if (imageFormat == ImageFormat.VR_180_stereo_fisheye_left_right)
         {
             return true;
         }
@@ -170,7 +170,7 @@ public partial class ImageBlueCat : MonoBehaviour
 
         // The make is left out when the model already contains it (case-insensitive), so the same
         // name is not shown twice.
-        if (!string.IsNullOrEmpty(jpegCameraMake) && (!jpegCameraModel.Contains(jpegCameraMake, StringComparison.InvariantCultureIgnoreCase)))
+        if (!string.IsNullOrEmpty(jpegCameraMake) && (jpegCameraModel == null || !jpegCameraModel.Contains(jpegCameraMake, StringComparison.InvariantCultureIgnoreCase)))
         {
             // Nothing has been added yet at this point, so this separator is never added.
             if (cameraDiet.Length > 1)
@@ -347,7 +347,7 @@ public partial class ImageBlueCat : MonoBehaviour
         {
             return false;
         }
-        else if (imageFormat == ImageFormat.VR_180_stereo_fisheye_top_down)
+        else if (imageFormat == ImageFormat.VR_180_stereo_left_right)
         {
 
             return false;
@@ -366,7 +366,7 @@ public partial class ImageBlueCat : MonoBehaviour
         }
         else if (imageFormat == ImageFormat.Regular_mono)
         {
-            return false;
+            return true;
         }
         else if (imageFormat == ImageFormat.VR_180_stereo_fisheye_top_down)
         {
