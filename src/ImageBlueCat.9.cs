@@ -118,11 +118,11 @@ public partial class ImageBlueCat : MonoBehaviour
                     // place of a rectangle, so every element has the same number of fields.
                     if (phobiaElement.Bounds == Rect.zero)
                     {
-                        fileContent += phobiaElement.Name + "," + phobiaElement.Quality.ToString() + " ,0,0,0,0";
+                        fileContent += phobiaElement.Name + "," + phobiaElement.Quality.ToString() + " ,0,0,0,0,";
                     }
                     else
                     {
-                        fileContent += phobiaElement.Name + "," + phobiaElement.Bounds.x + "," + phobiaElement.Bounds.y + "," + phobiaElement.Bounds.width + "," + phobiaElement.Bounds.height + ",";
+                        fileContent += phobiaElement.Name + "," + phobiaElement.Bounds.x.ToString(CultureInfo.InvariantCulture) + "," + phobiaElement.Bounds.y.ToString(CultureInfo.InvariantCulture) + "," + phobiaElement.Bounds.width.ToString(CultureInfo.InvariantCulture) + "," + phobiaElement.Bounds.height.ToString(CultureInfo.InvariantCulture) + ",";
                     }
                 }
             }
@@ -516,13 +516,13 @@ public partial class ImageBlueCat : MonoBehaviour
         {
             try
             {
-                // This changes the imageURL field itself, not a local copy, so the new value stays
-                // after the call.
-                imageURL = imageURL.Replace(".png", "GoodFormats");
+                // Only a local copy is changed, so the imageURL field keeps its value after the
+                // call.
+                string folderURL = imageURL.Replace(".png", "GoodFormats");
                 // The path is trimmed first so that spaces at either end do not stop the folder
                 // from being found.
-                string onlyDirectory = Path.GetDirectoryName(imageURL.Trim());
-                string onlyFilename = Path.GetFileName(imageURL.Trim());
+                string onlyDirectory = Path.GetDirectoryName(folderURL.Trim());
+                string onlyFilename = Path.GetFileName(folderURL.Trim());
 
                 if (Directory.Exists(onlyDirectory))
                 {
