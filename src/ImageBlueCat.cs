@@ -83,8 +83,8 @@ public partial class ImageBlueCat : MonoBehaviour
             if (!string.IsNullOrEmpty(audioBackgroundFile))
             {
                 // In normal mode the full background audio path is kept. In export mode it is kept
-                // only for local paths; any other path is reduced to its file name.
-                if (!exportMode || FileHelper.IsLocalPath(audioBackgroundFile))
+                // only for resource files; any other path is reduced to its file name.
+                if (!exportMode || FileHelper.isResourceFile(audioBackgroundFile))
                 {
                     textSave += "_180F_LR" + audioBackgroundFile.Replace("(", "_180x180_3DV");
                 }
