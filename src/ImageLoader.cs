@@ -30,6 +30,8 @@ public class ImageLoader : MonoBehaviour
         }
 
         loadIsRunning = true;
+        try
+        {
 
         url = url.Trim();
         int frameCount = Time.frameCount;
@@ -144,7 +146,11 @@ public class ImageLoader : MonoBehaviour
         }
         inputTexture.filterMode = FilterMode.Bilinear;
         inputTexture.wrapMode = TextureWrapMode.Clamp;
-        loadIsRunning = false;
+        }
+        finally
+        {
+            loadIsRunning = false;
+        }
         callback(inputTexture);
     }
 
