@@ -8,6 +8,7 @@ public class InputFieldNavigation : MonoBehaviour
 {
     public TMP_InputField[] inputFields; // Drag your input fields here
     bool isNavigating;
+    int navigationFrame = -1;
     public TMP_Dropdown[] dropdowns;
     public Slider[] sliders;
     bool sliderOpen;
@@ -17,7 +18,7 @@ public class InputFieldNavigation : MonoBehaviour
 
     void Update()
     {
-        if (!isNavigating && Input.GetKeyDown(KeyCode.Tab))
+        if (!isNavigating && navigationFrame != Time.frameCount && Input.GetKeyDown(KeyCode.Tab))
         {
             if (Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift))
             {
@@ -78,9 +79,10 @@ public class InputFieldNavigation : MonoBehaviour
 
     private void ActivateInputField(int selectednum)
     {
-        // Blocks the Tab handlers in Update and OnInputFieldEndEdit while focus moves, so a single
-        // key press cannot trigger navigation twice.
+        // Blocks the Tab handlers in Update and OnInputFieldEndEdit while focus moves and for the
+        // rest of the frame, so a single key press cannot trigger navigation twice.
         isNavigating = true;
+        navigationFrame = Time.frameCount;
         // Clearing the selection first makes the new selection register even when the target is
         // already selected.
         EventSystem.current.SetSelectedGameObject(null); // Deselect current
@@ -98,8 +100,8 @@ public class InputFieldNavigation : MonoBehaviour
     private void OnInputFieldEndEdit(string _)
     {
         // Tab also ends editing, so the press is handled here as well as in Update. isNavigating
-        // keeps the two paths from both moving focus.
-        if (!isNavigating && Input.GetKeyDown(KeyCode.Tab))
+        // and navigationFrame keep the two paths from both moving focus.
+        if (!isNavigating && navigationFrame != Time.frameCount && Input.GetKeyDown(KeyCode.Tab))
         {
             if (Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift))
             {
