@@ -36,9 +36,11 @@ public class MailSender
 		
 		
 		
+		SmtpClient smtpClient = null;
+		MailMessage message = null;
 		try
 		{
-			SmtpClient smtpClient = new SmtpClient(Settings.Host, Settings.Port)
+			smtpClient = new SmtpClient(Settings.Host, Settings.Port)
 			{
 				EnableSsl = true,
 				Credentials = new NetworkCredential(Settings.SenderAddress, Settings.Password)
@@ -49,7 +51,7 @@ public class MailSender
 			ServicePointManager.ServerCertificateValidationCallback =
 				(s, certificate, chain, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None;
 
-			MailMessage message = new MailMessage(Settings.SenderAddress, recipient);
+			message = new MailMessage(Settings.SenderAddress, recipient);
 			message.Subject = subject;
 			message.Body = body;
 
@@ -74,6 +76,7 @@ public class MailSender
 			// This wraps the caller's callback, so it also runs when the asynchronous send
 			// finishes or fails.
 			smtpClient.SendCompleted += new SendCompletedEventHandler(onCompleted.Invoke);
+			smtpClient.SendCompleted += (s, e) => { message.Dispose(); smtpClient.Dispose(); };
 			smtpClient.SendAsync(message, "");
 			Debug.Log("Log: Sending");
 		}
@@ -83,6 +86,7 @@ public class MailSender
 			// Synchronous failures reach the same callback, marked as cancelled, so the caller
 			// receives an outcome either way.
 			onCompleted("", new AsyncCompletedEventArgs(ex, true, ""));
+			message?.Dispose(); smtpClient?.Dispose();
 		}
 	}
 }
