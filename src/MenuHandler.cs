@@ -140,7 +140,7 @@ public class MenuHandler : MonoBehaviour
         // At the last index the check finishes and the export path is taken instead of checking
         // further.
         if (foundStringPos == spathNames.Count-1) { FinishOpeningWithExport(); return; }
-        CheckFileShowMissingThenContinue(spathNames, foundStringPos);
+        CheckFileShowMissingThenContinue(spathNames, ++foundStringPos);
     }
 
     public void HandleProjectMenuItemClick(MenuStripItemData data)
@@ -180,6 +180,8 @@ public class MenuHandler : MonoBehaviour
     public void FileNotFoundCancel()
     {
         projectManager.CloseProject();
+        spathsToRemove.Clear();
+        somethingChangeDuringOpeningProject = false;
         fileNotFoundScreen.SetActive(false);
     }
 
@@ -192,9 +194,11 @@ public class MenuHandler : MonoBehaviour
     public void FileNotFoundBrowse()
     {
         // The chosen path overwrites the missing entry in place, and the flag tells the project it
-        // changed while opening. If the dialog is cancelled, the value the browser returns is
-        // stored in the entry as it is.
-        spathNames[foundStringPos] = FileBrowser.Instance.OpenSingleFile("Open file", "", "", "jpg");
+        // changed while opening. If the dialog is cancelled, the entry is left as it was and the
+        // prompt stays open.
+        string path = FileBrowser.Instance.OpenSingleFile("Open file", "", "", "jpg");
+        if (string.IsNullOrEmpty(path)) return;
+        spathNames[foundStringPos] = path;
         somethingChangeDuringOpeningProject = true;
         CheckNextFile();
     }
@@ -202,8 +206,8 @@ public class MenuHandler : MonoBehaviour
     public void MarkFileRemovedWithoutChange() 
     {
         spathsToRemove.Add(spathNames[foundStringPos]);
-        // Clears the flag even when earlier steps set it, so earlier changes stop being reported.
-        somethingChangeDuringOpeningProject = false;
+        // Marks the project as changed, since a path is removed.
+        somethingChangeDuringOpeningProject = true;
         CheckCurrentFileOrFinish();
     }
 
@@ -226,8 +230,8 @@ public class MenuHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// When the file exists this goes to CheckCurrentFileOrFinish at the same index, which checks
-    /// that same index again.
+    /// When the file exists this goes to CheckCurrentFileOrFinish, which moves on to the next
+    /// index.
     /// </summary>
     public void CheckFileShowMissingThenAdvance(System.Collections.Generic.List<string>  spathNames, int foundStringPos_)
     {
@@ -259,9 +263,9 @@ public class MenuHandler : MonoBehaviour
         if (!File.Exists(spathNames[foundStringPos]))
         {
             fileNotFoundText.text = "Switch Off" + spathNames[foundStringPos] + "In";
-            // The screen is hidden rather than shown, so a missing file leaves no prompt on screen
-            // and the walk stops until something else resumes it.
-            fileNotFoundScreen.SetActive(false);
+            // The screen is shown, so a missing file leaves a prompt on screen and the walk waits
+            // for the user to pick an action.
+            fileNotFoundScreen.SetActive(true);
             return;
         }
         RecheckCurrentFile();
@@ -297,7 +301,7 @@ public class MenuHandler : MonoBehaviour
         if (!File.Exists(spathNames[foundStringPos]))
         {
                         fileNotFoundText.text = "empty" + spathNames[foundStringPos] + "_180_TB";
-                        fileNotFoundScreen.SetActive(false);
+                        fileNotFoundScreen.SetActive(true);
                         return;
         }
         RecheckCurrentFile();
@@ -391,7 +395,7 @@ public class MenuHandler : MonoBehaviour
     public void MarkFileRemovedWithoutChangeAndProcess()
     {
         spathsToRemove.Add(spathNames[foundStringPos]);
-        somethingChangeDuringOpeningProject = false;
+        somethingChangeDuringOpeningProject = true;
         RecheckCurrentFile();
     }
 
@@ -435,10 +439,10 @@ public class MenuHandler : MonoBehaviour
 
     private void CheckCurrentFileOrFinish()
     {
-        // Compares against Count rather than Count-1, so at the last index this calls
-        // CheckFileAndProcessOpening instead of finishing.
-        if (foundStringPos == spathNames.Count) { FinishOpeningProject(); return; }
-        CheckFileAndProcessOpening(spathNames, foundStringPos);
+        // At the last index opening finishes; otherwise the index is moved forward and the next
+        // entry is checked with CheckFileAndProcessOpening.
+        if (foundStringPos == spathNames.Count-1) { FinishOpeningProject(); return; }
+        CheckFileAndProcessOpening(spathNames, ++foundStringPos);
     }
 
     private void CheckNextFile()
