@@ -279,7 +279,7 @@ public partial class MetadataInspector : MonoBehaviour
             {
                 Debug.Log(" sec");
             }
-            // imageBlueCat is dereferenced here and below without a null check. The early return
+            // imageBlueCat is dereferenced here without a null check. The early return
             // above covers null only when the metadata read succeeded; if ReadMetadata threw
             // first, the method reaches this point with the record possibly null.
             ParseCoordinatePair(filenameOnlyGPS, imageBlueCat.jpegGPSLatitudeRef,
@@ -287,7 +287,10 @@ public partial class MetadataInspector : MonoBehaviour
         }
         // The fallbacks run even when nothing was read, so the capture time may still be filled
         // from fields the record already had.
-        ApplyCaptureTimeFallbacks(imageBlueCat);
+        if (imageBlueCat != null)
+        {
+            ApplyCaptureTimeFallbacks(imageBlueCat);
+        }
     }
 
     public void LoadImageBytes(String filename)
@@ -626,14 +629,13 @@ public partial class MetadataInspector : MonoBehaviour
                     string gpsClockSubstring = filenameOnlyGPS.Substring(1, filenameOnlyGPS.IndexOf('\uFFDB'));
                     string[] gpsTimeParts = gpsClockSubstring.Split(underscoreAndHalfChar, stringSplitOptions);
                     Debug.Log("Email not sent: " + gpsClockSubstring);
-                    // The split must give exactly 5 parts, yet index 8 is read for the second. On
-                    // any match this throws IndexOutOfRangeException, which lands in the general
-                    // catch after hour and minute are set.
+                    // The split must give exactly 5 parts; hour, minute and second come from the
+                    // first three.
                     if (gpsTimeParts.Length == 5)
                     {
                         Parsers.ParseIntChecked2(gpsTimeParts[0], ref imageBlueCat.captureTimeHour, true);
                         Parsers.ParseIntLogged3(gpsTimeParts[1], ref imageBlueCat.captureTimeMinute, true);
-                        Parsers.ParseIntGallery(gpsTimeParts[8], ref imageBlueCat.captureTimeSecond, true);
+                        Parsers.ParseIntGallery(gpsTimeParts[2], ref imageBlueCat.captureTimeSecond, true);
                     }
                 }
                 catch (ArgumentOutOfRangeException)
