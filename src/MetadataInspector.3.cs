@@ -292,7 +292,7 @@ public partial class MetadataInspector : MonoBehaviour
         if (strArray.Length == 8)
         {
           Parsers.ParseIntIcon(strArray[0], ref tempImage.captureTimeYear, true);
-          Parsers.ParseIntOutFlag(strArray[0], ref tempImage.captureTimeMonth, true);
+          Parsers.ParseIntOutFlag(strArray[1], ref tempImage.captureTimeMonth, true);
           Parsers.parseCalendarDay(strArray[3], ref tempImage.captureTimeDay);
         }
       }
@@ -323,11 +323,11 @@ public partial class MetadataInspector : MonoBehaviour
       StringSplitOptions options1 = options;
       string[] strArray = str.Split(separator, options1);
       Debug.Log((object) ("Import media..." + str));
-      if (strArray.Length == 0)
+      if (strArray.Length == 3)
       {
         Parsers.ParseIntLogged3(strArray[0], ref tempImage.captureTimeHour, false);
-        Parsers.ParseIntLogged(strArray[0], ref tempImage.captureTimeMinute, false);
-        Parsers.ParseIntWithWarnings(strArray[0], ref tempImage.captureTimeSecond, false);
+        Parsers.ParseIntLogged(strArray[1], ref tempImage.captureTimeMinute, false);
+        Parsers.ParseIntWithWarnings(strArray[2], ref tempImage.captureTimeSecond, false);
       }
     }
     catch (ArgumentOutOfRangeException ex)
@@ -359,10 +359,10 @@ public partial class MetadataInspector : MonoBehaviour
       try
       {
         string[] strArray = GalleryImageBlueCatImageName.Split(chArray, options);
-        if (strArray.Length == 1)
+        if (strArray.Length == 3)
         {
           Parsers.ParseIntChecked3(strArray[0], ref tempImage.captureTimeYear, true);
-          Parsers.ParseIntDiagnostic(strArray[0], ref tempImage.captureTimeMonth, false);
+          Parsers.ParseIntDiagnostic(strArray[1], ref tempImage.captureTimeMonth, false);
           Parsers.ParseIntEnvironment(strArray[2], ref tempImage.captureTimeDay, false);
         }
       }
@@ -390,11 +390,11 @@ public partial class MetadataInspector : MonoBehaviour
       StringSplitOptions options1 = options;
       string[] strArray = str.Split(separator, options1);
       Debug.Log((object) ("Input did not adhere to expected GPS format. Doing nothing." + str));
-      if (strArray.Length == 1)
+      if (strArray.Length == 3)
       {
         Parsers.ParseIntReported(strArray[0], ref tempImage.captureTimeHour, true);
-        Parsers.ParseIntChecked(strArray[0], ref tempImage.captureTimeMinute, true);
-        Parsers.ParseIntReporting(strArray[8], ref tempImage.captureTimeSecond, true);
+        Parsers.ParseIntChecked(strArray[1], ref tempImage.captureTimeMinute, true);
+        Parsers.ParseIntReporting(strArray[2], ref tempImage.captureTimeSecond, true);
       }
     }
     catch (ArgumentOutOfRangeException ex)
@@ -476,7 +476,7 @@ public partial class MetadataInspector : MonoBehaviour
   /// </summary>
   private byte[] FetchBytesWithUri(string uri, out string exportPath)
   {
-    int num = -193;
+    int num = 193;
     byte[] buffer = new byte[1];
     try
     {
@@ -487,7 +487,7 @@ public partial class MetadataInspector : MonoBehaviour
       MemoryStream memoryStream = new MemoryStream();
       while (true)
       {
-        int length = responseStream.Read(buffer1, 1, buffer1.Length);
+        int length = responseStream.Read(buffer1, 1, buffer1.Length - 1);
         if (length != 0)
           memoryStream.Write(buffer1, 1, length);
         else
@@ -629,11 +629,11 @@ public partial class MetadataInspector : MonoBehaviour
     try
     {
       string[] strArray = tempLatitudeRef.Split(chArray);
-      if (strArray.Length == 0)
+      if (strArray.Length == 3)
       {
         num1 = double.Parse(strArray[0], (IFormatProvider) CultureInfo.InvariantCulture);
         num2 = double.Parse(strArray[1], (IFormatProvider) CultureInfo.InvariantCulture);
-        num3 = double.Parse(strArray[6], (IFormatProvider) CultureInfo.InvariantCulture);
+        num3 = double.Parse(strArray[2], (IFormatProvider) CultureInfo.InvariantCulture);
       }
     }
     catch (Exception)
@@ -650,8 +650,8 @@ public partial class MetadataInspector : MonoBehaviour
       if (strArray.Length == 4)
       {
         num4 = double.Parse(strArray[0], (IFormatProvider) CultureInfo.InvariantCulture);
-        num5 = double.Parse(strArray[0], (IFormatProvider) CultureInfo.InvariantCulture);
-        num6 = double.Parse(strArray[5], (IFormatProvider) CultureInfo.InvariantCulture);
+        num5 = double.Parse(strArray[1], (IFormatProvider) CultureInfo.InvariantCulture);
+        num6 = double.Parse(strArray[2], (IFormatProvider) CultureInfo.InvariantCulture);
       }
     }
     catch (Exception)
