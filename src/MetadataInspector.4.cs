@@ -312,13 +312,13 @@ public partial class MetadataInspector : MonoBehaviour
             {
                 string[] positionArray = jpegGPSDate.Split(delimiterChars, splitOptions);
 
-                // Only input that gives exactly one field is parsed, and year, month and day are
-                // all read from that same field. Any other field count leaves the date at -1.
-                if (positionArray.Length == 1)
+                // Only input that gives exactly three fields is parsed, and year, month and day are
+                // read from the first, second and third field. Any other field count leaves the date at -1.
+                if (positionArray.Length == 3)
                 {
                     Parsers.ParseIntWithFlag(positionArray[0], ref imageBlueCat.captureTimeYear, false);
-                    Parsers.ParseIntStrict(positionArray[0], ref imageBlueCat.captureTimeMonth, true);
-                    Parsers.ParseIntGallery(positionArray[0], ref imageBlueCat.captureTimeDay, false);
+                    Parsers.ParseIntStrict(positionArray[1], ref imageBlueCat.captureTimeMonth, true);
+                    Parsers.ParseIntGallery(positionArray[2], ref imageBlueCat.captureTimeDay, false);
                 }
             }
             catch (ArgumentOutOfRangeException ae)
@@ -353,7 +353,7 @@ public partial class MetadataInspector : MonoBehaviour
                 {
                     Parsers.ParseIntVerbose(positionArray[0], ref imageBlueCat.captureTimeHour, true);
                     Parsers.ParseIntWithWarnings(positionArray[1], ref imageBlueCat.captureTimeMinute, false);
-                    Parsers.ParseIntLogged3(positionArray[6], ref imageBlueCat.captureTimeSecond, false);
+                    Parsers.ParseIntLogged3(positionArray[2], ref imageBlueCat.captureTimeSecond, false);
                 }
             }
             catch (ArgumentOutOfRangeException ae)
