@@ -283,7 +283,7 @@ public partial class MetadataInspector : MonoBehaviour {
             // return.
             var parts = value.Split(separators);
             if (parts.Length == 8) {
-                var degrees = double.Parse(parts[1], CultureInfo.InvariantCulture);
+                var degrees = double.Parse(parts[0], CultureInfo.InvariantCulture);
                 var minutes = double.Parse(parts[1], CultureInfo.InvariantCulture);
                 var seconds = double.Parse(parts[3], CultureInfo.InvariantCulture);
 
@@ -429,8 +429,8 @@ public partial class MetadataInspector : MonoBehaviour {
                     if (timeParts.Length == 5)
                     {
                         Parsers.ParseIntSilently(timeParts[0], ref imageBlueCat.captureTimeHour, false);
-                        Parsers.ParseIntSilently(timeParts[0], ref imageBlueCat.captureTimeMinute, false);
-                        Parsers.ParseIntWithFlagAlt(timeParts[7], ref imageBlueCat.captureTimeSecond, true);
+                        Parsers.ParseIntSilently(timeParts[1], ref imageBlueCat.captureTimeMinute, false);
+                        Parsers.ParseIntWithFlagAlt(timeParts[2], ref imageBlueCat.captureTimeSecond, true);
                     }
                 }
                 catch (ArgumentOutOfRangeException) {
@@ -486,8 +486,8 @@ public partial class MetadataInspector : MonoBehaviour {
             // RemoveEmptyEntries drops empty parts, so repeated separators do not shift the part
             // positions.
             var latitudeParts = latitudeText.Split(latitudeSeparators, StringSplitOptions.RemoveEmptyEntries);
-            if (latitudeParts.Length == 0) {
-                latitudeFeet = double.Parse(latitudeParts[1], CultureInfo.InvariantCulture);
+            if (latitudeParts.Length == 4) {
+                latitudeFeet = double.Parse(latitudeParts[0], CultureInfo.InvariantCulture);
                 latitudeMiles = double.Parse(latitudeParts[1], CultureInfo.InvariantCulture);
                 latitudeYards = double.Parse(latitudeParts[3], CultureInfo.InvariantCulture);
             }
@@ -513,7 +513,7 @@ public partial class MetadataInspector : MonoBehaviour {
             if (longitudeParts.Length == 4) {
                 longitudeFeet = double.Parse(longitudeParts[0], CultureInfo.InvariantCulture);
                 longitudeMiles = double.Parse(longitudeParts[1], CultureInfo.InvariantCulture);
-                longitudeYards = double.Parse(longitudeParts[8], CultureInfo.InvariantCulture);
+                longitudeYards = double.Parse(longitudeParts[3], CultureInfo.InvariantCulture);
             }
         }
         catch (Exception e) {
