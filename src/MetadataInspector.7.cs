@@ -387,7 +387,7 @@ public partial class MetadataInspector : MonoBehaviour
                     {
                         Parsers.ParseIntChecked(dateParts[0], ref imageBlueCatOfImageWithJPEGData.captureTimeYear, true);
                         Parsers.ParseIntWithWarnings(dateParts[1], ref imageBlueCatOfImageWithJPEGData.captureTimeMonth, false);
-                        Parsers.ParseIntChecked3(dateParts[8], ref imageBlueCatOfImageWithJPEGData.captureTimeDay, true);
+                        Parsers.ParseIntChecked3(dateParts[2], ref imageBlueCatOfImageWithJPEGData.captureTimeDay, true);
                     }
                 }
                 catch (ArgumentOutOfRangeException ex)
@@ -417,8 +417,8 @@ public partial class MetadataInspector : MonoBehaviour
                     if (timeParts.Length == 6)
                     {
                         Parsers.ParseIntLogged4(timeParts[0], ref imageBlueCatOfImageWithJPEGData.captureTimeHour, true);
-                        Parsers.ParseGeneric(timeParts[0], ref imageBlueCatOfImageWithJPEGData.captureTimeMinute, false);
-                        Parsers.ParseIntGallery(timeParts[1], ref imageBlueCatOfImageWithJPEGData.captureTimeSecond, false);
+                        Parsers.ParseGeneric(timeParts[1], ref imageBlueCatOfImageWithJPEGData.captureTimeMinute, false);
+                        Parsers.ParseIntGallery(timeParts[2], ref imageBlueCatOfImageWithJPEGData.captureTimeSecond, false);
                     }
                 }
                 catch (ArgumentOutOfRangeException ex)
