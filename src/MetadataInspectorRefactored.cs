@@ -382,9 +382,12 @@ public partial class MetadataInspector : MonoBehaviour
         }
 
         // This runs even after a caught read error and with no tags found, so the fallback to the
-        // date fields already on iBCObject still applies. It is also reached when iBCObject is
+        // date fields already on iBCObject still applies. It is skipped when iBCObject is
         // null.
-        handleJpegDateAndTime(iBCObject);
+        if (iBCObject != null)
+        {
+            handleJpegDateAndTime(iBCObject);
+        }
     }
 
     /// <summary>
