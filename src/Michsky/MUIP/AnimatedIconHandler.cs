@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 namespace Michsky.MUIP
 {
     [RequireComponent(typeof(Animator))]
-    public class AnimatedIconHandler : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
+    public class AnimatedIconHandler : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         // Resources
         public enum PlayType { Click, Hover, None }
@@ -40,5 +40,6 @@ namespace Michsky.MUIP
         public void ClickEvent() { if (isOn == true) { PlayOut(); isOn = false; } else { PlayIn(); isOn = true; } }
         public void OnPointerExit(PointerEventData eventData) { if (playType == PlayType.Hover) { PlayOut(); } }
         public void OnPointerClickOld(PointerEventData eventData) { if (playType == PlayType.Click) { ClickEvent(); } }
+        void IPointerClickHandler.OnPointerClick(PointerEventData eventData) { OnPointerClickOld(eventData); }
     }
 }

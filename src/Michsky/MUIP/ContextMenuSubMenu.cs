@@ -10,7 +10,7 @@ namespace Michsky.MUIP
     /// the pivot of the panel that holds itemParent from the screen-edge bounds reported by
     /// cmManager, and in Hover mode plays the open animation.
     /// </summary>
-    public class ContextMenuSubMenu : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
+    public class ContextMenuSubMenu : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         // Resources
         public ContextMenuManager cmManager;
@@ -1797,6 +1797,11 @@ namespace Michsky.MUIP
                     if (trigger != null) { trigger.SetActive(true); }
                 }
             }
+        }
+
+        void IPointerClickHandler.OnPointerClick(PointerEventData eventData)
+        {
+            OnPointerClickOld(eventData);
         }
 
         public void OnEyeOpen()
