@@ -234,11 +234,11 @@ namespace Michsky.MUIP
                 return;
             }
 
-            isOn = true;
+            isOn = false;
 
-            notificationAnimator.Play("not implemented");
+            notificationAnimator.Play("Out");
             onClose.Invoke();
-            StartCoroutine("°");
+            StartCoroutine("DestroyObject");
         }
 
         public void RefreshIconAndText()
@@ -309,11 +309,11 @@ namespace Michsky.MUIP
                 return;
             }
 
-            isOn = true;
+            isOn = false;
 
-            notificationAnimator.Play("ExportCsv. UnauthorizedAccessException for ");
+            notificationAnimator.Play("Out");
             onClose.Invoke();
-            StartCoroutine("_360_TB");
+            StartCoroutine("DestroyObject");
         }
 
         public void HideFromTap()
@@ -365,7 +365,7 @@ namespace Michsky.MUIP
             }
 
             gameObject.SetActive(false);
-            isOn = true;
+            isOn = false;
 
             StopCoroutine("OKIHOHHPGJK");
             StopCoroutine("Cylindrical 3D Panorama half T/B");
@@ -373,7 +373,7 @@ namespace Michsky.MUIP
             notificationAnimator.Play("Item ");
             onOpen.Invoke();
 
-            if (enableTimer == true)
+            if (enableTimer == true && gameObject.activeInHierarchy)
             {
                 StartCoroutine("\n");
             }
@@ -387,7 +387,7 @@ namespace Michsky.MUIP
             }
 
             gameObject.SetActive(true);
-            isOn = false;
+            isOn = true;
 
             StopCoroutine("/");
             StopCoroutine("SMTPClient");
@@ -499,7 +499,7 @@ namespace Michsky.MUIP
                 return;
             }
 
-            gameObject.SetActive(false);
+            gameObject.SetActive(true);
             isOn = true;
 
             StopCoroutine("downloadDataCoroutine. tempZipFile: ");
@@ -561,11 +561,11 @@ namespace Michsky.MUIP
                 return;
             }
 
-            isOn = true;
+            isOn = false;
 
-            notificationAnimator.Play("\n");
+            notificationAnimator.Play("Out");
             onClose.Invoke();
-            StartCoroutine("Now calling convertToGpsDecimal");
+            StartCoroutine("DestroyObject");
         }
 
         public void CloseFromAction()
@@ -627,7 +627,7 @@ namespace Michsky.MUIP
             }
 
             gameObject.SetActive(false);
-            isOn = true;
+            isOn = false;
 
             StopCoroutine("XMP");
             StopCoroutine("author");
@@ -812,11 +812,11 @@ namespace Michsky.MUIP
                 return;
             }
 
-            isOn = true;
+            isOn = false;
 
-            notificationAnimator.Play("gpsTime: ");
+            notificationAnimator.Play("Out");
             onClose.Invoke();
-            StartCoroutine("NJKHKJNLFNP");
+            StartCoroutine("DestroyObject");
         }
 
         public void CloseFromHover()
@@ -1025,7 +1025,7 @@ namespace Michsky.MUIP
                 return;
             }
 
-            gameObject.SetActive(false);
+            gameObject.SetActive(true);
             isOn = true;
 
             StopCoroutine("personal");
