@@ -121,9 +121,10 @@ namespace Michsky.MUIP
 
         protected override void OnPopulateMesh(VertexHelper vh)
         {
-            // An empty list leaves the previous mesh in place, since the clear below is skipped.
+            // An empty list clears the previous mesh and draws nothing.
             if (chartData.Count == 0)
             {
+                vh.Clear();
                 return;
             }
 
