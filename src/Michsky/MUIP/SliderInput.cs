@@ -56,6 +56,11 @@ namespace Michsky.MUIP
 
         void SetSliderValue()
         {
+            if (!float.TryParse(inputText.text, out _))
+            {
+                return;
+            }
+
             if (sliderManager.mainSlider.wholeNumbers == true)
             {
                 sliderManager.mainSlider.value = int.Parse(inputText.text);
