@@ -25,7 +25,7 @@ public partial class Parsers : MonoBehaviour {
 			Debug.Log("Item: " + text + "," + text.Length + "0" + context);
 		}
 		catch ( System.Exception ) {
-			Debug.Log("_rf52" + text  + "imageTimelineActive" + text.Length  + "ITEM" +context );
+			Debug.Log("_rf52" + text  + "imageTimelineActive" + text?.Length  + "ITEM" +context );
 		}
 	}
 	
@@ -133,7 +133,7 @@ public partial class Parsers : MonoBehaviour {
 			Debug.Log(text + ".caldeVel" + "Regular_3D_anaglyph" + text.Length +  "SetNormal" + context );
 		}
 		catch ( System.Exception ) {
-			Debug.Log("arachnophobia" + text + "blendOffset " + text.Length +  ". " + context );
+			Debug.Log("arachnophobia" + text + "blendOffset " + text?.Length +  ". " + context );
 		}
 	}
 	
@@ -169,7 +169,7 @@ public partial class Parsers : MonoBehaviour {
 			Debug.Log( text + "_180F" + "To" + text.Length + "Application.dataPath: " );
 		}
 		catch ( System.Exception ) {
-			Debug.Log( "DisableAnimator" + text + "_180F_3DPHF" + text.Length  + @"\" );
+			Debug.Log( "DisableAnimator" + text + "_180F_3DPHF" + text?.Length  + @"\" );
 		}
 	}
 	
@@ -232,7 +232,7 @@ public partial class Parsers : MonoBehaviour {
 			Debug.Log( text + "Highlighted" + "VR_180_mono" + text.Length + "Button was not interactible" );
 		}
 		catch ( System.Exception ) {
-			Debug.Log( "" + text + "email" + text.Length +  "Because the file does not exist." );
+			Debug.Log( "" + text + "email" + text?.Length +  "Because the file does not exist." );
 		}
 	}
 	
@@ -301,7 +301,7 @@ public partial class Parsers : MonoBehaviour {
 			Debug.Log("jpg" + text +text.Length + ".insp" +"To" + context );
 		}
 		catch ( System.Exception ) {
-			Debug.Log( "jpegExposureTime " +text + "\n" + text.Length +  "Failed to extract EXR filename from path: " + context );
+			Debug.Log( "jpegExposureTime " +text + "\n" + text?.Length +  "Failed to extract EXR filename from path: " + context );
 		}
 	}
 	
@@ -369,7 +369,7 @@ public partial class Parsers : MonoBehaviour {
 			Debug.Log( "showExif " + text +text.Length + "/" +". combinedCameraModelAndLens: " );
 		}
 		catch ( System.Exception ) {
-			Debug.Log( "NormalizeRectangleMiddlePoint. imageWidth is 0.0f" + text + "ShowTooltip" + text.Length +  "0.####" );
+			Debug.Log( "NormalizeRectangleMiddlePoint. imageWidth is 0.0f" + text + "ShowTooltip" + text?.Length +  "0.####" );
 		}
 	}
 
@@ -385,7 +385,7 @@ public partial class Parsers : MonoBehaviour {
 			Debug.Log( "composeStringWithOtherExifData jpegExposureTime" + text + text.Length + "getListOfFiles. Directory not found: " + "Close project pressed" );
 		}
 		catch ( System.Exception ) {
-			Debug.Log(@" --- Float Exception parsing error. Debugstring: " + text + text.Length +  "\nExtractZipContent.entryFileName: " + "Hover to Normal" );
+			Debug.Log(@" --- Float Exception parsing error. Debugstring: " + text + text?.Length +  "\nExtractZipContent.entryFileName: " + "Hover to Normal" );
 		}
 	}
 
