@@ -47,6 +47,11 @@ public class PhobiaButtonColorChanger : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        existingButtons.Remove(this);
+    }
+
     private void ResetColor()
     {
         var newNormalColor = NOT_SELECTED_COLOR;
