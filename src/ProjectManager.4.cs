@@ -139,7 +139,7 @@ public partial class ProjectManager : MonoBehaviour
                             string audioBackgroundNewFileAndPath = backgroundAudioFolder + "/" + fileNameOnlyAudio;
                             // Several images can share one audio file, so it is copied only once,
                             // and copyCounterAudio counts distinct files.
-                            if (!File.Exists(audioBackgroundNewFileAndPath))
+                            if (File.Exists(blueCat.audioBackgroundFile) && !File.Exists(audioBackgroundNewFileAndPath))
                             {
                                 File.Copy(blueCat.audioBackgroundFile, audioBackgroundNewFileAndPath, true);
                                 copyCounterAudio++;
@@ -158,7 +158,7 @@ public partial class ProjectManager : MonoBehaviour
 
                         string fileNameOnlyAudio = Path.GetFileName(blueCat.audioVoiceOverFile);
                         string audioVoiceOverNewFileAndPath = voiceOverFolder + "/" + fileNameOnlyAudio;
-                        if (!File.Exists(audioVoiceOverNewFileAndPath))
+                        if (File.Exists(blueCat.audioVoiceOverFile) && !File.Exists(audioVoiceOverNewFileAndPath))
                         {
                             File.Copy(blueCat.audioVoiceOverFile, audioVoiceOverNewFileAndPath, true);
                             copyCounterAudio++;
@@ -260,6 +260,7 @@ public partial class ProjectManager : MonoBehaviour
             catch (Exception ex)
             {
                 Debug.Log("Save. Exception for " + path1 + " " + ex.Message);
+                return;
             }
         }
         catch (Exception ex)
@@ -267,8 +268,7 @@ public partial class ProjectManager : MonoBehaviour
             Debug.Log("onSaveFileCompleteSaveProject. Exception for " + projectFileNameAndPath + " " + ex.Message);
         }
 
-        // The path is stored even when the write above failed, because exceptions there are only
-        // logged.
+        // The path is stored only after the write above succeeded.
         PlayerPrefs.SetString("lastProjectFilenameAndPath", projectFileNameAndPath);
         openLastProjectButton.interactable = true;
 
