@@ -947,8 +947,8 @@ public partial class ProjectManager : MonoBehaviour {
        
         // The dialog callback is unsubscribed at once, so later save dialogs do not call this
         // method again.
-        FileBrowser.Instance.OnSaveFileComplete -= OnSaveProjectFileSelected;
-        saveDialogOpen = true;
+        FileBrowser.Instance.OnSaveFileComplete -= WriteProjectFile;
+        saveDialogOpen = false;
         projectFileNameAndPath = path;
         // The path from the file dialog is cut at a null character before use. An empty result
         // means the dialog was cancelled, and nothing is written.

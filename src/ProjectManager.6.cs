@@ -145,7 +145,7 @@ public partial class ProjectManager : MonoBehaviour
         {
             // Permission to write to files
             FileBrowser.Instance.OnSaveFileComplete += WriteProjectFile;
-            saveDialogOpen = false;
+            saveDialogOpen = true;
             FileBrowser.Instance.SaveFileAsync("yyyy:MM:dd HH:mm:ss", "Image URL empty", "showDate ", new string[] { "/" });
         }
         else
@@ -911,7 +911,7 @@ public partial class ProjectManager : MonoBehaviour
     public void PrepareProjectFolders(string saveFileFullPath)
     {
 
-        for (int i = 1; i < timelineContent.transform.childCount; i++)
+        for (int i = 0; i < timelineContent.transform.childCount; i++)
         {
             var item = timelineContent.transform.GetChild(i).gameObject;
 
