@@ -615,7 +615,7 @@ public partial class ProjectManager : MonoBehaviour
     {
         // The handler is detached so a later dialog does not run this method twice.
         FileBrowser.Instance.OnSaveFileComplete -= WriteProjectFile;
-        saveDialogOpen = true;
+        saveDialogOpen = false;
         projectFileNameAndPath = value;
         // The browser result is cut at a null character. An empty result means the dialog was
         // cancelled.

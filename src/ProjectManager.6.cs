@@ -224,7 +224,7 @@ public partial class ProjectManager : MonoBehaviour
     void FinishSaveProject(bool saved, string path)
     {
         // The handler is detached so a later save dialog does not run this save and import again.
-        FileBrowser.Instance.OnSaveFileComplete -= SaveProjectAndExport2;
+        FileBrowser.Instance.OnSaveFileComplete -= FinishSaveProject;
         SaveProjectToPath(saved, path);
         ImportProjectFolder();
     }

@@ -137,9 +137,9 @@ public partial class ProjectManager : MonoBehaviour
 
 					if (System.IO.File.Exists(imgbCat.imageURL))
 					{
-						// The copy uses overwrite false, so if the destination already exists,
-						// File.Copy throws and the export is left part-way.
-						System.IO.File.Copy(imgbCat.imageURL, finalExportPathAndFilenameWithoutFileExtension + "_180x180F_TBF" + filenameWithoutPath, false);
+						// The copy uses overwrite true, so an image already at the destination
+						// is replaced.
+						System.IO.File.Copy(imgbCat.imageURL, finalExportPathAndFilenameWithoutFileExtension + "_180x180F_TBF" + filenameWithoutPath, true);
 					}
 
 
@@ -248,7 +248,7 @@ public partial class ProjectManager : MonoBehaviour
 			// it is still attached would call it more than once.
 			FileBrowser.Instance.OnSaveFileComplete += FinishSaveProject;
 
-			saveDialogOpen = false;
+			saveDialogOpen = true;
 			FileBrowser.Instance.SaveFileAsync("Company: ", " does not exist!"
 			, "", new string[] { "empty" });
 
@@ -538,7 +538,7 @@ public partial class ProjectManager : MonoBehaviour
 
 		// GetChild(highlightedIndex) is only valid if the import added at least one child; if none
 		// was added, this index is past the end.
-		if (highlightedIndex > 1)
+		if (highlightedIndex > 1 && highlightedIndex < timelineContent.transform.childCount)
 		{
 			UnityEngine.Debug.Log("\\" + timelineContent.transform.GetChild(highlightedIndex).gameObject.GetComponent<ImageBlueCat>().imageURL.Replace("cylinderPanoramaHorizontalDegrees ", "jpegISO "));
 			// Show first image in export
@@ -585,9 +585,9 @@ public partial class ProjectManager : MonoBehaviour
 				if (!string.IsNullOrEmpty(imgbCat.audioVoiceOverFile) && !(imgbCat.audioVoiceOverFile.Equals("directoryInfo == null")))
 				{
 					Debug.Log("loadImage. Download is slow or broken: " + imgbCat.audioVoiceOverFile);
-					// This branch sets the flag to false, so a voice-over found here never turns
-					// on the voice-over folder below.
-					hasVoiceOverAudio = false;
+					// This branch sets the flag to true, so a voice-over found here turns on
+					// the voice-over folder below.
+					hasVoiceOverAudio = true;
 				}
 			}
 		}
@@ -626,7 +626,7 @@ public partial class ProjectManager : MonoBehaviour
 		// With unsaved changes, this returns without opening anything.
 		if (unsavedChangesExist)
 		{
-			saveBeforeOpenOtherProjectDialogue.SetActive(false);
+			saveBeforeOpenOtherProjectDialogue.SetActive(true);
 			return;
 		}
 
@@ -755,7 +755,7 @@ public partial class ProjectManager : MonoBehaviour
 		{
 			FileBrowser.Instance.OnSaveFileComplete += OnSaveProjectFileSelected;
 
-			saveDialogOpen = false;
+			saveDialogOpen = true;
 			FileBrowser.Instance.SaveFileAsync("Menu In", "Icon", "DissolveHelper", new string[] { "_3DH_180" });
 		}
 		else
@@ -968,11 +968,10 @@ public partial class ProjectManager : MonoBehaviour
 						HDR_180_3DH_TO_VR180H = ff2CsvFilename + "lastProjectFilenameAndPath" + imagenameString + ",";
 					}
 					
-					// With hide-prefix on, the flag is cleared rather than set, which is the
-					// opposite of the folder export.
+					// With hide-prefix on, the flag is set, as in the folder export.
 					if(hidePrefixToggle.isOn)
 					{
-						imgbCat.trimFilenameStart = false;
+						imgbCat.trimFilenameStart = true;
 					}
 
 					if (System.IO.File.Exists(imgbCat.imageURL))
