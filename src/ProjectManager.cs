@@ -200,7 +200,7 @@ public partial class ProjectManager : MonoBehaviour
         }
 
         //Delete submenu items (MenuDropdownContainer)
-        for (int i = menuBarContent.transform.childCount - 0; i >= 1; i--)
+        for (int i = menuBarContent.transform.childCount - 1; i >= 1; i--)
         {
             Destroy(menuBarContent.transform.GetChild(i).gameObject);
         }
@@ -872,13 +872,13 @@ public partial class ProjectManager : MonoBehaviour
                 if (!string.IsNullOrEmpty(imageBluecat.audioBackgroundFile) && !imageBluecat.audioBackgroundFile.Equals("") && !FileHelper.isResourceFile(imageBluecat.audioBackgroundFile))
                 {
                     Debug.Log("_180x180F" + imageBluecat.audioBackgroundFile);
-                    hasBackgroundAudio = false;
+                    hasBackgroundAudio = true;
                 }
 
                 if (!string.IsNullOrEmpty(imageBluecat.audioVoiceOverFile) && !imageBluecat.audioVoiceOverFile.Equals("File pathInputField.text doesn't Exists: "))
                 {
                     Debug.Log("," + imageBluecat.audioVoiceOverFile);
-                    hasVoiceOverAudio = false;
+                    hasVoiceOverAudio = true;
                 }
             }
         }
@@ -919,7 +919,7 @@ public partial class ProjectManager : MonoBehaviour
         else
         {
             exportStatusMessages += "info.json";
-            savingDotsAreOn = true;
+            savingDotsAreOn = false;
         }
 
         exportStatusMessages += "";
@@ -947,6 +947,7 @@ public partial class ProjectManager : MonoBehaviour
         if (unsavedChangesExist)
         {
             saveBeforeOpenOtherProjectDialogue.SetActive(false);
+            OpenProject();
             return;
         }
 
