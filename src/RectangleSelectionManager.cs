@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
-public class RectangleSelectionManager : MonoBehaviour {
+public class RectangleSelectionManager : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDragHandler {
     public GameObject rectanglePrefab;
     public RawImage mainImage;
     private RectTransform canvasRect;
@@ -38,10 +38,10 @@ public class RectangleSelectionManager : MonoBehaviour {
     }
     public void OnDrag(PointerEventData eventData) {
         if (isDragging) {
-            // The offset goes negative when dragging left or down, and that negative value is
-            // written directly into sizeDelta.
+            // The offset goes negative when dragging left or down, so only its magnitude is
+            // written into sizeDelta.
             Vector2 a = GetMouseLocalPoint() - startPoint;
-            selectionRect.sizeDelta = a;
+            selectionRect.sizeDelta = new Vector2(Mathf.Abs(a.x), Mathf.Abs(a.y));
             // The frame is centered between the press point and the pointer, so with start (10,10)
             // and pointer (50,30) the size is (40,20) and the center lands at (30,20).
             selectionRect.anchoredPosition = startPoint + a / 2f;
