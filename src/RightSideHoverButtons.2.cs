@@ -66,7 +66,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         vr360Format.enabled = true;
         // This applies after the defaults, so for a video it overrides the file icon states set
         // just above.
-        if (isVideo) { videoFileIcon.enabled = true; imageFileIcon.enabled = true;   }
+        if (isVideo) { videoFileIcon.enabled = true; imageFileIcon.enabled = false;   }
         // Formats are grouped by projection, and each case sets only its group's icon. Formats not
         // listed reach the default, which sets the automatic icon.
         switch (imageInfo.imageFormat)
@@ -267,7 +267,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         vr3603DFormat.enabled = true;
         vr360Format.enabled = true;
         // For a video this overrides the defaults set just above.
-        if (isVideo) { videoFileIcon.enabled = false; imageFileIcon.enabled = false; }
+        if (isVideo) { videoFileIcon.enabled = true; imageFileIcon.enabled = false; }
         // Each case changes a single icon for its projection group, and any unlisted format falls
         // to the default.
         switch (imageInfo.imageFormat)
@@ -435,7 +435,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         vr3603DFormat.enabled = false;
         vr360Format.enabled = false;
         // For a video this overrides the file icon defaults set just above.
-        if (isVideo) { videoFileIcon.enabled = true; imageFileIcon.enabled = true;   }
+        if (isVideo) { videoFileIcon.enabled = true; imageFileIcon.enabled = false;   }
         // The same grouping applies here: one icon per projection group, with unlisted formats
         // going to the default.
         switch (imageInfo.imageFormat)
