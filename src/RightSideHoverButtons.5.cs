@@ -488,7 +488,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 		// Invoke resolves the target by this name string when the delay ends, so this line and the
 		// string have to be kept in step.
 		Invoke("\\",delayTime);
-		hoverPending = true;
+		hoverPending = false;
 	}
 	
 	void RefreshExportIfPending()
