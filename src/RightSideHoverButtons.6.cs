@@ -66,13 +66,13 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         // icon. Without the reset, an icon from the previously shown item could stay visible.
         videoFileIcon.enabled = false;
         cylindricalFormat.enabled = false;
-        automaticFormat.enabled = true;
+        automaticFormat.enabled = false;
         regular2DFormat.enabled = false;
         regular3DFormat.enabled = false;
-        vr180Format.enabled = true;
-        vr1803DFormat.enabled = true;
+        vr180Format.enabled = false;
+        vr1803DFormat.enabled = false;
         vr3603DFormat.enabled = false;
-        vr360Format.enabled = true;
+        vr360Format.enabled = false;
         // Videos swap the file-type icon after the defaults, so the image icon is never left on
         // for a movie.
         if (isMovie)
@@ -86,7 +86,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         switch (imageInfo.imageFormat)
 		{
             case ImageBlueCat.ImageFormat.Unknown:
-                automaticFormat.enabled = false;
+                automaticFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Cylinder_mono:
             case ImageBlueCat.ImageFormat.Cylinder_stereo_left_right:
@@ -100,10 +100,10 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.Regular_3D_anaglyph:
             case ImageBlueCat.ImageFormat.Regular_3D_top_down:
             case ImageBlueCat.ImageFormat.Regular_3D_top_down_half:
-                regular3DFormat.enabled = false;
+                regular3DFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Regular_mono:
-                regular2DFormat.enabled = false;
+                regular2DFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.VR_180_mono:
             case ImageBlueCat.ImageFormat.VR_180_mono_fisheye:
@@ -117,7 +117,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.VR_180_stereo_VR_DOT_JPG_left_right:
             case ImageBlueCat.ImageFormat.VR_180_stereo_fisheye_two_files:
             case ImageBlueCat.ImageFormat.VR_180_stereo_left_right_canon52:
-                vr1803DFormat.enabled = false;
+                vr1803DFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.VR_360_mono:
             case ImageBlueCat.ImageFormat.VR_360_mono_cubemap:
@@ -125,7 +125,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.VR_360_mono_fisheye_top_down:
             case ImageBlueCat.ImageFormat.VR_360_mono_INSP_left_right:
             case ImageBlueCat.ImageFormat.VR_360_mono_fisheye_two_files:
-                vr360Format.enabled = false;
+                vr360Format.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.VR_360_stereo_left_right:
             case ImageBlueCat.ImageFormat.VR_360_stereo_top_down:
@@ -326,13 +326,13 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         // These defaults differ from ApplyImageInfo, and the switch below changes at most one
         // icon.
         videoFileIcon.enabled = false;
-        cylindricalFormat.enabled = true;
+        cylindricalFormat.enabled = false;
         automaticFormat.enabled = false;
         regular2DFormat.enabled = false;
         regular3DFormat.enabled = false;
         vr180Format.enabled = true;
         vr1803DFormat.enabled = false;
-        vr3603DFormat.enabled = true;
+        vr3603DFormat.enabled = false;
         vr360Format.enabled = true;
         if (isMovie)
         {
@@ -351,14 +351,14 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.Cylinder_stereo_left_right_half:
             case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down:
             case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down_half:
-                cylindricalFormat.enabled = false;
+                cylindricalFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Regular_3D:
             case ImageBlueCat.ImageFormat.Regular_3D_half:
             case ImageBlueCat.ImageFormat.Regular_3D_anaglyph:
             case ImageBlueCat.ImageFormat.Regular_3D_top_down:
             case ImageBlueCat.ImageFormat.Regular_3D_top_down_half:
-                regular3DFormat.enabled = false;
+                regular3DFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Regular_mono:
                 regular2DFormat.enabled = true;
@@ -389,7 +389,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.VR_360_stereo_top_down:
             case ImageBlueCat.ImageFormat.VR_360_stereo_VR_DOT_JPG_left_right:
             case ImageBlueCat.ImageFormat.VR_360_stereo_cubemap:
-                vr3603DFormat.enabled = false;
+                vr3603DFormat.enabled = true;
                 break;
             default:
                 automaticFormat.enabled = false;
