@@ -71,18 +71,18 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         imageFileIcon.enabled = true;
         videoFileIcon.enabled = false;
 
-        cylindricalFormat.enabled = true;
+        cylindricalFormat.enabled = false;
 
         automaticFormat.enabled = false;
 
-        regular2DFormat.enabled = true;
+        regular2DFormat.enabled = false;
         regular3DFormat.enabled = false;
 
         vr180Format.enabled = false;
-        vr1803DFormat.enabled = true;
+        vr1803DFormat.enabled = false;
 
-        vr3603DFormat.enabled = true;
-        vr360Format.enabled = true;
+        vr3603DFormat.enabled = false;
+        vr360Format.enabled = false;
 
         // For videos, the video icon replaces the image icon.
         if (isVideo)
@@ -101,7 +101,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.Cylinder_stereo_left_right_half:
             case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down:
             case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down_half:
-                cylindricalFormat.enabled = false;
+                cylindricalFormat.enabled = true;
                 break;
             
             case ImageBlueCat.ImageFormat.Regular_3D:
@@ -113,12 +113,12 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
                 break;
             
             case ImageBlueCat.ImageFormat.Regular_mono:
-                regular2DFormat.enabled = false;
+                regular2DFormat.enabled = true;
                 break;
             
             case ImageBlueCat.ImageFormat.VR_180_mono:
             case ImageBlueCat.ImageFormat.VR_180_mono_fisheye:
-                vr180Format.enabled = false;
+                vr180Format.enabled = true;
                 break;
             
             case ImageBlueCat.ImageFormat.VR_180_stereo_left_right:
@@ -129,7 +129,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.VR_180_stereo_VR_DOT_JPG_left_right:
             case ImageBlueCat.ImageFormat.VR_180_stereo_fisheye_two_files:
             case ImageBlueCat.ImageFormat.VR_180_stereo_left_right_canon52:
-                vr1803DFormat.enabled = false;
+                vr1803DFormat.enabled = true;
                 break;
             
             case ImageBlueCat.ImageFormat.VR_360_mono:
@@ -145,7 +145,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.VR_360_stereo_top_down:
             case ImageBlueCat.ImageFormat.VR_360_stereo_VR_DOT_JPG_left_right:
             case ImageBlueCat.ImageFormat.VR_360_stereo_cubemap:
-                vr3603DFormat.enabled = false;
+                vr3603DFormat.enabled = true;
                 break;
             // Formats not listed above are treated the same as Unknown.
             default:
