@@ -25,21 +25,29 @@ public class ScrollableListController : MonoBehaviour {
 		MOVERIGHT = false;
 		MOVELEFT = false;
 	}
+
+	private float ScrollableWidth(){
+		RectTransform view = scrollrect.viewport != null ? scrollrect.viewport : (RectTransform)scrollrect.transform;
+		return content.sizeDelta.x - view.rect.width;
+	}
 	
 	private void Update ()
     {
-		
+		// A strip no wider than its view can't scroll, so nothing moves.
+		if ((MOVELEFT || MOVERIGHT) && ImageSelector.draggingThumbnails && ScrollableWidth() <= 0f) {
+			return;
+		}
 		if (MOVELEFT && slider.value > 0f && (ImageSelector.draggingThumbnails)) {
-			// Dividing by the content width keeps the strip's speed in pixels steady whatever its
+			// Dividing by the scrollable width (content minus viewport) keeps the strip's speed in pixels steady whatever its
 			// length, matching the pixel offset given to the dragged thumbnails below, so they
 			// stay level with the scrolling strip.
-			slider.value -= incrementValue*Time.deltaTime/content.sizeDelta.x;
+			slider.value -= incrementValue*Time.deltaTime/ScrollableWidth();
 			foreach(ImageBlueCat t in ImageSelector.currentlySelected){
 				t.gameObject.GetComponent<RectTransform>().anchoredPosition -= new Vector2(incrementValue*Time.deltaTime*1f, 0f);
 			}
 
 		} else if (MOVERIGHT && slider.value < 1f && (ImageSelector.draggingThumbnails)) {
-			slider.value += incrementValue*Time.deltaTime/content.sizeDelta.x;
+			slider.value += incrementValue*Time.deltaTime/ScrollableWidth();
 			foreach (ImageBlueCat t in ImageSelector.currentlySelected) {
 				t.gameObject.GetComponent<RectTransform> ().anchoredPosition += new Vector2 (incrementValue * Time.deltaTime * 1f, 0f);
 			}

@@ -8,6 +8,8 @@ namespace UnityEngine.UI
     {
         public RectTransform content { get; set; }
 
+        public RectTransform viewport { get; set; }
+
         public Scrollbar horizontalScrollbar { get; set; }
     }
 }
