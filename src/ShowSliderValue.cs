@@ -28,6 +28,14 @@ public class ShowSliderValue : MonoBehaviour
 	private void UpdateValueText(float value)
 	{
 		// The invariant culture always prints a dot decimal, such as 0.5.
-		tmpText.text = slider.value.ToString("0.0", CultureInfo.InvariantCulture);
+		string shown = slider.value.ToString("0.0", CultureInfo.InvariantCulture);
+		if (tmpText != null)
+		{
+			tmpText.text = shown;
+		}
+		else if (legacyText != null)
+		{
+			legacyText.text = shown;
+		}
 	}
 }
