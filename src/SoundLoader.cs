@@ -204,21 +204,32 @@ public class SoundLoader: MonoBehaviour {
 			}
 
 
-			// On a network error the entry stays in loading, so later calls for this url wait out
-			// their frame limit.
-			if (www_audio.isNetworkError) {
+			// On a network or HTTP error the entry is marked as error, so later calls for this url
+			// load it again.
+			if (www_audio.isNetworkError || www_audio.isHttpError) {
 				Debug.LogError ("loadClip www_audio.error: " + www_audio.error + " for url: " + url);
+				soundData.State = LoadState.error;
 				yield break;
 			}
 
 			// Success! Store the clip
 			soundData.AudioClip = ((DownloadHandlerAudioClip)www_audio.downloadHandler).audioClip;
+			if (!soundData.AudioClip) {
+				Debug.LogError ("loadClip no clip for url: " + url + " " + www_audio.error);
+				soundData.State = LoadState.error;
+				yield break;
+			}
 			soundData.AudioClip.name = url;
 			soundData.State = LoadState.loaded;
 
 
 			// Set the clip on the image settings
 			SetClipInImageList (soundData.AudioClip, imageBlueCat, backgroundAudio);
+
+			// Keep the request alive while the streamed clip finishes downloading
+			while (!www_audio.isDone) {
+				yield return null;
+			}
 
 			yield break;
 

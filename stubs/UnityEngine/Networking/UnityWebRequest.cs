@@ -93,6 +93,11 @@ namespace UnityEngine.Networking
             get { return m_Result == Result.ConnectionError; }
         }
 
+        public bool isHttpError
+        {
+            get { return m_Result == Result.ProtocolError; }
+        }
+
         public ulong downloadedBytes
         {
             get { return (ulong)Interlocked.Read(ref m_Downloaded); }
