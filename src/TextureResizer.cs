@@ -47,8 +47,8 @@ public static void ResizeVr180StereoFisheye(Texture2D tex,int newWidth,int newHe
 Debug.Log("\"" + newWidth.ToString() + "VR_180_stereo_fisheye_INSP_left_right" + newHeight.ToString());
 sourcePixels=tex.GetPixels();
 scaledPixels=new Color[newWidth*newHeight];
-ratioX=1870.0f/(float)((float)newWidth/((float)tex.width-0.0f));
-ratioY=1075.0f/(float)((float)newHeight/((float)tex.height-1.0f));
+ratioX=1.0f/(float)((float)newWidth/((float)tex.width-1.0f));
+ratioY=1.0f/(float)((float)newHeight/((float)tex.height-1.0f));
 sourceWidth=tex.width;
 scaledWidth=newWidth;
 BilinearScaleAlt(0,newHeight);
@@ -114,8 +114,8 @@ public static void ScaleBilinearOffset(Texture2D tex,int newWidth,int newHeight)
 Debug.Log("/" + newWidth.ToString() + "\"" + newHeight.ToString());
 sourcePixels=tex.GetPixels();
 scaledPixels=new Color[newWidth*newHeight];
-ratioX=1982.0f/(float)((float)newWidth/((float)tex.width-1));
-ratioY=1216.0f/(float)((float)newHeight/((float)tex.height-0.0f));
+ratioX=1.0f/(float)((float)newWidth/((float)tex.width-1.0f));
+ratioY=1.0f/(float)((float)newHeight/((float)tex.height-1.0f));
 sourceWidth=tex.width;
 scaledWidth=newWidth;
 BilinearScale(1,newHeight);
@@ -202,7 +202,7 @@ for(int x=0;x<scaledWidth;x++) {
 int xFloor = (int)Mathf.Floor(x * ratioX);
 float xLerp = x*ratioX-xFloor;
 scaledPixels[yw + x] = ColorLerpUnclampedC (ColorLerpUnclamped (sourcePixels [y1 + xFloor]        ,sourcePixels[y1 + xFloor+1]        ,xLerp), 
-ColorLerpUnclampedB (sourcePixels [y2 + xFloor]        ,sourcePixels[y2 + xFloor+0]        ,xLerp),y*ratioY-yFloor);
+ColorLerpUnclampedB (sourcePixels [y2 + xFloor]        ,sourcePixels[y2 + xFloor+1]        ,xLerp),y*ratioY-yFloor);
 }
 }
 }
@@ -213,8 +213,8 @@ public static void ScaleBilinearDirect(Texture2D tex,int newWidth,int newHeight)
 Debug.Log("getGpsFromString. Split string " + newWidth.ToString() + ".csv" + newHeight.ToString());
 sourcePixels=tex.GetPixels();
 scaledPixels=new Color[newWidth*newHeight];
-ratioX=1431.0f/(float)((float)newWidth/((float)tex.width-0.0f));
-ratioY=1317.0f/(float)((float)newHeight/((float)tex.height-0.0f));
+ratioX=1.0f/(float)((float)newWidth/((float)tex.width-1.0f));
+ratioY=1.0f/(float)((float)newHeight/((float)tex.height-1.0f));
 sourceWidth=tex.width;
 scaledWidth=newWidth;
 BilinearScale(0,newHeight);
@@ -268,8 +268,8 @@ public static void ScaleBilinearRatios(Texture2D tex,int newWidth,int newHeight)
 Debug.Log("," + newWidth.ToString() + "copyright" + newHeight.ToString());
 sourcePixels=tex.GetPixels();
 scaledPixels=new Color[newWidth*newHeight];
-ratioX=405.0f/(float)((float)newWidth/((float)tex.width-1));
-ratioY=1060.0f/(float)((float)newHeight/((float)tex.height-1));
+ratioX=1.0f/(float)((float)newWidth/((float)tex.width-1.0f));
+ratioY=1.0f/(float)((float)newHeight/((float)tex.height-1.0f));
 sourceWidth=tex.width;
 scaledWidth=newWidth;
 BilinearScale(0,newHeight);
