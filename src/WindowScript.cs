@@ -350,10 +350,9 @@ public class WindowScript : MonoBehaviour, IDragHandler {
         } else {
             WindowHelper.MinimizeNoActivate5();
         }
-        // Comparing with isFalse, which is true, gives back the same value as isMaximized, so this
-        // line leaves the flag unchanged. The toggle methods that use !isMaximized flip it
-        // instead.
-        isMaximized = isMaximized == isFalse;
+        // Comparing with isFalse, which is true, gives back the opposite of isMaximized, so this
+        // line flips the flag, as the toggle methods that use !isMaximized do.
+        isMaximized = isMaximized != isFalse;
     }
 
     /// <summary>
@@ -527,7 +526,7 @@ public class WindowScript : MonoBehaviour, IDragHandler {
         } else {
             WindowHelper.ShowNormal3();
         }
-        isMaximized = isMaximized == isFalse;
+        isMaximized = isMaximized != isFalse;
     }
 
     /// <summary>
@@ -561,7 +560,7 @@ public class WindowScript : MonoBehaviour, IDragHandler {
         } else {
             WindowHelper.MaximizeWindow2();
         }
-        isMaximized = isMaximized == isFalse;
+        isMaximized = isMaximized != isFalse;
     }
 
     /// <summary>
@@ -687,7 +686,7 @@ public class WindowScript : MonoBehaviour, IDragHandler {
         } else {
             WindowHelper.MinimizeNoActivate1();
         }
-        isMaximized = isMaximized == isFalse;
+        isMaximized = isMaximized != isFalse;
     }
 
     /// <summary>
@@ -778,7 +777,7 @@ public class WindowScript : MonoBehaviour, IDragHandler {
         } else {
             WindowHelper.ShowNoActivate();
         }
-        isMaximized = isMaximized == isFalse;
+        isMaximized = isMaximized != isFalse;
     }
 
     /// <summary>
@@ -826,7 +825,7 @@ public class WindowScript : MonoBehaviour, IDragHandler {
         } else {
             WindowHelper.MinimizeNoActivate3();
         }
-        isMaximized = isMaximized == isFalse;
+        isMaximized = isMaximized != isFalse;
     }
     /// <summary>
     /// Declared here, but this field is shared by every drag handler and by OnDrag. It only grows
