@@ -61,6 +61,7 @@ public class WindowsManager : MonoBehaviour
     }
     public void ToggleWindowMode()
     {
+        ApplyScreenSettings();
         if (Screen.fullScreen)
         {
             Screen.fullScreen = false;
@@ -77,7 +78,6 @@ public class WindowsManager : MonoBehaviour
             // windowed size.
             Screen.SetResolution(Screen.currentResolution.width, Screen.currentResolution.height, true);
         }
-        ApplyScreenSettings();
     }
     void Update()
     {
@@ -117,8 +117,11 @@ public class WindowsManager : MonoBehaviour
         // 1280x720 is remembered as 1280x720.
         if (width != previousWidth || height != previousHeight || previousFullScreen != Screen.fullScreen)
         {
-            previousWidth = width;
-            previousHeight = height;
+            if (!Screen.fullScreen)
+            {
+                previousWidth = width;
+                previousHeight = height;
+            }
             previousFullScreen = Screen.fullScreen;
         }
     }
