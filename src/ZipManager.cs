@@ -153,7 +153,7 @@ public class ZipManager : MonoBehaviour
 			// with "/".
 			string filename = filenameRelativeToBaseFolder.Replace("\\", "/");
 			// Skipping zipped file
-			if (filename == zipFilePath)
+			if (filename == zipFilePath.Replace("\\", "/"))
 			{
 				continue;
 			}
