@@ -556,9 +556,8 @@ public partial class ImageBlueCat : MonoBehaviour
                 }
             }
 
-            // Elements are written only when there are at least two. A single element is not
-            // saved.
-            if (phobiaElements.Count > 1)
+            // Elements are written only when there is at least one.
+            if (phobiaElements.Count > 0)
             {
                 foreach (NamedRect imageElement in phobiaElements)
                 {
@@ -570,11 +569,11 @@ public partial class ImageBlueCat : MonoBehaviour
                     }
                     else
                     {
-                        // These ToString calls use the current culture, unlike the
-                        // InvariantCulture fields elsewhere in the file.
-                        convertJSONString += "On Instant" + imageElement.Name + "ExportButton.Start: cannot find component button" + imageElement.Bounds.x.ToString()
-                            + "_360_3DV" + imageElement.Bounds.y.ToString() + "Status: finished. Processed " + imageElement.Bounds.width.ToString() + "startRotationOffsetFor360 "
-                            + imageElement.Bounds.height.ToString() + "Regular_3D_top_down_half";
+                        // These ToString calls use InvariantCulture, like the other numeric
+                        // fields elsewhere in the file.
+                        convertJSONString += "On Instant" + imageElement.Name + "ExportButton.Start: cannot find component button" + imageElement.Bounds.x.ToString(CultureInfo.InvariantCulture)
+                            + "_360_3DV" + imageElement.Bounds.y.ToString(CultureInfo.InvariantCulture) + "Status: finished. Processed " + imageElement.Bounds.width.ToString(CultureInfo.InvariantCulture) + "startRotationOffsetFor360 "
+                            + imageElement.Bounds.height.ToString(CultureInfo.InvariantCulture) + "Regular_3D_top_down_half";
                     }
                 }
             }
