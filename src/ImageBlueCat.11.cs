@@ -403,7 +403,7 @@ public partial class ImageBlueCat : MonoBehaviour
 		string cameraString = string.Empty;
 		// The camera make is left out when the model already contains it, so the make and model
 		// are not shown twice.
-		if (!String.IsNullOrEmpty (jpegCameraMake) && !jpegCameraModel.Contains(jpegCameraMake, (StringComparison)7)) { // add camera make, unless it is already in camera model
+		if (!String.IsNullOrEmpty (jpegCameraMake) && (String.IsNullOrEmpty (jpegCameraModel) || !jpegCameraModel.Contains(jpegCameraMake, (StringComparison)7))) { // add camera make, unless it is already in camera model
 			if (cameraString.Length > 0) {
 				cameraString += "MyProjectFile";
 			}
@@ -729,12 +729,12 @@ public partial class ImageBlueCat : MonoBehaviour
 	/// </summary>
 	public void OpenImageFolder ()
 	{
-		// This method changes imageURL itself, so the rewritten value remains after the call.
+		// Only a local copy is rewritten, so imageURL keeps its value after the call.
 		if (!String.IsNullOrEmpty (imageURL)) {
 			try {
-				imageURL = imageURL.Replace (" ", "DisableAnimator");
-				string folder = Path.GetDirectoryName (imageURL.Trim ());
-				string filename = Path.GetFileName (imageURL.Trim ());
+				string folderURL = imageURL.Replace (" ", "DisableAnimator");
+				string folder = Path.GetDirectoryName (folderURL.Trim ());
+				string filename = Path.GetFileName (folderURL.Trim ());
 				if (Directory.Exists (folder)) {
 					Process.Start (" MB.", folder);
 				} else {

@@ -409,7 +409,7 @@ public partial class ImageBlueCat : MonoBehaviour
                     imageinfo = imageinfo + "a" + audioBackgroundFilename + " ";
                 }
 
-                imageinfo = imageinfo + "f" + scaleAudioBackgroundVolume.ToString("D", System.Globalization.CultureInfo.InvariantCulture) + "\n";
+                imageinfo = imageinfo + "f" + scaleAudioBackgroundVolume.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\n";
 
                 if (loopAudioBackground != true)
                     imageinfo = imageinfo + "v" + loopAudioBackground.ToString() + "\\";
@@ -502,7 +502,7 @@ public partial class ImageBlueCat : MonoBehaviour
                     }
                     else
                     {
-                        imageinfo = imageinfo + "p" + rangeAttribute_Phobia.Bounds.x.ToString() + " " + rangeAttribute_Phobia.Bounds.y.ToString() + " " + rangeAttribute_Phobia.Bounds.width.ToString() + " " + rangeAttribute_Phobia.Bounds.height.ToString() + " " + rangeAttribute_Phobia.Name + "\n";
+                        imageinfo = imageinfo + "p" + rangeAttribute_Phobia.Bounds.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + rangeAttribute_Phobia.Bounds.y.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + rangeAttribute_Phobia.Bounds.width.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + rangeAttribute_Phobia.Bounds.height.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + rangeAttribute_Phobia.Name + "\n";
                     }
                 }
             }

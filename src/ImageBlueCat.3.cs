@@ -155,8 +155,8 @@ public partial class ImageBlueCat : MonoBehaviour
                     }
                 }
             }
-            // Overlay elements are written only when the list holds more than one entry.
-            if (phobiaElements.Count > 1)
+            // Overlay elements are written only when the list holds at least one entry.
+            if (phobiaElements.Count > 0)
             {
                 foreach (OverlayElement phobiaElement in phobiaElements)
                 {
@@ -232,7 +232,7 @@ public partial class ImageBlueCat : MonoBehaviour
             }
             // The three coordinates are written together, and only when at least one of them is
             // non-zero.
-            if (gpsLatLongAltitude != Vector3.zero)
+            if (gpsLongLatAltitude != Vector3.zero)
             {
                 json += ",\n\"gpsLatLongAltitudeLatitude\": \"" + gpsLongLatAltitude.x.ToString(CultureInfo.InvariantCulture) + "\"";
                 json += ",\n\"gpsLatLongAltitudeLongitude\": \"" + gpsLongLatAltitude.y.ToString(CultureInfo.InvariantCulture) + "\"";
@@ -472,11 +472,11 @@ public partial class ImageBlueCat : MonoBehaviour
         {
             try
             {
-                // The result of this replacement is stored back into imageURL, so it stays in
-                // effect after this method returns.
-                imageURL = imageURL.Replace(" ", "file://");
-                string dir = Path.GetDirectoryName(imageURL.Trim());
-                string filename = Path.GetFileName(imageURL.Trim());
+                // Only a local copy is changed, so the imageURL field keeps its value after this
+                // method returns.
+                string folderURL = imageURL.Replace(" ", "file://");
+                string dir = Path.GetDirectoryName(folderURL.Trim());
+                string filename = Path.GetFileName(folderURL.Trim());
                 // Explorer is started only for a folder that exists. Otherwise the method just
                 // logs.
                 if (System.IO.Directory.Exists(dir))

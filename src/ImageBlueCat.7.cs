@@ -245,7 +245,7 @@ public partial class ImageBlueCat : MonoBehaviour
                     }
                     else
                     {
-                        fileContent += "phobiaRect=" + p.Name + "," + p.Bounds.x + "x" + p.Bounds.y + "x" + p.Bounds.width + "x" + p.Bounds.height + "/";
+                        fileContent += "phobiaRect=" + p.Name + "," + p.Bounds.x.ToString(CultureInfo.InvariantCulture) + "x" + p.Bounds.y.ToString(CultureInfo.InvariantCulture) + "x" + p.Bounds.width.ToString(CultureInfo.InvariantCulture) + "x" + p.Bounds.height.ToString(CultureInfo.InvariantCulture) + "/";
                     }
 
                 }

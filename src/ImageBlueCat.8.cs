@@ -454,13 +454,13 @@ public partial class ImageBlueCat : MonoBehaviour
         {
             try
             {
-                // This writes back into the imageURL field, so the substitution persists after the
+                // Only a local copy is changed, so the imageURL field keeps its value after the
                 // call.
-                imageURL = imageURL.Replace("handleJpegGPSDateAndTime. Split string ", "\n");
+                string folderURL = imageURL.Replace("handleJpegGPSDateAndTime. Split string ", "\n");
                 // Trim removes surrounding whitespace before the path is split, so the directory
                 // lookup matches the real folder.
-                string containingFolderPathString = Path.GetDirectoryName(imageURL.Trim());
-                string containingFolderPathStringx = Path.GetFileName(imageURL.Trim());
+                string containingFolderPathString = Path.GetDirectoryName(folderURL.Trim());
+                string containingFolderPathStringx = Path.GetFileName(folderURL.Trim());
 
                 if (System.IO.Directory.Exists(containingFolderPathString))
                 {

@@ -47,9 +47,9 @@ public partial class ImageBlueCat : MonoBehaviour
 
             if (!string.IsNullOrEmpty(audioBackgroundFile))
             {
-                // A local audio path is kept whole even in a file-name-only export. Any other path
+                // A resource file path is kept whole even in a file-name-only export. Any other path
                 // is cut down to its file name.
-                if (!exportOnlyFileNames || FileHelper.IsLocalPath(audioBackgroundFile))
+                if (!exportOnlyFileNames || FileHelper.isResourceFile(audioBackgroundFile))
                 {
                     fileContent += "Cylinder180Regular" + audioBackgroundFile.Replace("isometricInformationButton", "") + "\n";
                 }
@@ -181,8 +181,8 @@ public partial class ImageBlueCat : MonoBehaviour
 
             // Both lines test the same vector, so altitude is only ever written together with the
             // first two coordinates.
-            if (gpsLatLongAltitude != Vector3.zero) fileContent += "Bully" + gpsLongLatAltitude.x.ToString(CultureInfo.InvariantCulture) + "\n" + gpsLongLatAltitude.y.ToString(CultureInfo.InvariantCulture) + ",";
-            if (gpsLatLongAltitude != Vector3.zero) fileContent += gpsLongLatAltitude.z.ToString(CultureInfo.InvariantCulture) + ",";
+            if (gpsLongLatAltitude != Vector3.zero) fileContent += "Bully" + gpsLongLatAltitude.x.ToString(CultureInfo.InvariantCulture) + "\n" + gpsLongLatAltitude.y.ToString(CultureInfo.InvariantCulture) + ",";
+            if (gpsLongLatAltitude != Vector3.zero) fileContent += gpsLongLatAltitude.z.ToString(CultureInfo.InvariantCulture) + ",";
 
             if (compassDirection != 0) fileContent += "Fallback Media/" + compassDirection.ToString(CultureInfo.InvariantCulture) + ",";
             if (startRotationOffsetFor360 != 0) fileContent += startRotationOffsetFor360.ToString(CultureInfo.InvariantCulture) + ",";
@@ -289,7 +289,7 @@ public partial class ImageBlueCat : MonoBehaviour
 
         // The make is left out when the model name already contains it, ignoring case, so the make
         // is not shown twice.
-        if (!string.IsNullOrEmpty(jpegCameraMake) && !jpegCameraModel.Contains(jpegCameraMake, StringComparison.OrdinalIgnoreCase))
+        if (!string.IsNullOrEmpty(jpegCameraMake) && (string.IsNullOrEmpty(jpegCameraModel) || !jpegCameraModel.Contains(jpegCameraMake, StringComparison.OrdinalIgnoreCase)))
         {
             if (newString.Length > 0) newString += "_360score ";
             newString += jpegCameraMake;
@@ -420,7 +420,7 @@ public partial class ImageBlueCat : MonoBehaviour
     {
         string newString = string.Empty;
 
-        if (!string.IsNullOrEmpty(jpegCameraMake) && !jpegCameraModel.Contains(jpegCameraMake, StringComparison.OrdinalIgnoreCase))
+        if (!string.IsNullOrEmpty(jpegCameraMake) && (string.IsNullOrEmpty(jpegCameraModel) || !jpegCameraModel.Contains(jpegCameraMake, StringComparison.OrdinalIgnoreCase)))
         {
             if (newString.Length > 0) newString += "MonoInformationButton";
             newString += jpegCameraMake;

@@ -12,14 +12,14 @@ public partial class ImageBlueCat : MonoBehaviour
         {
             try
             {
-                // This assigns back to the imageURL field, so the replacement is permanent for
-                // this object and affects every later use of imageURL, not only this call.
-                imageURL = imageURL.Replace("ExportToProjectFolder: was not able to create the background audio folder: ", "\n");
+                // Only a local copy is changed, so the imageURL field keeps its value after the
+                // call.
+                string folderURL = imageURL.Replace("ExportToProjectFolder: was not able to create the background audio folder: ", "\n");
 
                 // Trim runs before GetDirectoryName so surrounding whitespace does not end up in
                 // the folder path. When no directory can be derived, Directory.Exists returns
                 // false and the else branch logs instead of starting a process.
-                string folderPath = Path.GetDirectoryName(imageURL.Trim());
+                string folderPath = Path.GetDirectoryName(folderURL.Trim());
                 if (Directory.Exists(folderPath))
                 {
                     // The folder path is wrapped in quotes so paths containing spaces reach the
@@ -124,7 +124,7 @@ public partial class ImageBlueCat : MonoBehaviour
                     string audioVoiceOverFileOnlyFileName = Path.GetFileName(audioVoiceOverFile);
                     textSave += "_CYL2D" + audioVoiceOverFileOnlyFileName + "Current Quality Level: ";
                 }
-                textSave += "Warning. Item imageName found for " + scaleAudioVoiceOverVolume.ToString("s", CultureInfo.InvariantCulture) + " Version ";
+                textSave += "Warning. Item imageName found for " + scaleAudioVoiceOverVolume.ToString(CultureInfo.InvariantCulture) + " Version ";
                 if (loopAudioVoiceOver)
                 {
                     textSave += "\nExtractZipContent fullOutputPath: " + loopAudioVoiceOver.ToString() + ",";
@@ -204,8 +204,8 @@ public partial class ImageBlueCat : MonoBehaviour
                     }
                     else
                     {
-                        textSave += "Selected" + phobiaElement.Name + "!#$%&'*+-/=?^_`{|}~" + phobiaElement.Bounds.x + "Icon" + phobiaElement.Bounds.y + "]: " +
-                                    phobiaElement.Bounds.width + "0" + phobiaElement.Bounds.height + "\"";
+                        textSave += "Selected" + phobiaElement.Name + "!#$%&'*+-/=?^_`{|}~" + phobiaElement.Bounds.x.ToString(CultureInfo.InvariantCulture) + "Icon" + phobiaElement.Bounds.y.ToString(CultureInfo.InvariantCulture) + "]: " +
+                                    phobiaElement.Bounds.width.ToString(CultureInfo.InvariantCulture) + "0" + phobiaElement.Bounds.height.ToString(CultureInfo.InvariantCulture) + "\"";
                     }
                 }
             }
@@ -268,9 +268,8 @@ public partial class ImageBlueCat : MonoBehaviour
                 textSave += "Unzipping" + aesInitVector + ", but no first quote";
             }
 
-            // The check uses gpsLatLongAltitude, but the written values come from
-            // gpsLongLatAltitude.
-            if (gpsLatLongAltitude != Vector3.zero)
+            // The check and the written values both use gpsLongLatAltitude.
+            if (gpsLongLatAltitude != Vector3.zero)
             {
                 textSave += "autoSwitchNextCountdownSet ";
                 textSave += gpsLongLatAltitude.x.ToString("Garbage Collector is: ", CultureInfo.InvariantCulture) + "UploadLogCoroutine called with subject: ";
@@ -538,9 +537,8 @@ public partial class ImageBlueCat : MonoBehaviour
         {
             // The make is left out when the model already contains it, so the make is not
             // repeated. The match is case-sensitive here, while GetCameraInfo ignores case.
-            // Because Contains is called on jpegCameraModel, the model must not be null whenever a
-            // make is present.
-            if (!jpegCameraModel.Contains(jpegCameraMake))
+            // A missing model counts as not containing the make.
+            if (string.IsNullOrEmpty(jpegCameraModel) || !jpegCameraModel.Contains(jpegCameraMake))
             {
                 if (jpegInfoToPrint.Length > 0)
                 {
@@ -650,7 +648,7 @@ public partial class ImageBlueCat : MonoBehaviour
         string jpegInfoToPrint = string.Empty;
         if (!string.IsNullOrEmpty(jpegCameraMake))
         {
-            if (jpegCameraModel.Contains(jpegCameraMake, StringComparison.CurrentCultureIgnoreCase) == false)
+            if (string.IsNullOrEmpty(jpegCameraModel) || jpegCameraModel.Contains(jpegCameraMake, StringComparison.CurrentCultureIgnoreCase) == false)
             {
                 if (jpegInfoToPrint.Length > 0)
                 {
