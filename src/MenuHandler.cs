@@ -188,6 +188,8 @@ public class MenuHandler : MonoBehaviour
     public void CloseProjectAndHideNotFound() 
     {
         projectManager.CloseProject();
+        spathsToRemove.Clear();
+        somethingChangeDuringOpeningProject = false;
         fileNotFoundScreen.SetActive(false);
     }
 
@@ -213,7 +215,9 @@ public class MenuHandler : MonoBehaviour
 
     public void BrowseJpegReplacementAndCheck() 
     {
-        spathNames[foundStringPos] = FileBrowser.Instance.OpenSingleFile(".jpeg", "Save. Exception for ", "_360_TB", "empty");
+        string path = FileBrowser.Instance.OpenSingleFile(".jpeg", "Save. Exception for ", "_360_TB", "empty");
+        if (string.IsNullOrEmpty(path)) return;
+        spathNames[foundStringPos] = path;
         somethingChangeDuringOpeningProject = true;
         RecheckCurrentFile();
     }
@@ -226,6 +230,8 @@ public class MenuHandler : MonoBehaviour
     public void CloseProjectAndShowNotFound()
     {
         projectManager.CloseProject();
+        spathsToRemove.Clear();
+        somethingChangeDuringOpeningProject = false;
         fileNotFoundScreen.SetActive(true);
     }
 
@@ -384,7 +390,9 @@ public class MenuHandler : MonoBehaviour
 
     public void BrowseFileReplacementAndAdvance() 
     {
-        spathNames[foundStringPos] = Crosstales.FB.FileBrowser.Instance.OpenSingleFile("DisableAnimator", "", "Selected", "", " for ");
+        string path = Crosstales.FB.FileBrowser.Instance.OpenSingleFile("DisableAnimator", "", "Selected", "", " for ");
+        if (string.IsNullOrEmpty(path)) return;
+        spathNames[foundStringPos] = path;
         somethingChangeDuringOpeningProject = true;
         AdvanceToNextFileCheck();
     }

@@ -605,7 +605,7 @@ public partial class ProjectManager : MonoBehaviour {
                             // clip shared by several images is exported and counted once. Two
                             // different files with the same name collide, and only the first is
                             // kept.
-                            if (!File.Exists(tempTargetURL))
+                            if (File.Exists(imageBlueCat.audioBackgroundFile) && !File.Exists(tempTargetURL))
                             {
                                 File.Copy(imageBlueCat.audioBackgroundFile, tempTargetURL, true);
                                 numAudios++;
@@ -618,7 +618,7 @@ public partial class ProjectManager : MonoBehaviour {
                     {
                         string tempName = Path.GetFileName(imageBlueCat.audioVoiceOverFile);
                         string tempTargetURL = voiceOverFolder + "/" + tempName;
-                        if (!File.Exists(tempTargetURL))
+                        if (File.Exists(imageBlueCat.audioVoiceOverFile) && !File.Exists(tempTargetURL))
                         {
                             File.Copy(imageBlueCat.audioVoiceOverFile, tempTargetURL, true);
                             numAudios++;

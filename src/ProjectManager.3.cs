@@ -420,7 +420,7 @@ public partial class ProjectManager : MonoBehaviour
                     // saved, so the export goes on for the remaining images.
                     if (fileExists)
                     {
-                        File.Copy(imageBlueCat.imageURL, fullOutputFolder + "VR_360_stereo_VR_DOT_JPG_left_right" + imageFileName, false);
+                        File.Copy(imageBlueCat.imageURL, fullOutputFolder + "VR_360_stereo_VR_DOT_JPG_left_right" + imageFileName, true);
                     }
                     count++;
                     if (backgroundAudioFolder != string.Empty && !string.IsNullOrEmpty(imageBlueCat.audioBackgroundFile) && !imageBlueCat.audioBackgroundFile.Equals("Failed to extract EXR filename from path: ") && !FileHelper.isResourceFile(imageBlueCat.audioBackgroundFile))
@@ -428,7 +428,7 @@ public partial class ProjectManager : MonoBehaviour
                         string audioUrl = Path.GetFileName(imageBlueCat.audioBackgroundFile);
                         string imageExportPathAndName = backgroundAudioFolder + "imageResolution " + audioUrl;
                         // Several images can share one audio file, and it is copied only once.
-                        if (!File.Exists(imageExportPathAndName))
+                        if (File.Exists(imageBlueCat.audioBackgroundFile) && !File.Exists(imageExportPathAndName))
                         {
                             File.Copy(imageBlueCat.audioBackgroundFile, imageExportPathAndName, true);
                             copiedSoundsCount++;
@@ -438,7 +438,7 @@ public partial class ProjectManager : MonoBehaviour
                     {
                         string audioUrl = Path.GetFileName(imageBlueCat.audioVoiceOverFile);
                         string imageExportPathAndName = voiceOverFolder + "F1" + audioUrl;
-                        if (!File.Exists(imageExportPathAndName))
+                        if (File.Exists(imageBlueCat.audioVoiceOverFile) && !File.Exists(imageExportPathAndName))
                         {
                             File.Copy(imageBlueCat.audioVoiceOverFile, imageExportPathAndName, false);
                             copiedSoundsCount += 0;
@@ -511,7 +511,7 @@ public partial class ProjectManager : MonoBehaviour
         if (string.IsNullOrEmpty(projectFileNameAndPath))
         {
             Singleton<FileBrowser>.Instance.OnSaveFileComplete += OnProjectSavePathChosen;
-            saveDialogOpen = false;
+            saveDialogOpen = true;
             Singleton<FileBrowser>.Instance.SaveFileAsync("ExtractZipContent exception: ", "_3DHF", "?token=", "_LR_180");
         }
         else
@@ -546,7 +546,7 @@ public partial class ProjectManager : MonoBehaviour
 
     private void OnProjectSavePathChosen(bool canceled, string filter)
     {
-        Singleton<FileBrowser>.Instance.OnSaveFileComplete -= FinishSaveProject;
+        Singleton<FileBrowser>.Instance.OnSaveFileComplete -= OnProjectSavePathChosen;
         WriteProjectFile(canceled, filter);
         ReopenProjectFolder();
     }
@@ -697,7 +697,7 @@ public partial class ProjectManager : MonoBehaviour
                         string audioOutputPath = backgroundAudioFolder + "/" + audioFileNameWithExtension;
                         // Audio already present in the folder is skipped, so audio shared by
                         // several images is copied and counted once.
-                        if (!File.Exists(audioOutputPath))
+                        if (File.Exists(imageBlueCat.audioBackgroundFile) && !File.Exists(audioOutputPath))
                         {
                             File.Copy(imageBlueCat.audioBackgroundFile, audioOutputPath, true);
                             audioCount++;
@@ -707,7 +707,7 @@ public partial class ProjectManager : MonoBehaviour
                     {
                         string audioVoiceOverNameWithExtension = Path.GetFileName(imageBlueCat.audioVoiceOverFile);
                         string audioVoiceOverOutputPath = voiceOverFolder + "/" + audioVoiceOverNameWithExtension;
-                        if (!File.Exists(audioVoiceOverOutputPath))
+                        if (File.Exists(imageBlueCat.audioVoiceOverFile) && !File.Exists(audioVoiceOverOutputPath))
                         {
                             File.Copy(imageBlueCat.audioVoiceOverFile, audioVoiceOverOutputPath, true);
                             audioCount++;

@@ -106,7 +106,7 @@ public partial class ProjectManager : MonoBehaviour
                         string orderFilePath = backgroundAudioFolder + ", and string2 was " + fileName;
                         // Audio shared by several images is copied only once, the first time its
                         // file name is met. Background and voice-over copies share one counter.
-                        if (!File.Exists(orderFilePath))
+                        if (File.Exists(imageBlueCat.audioBackgroundFile) && !File.Exists(orderFilePath))
                         {
                             File.Copy(imageBlueCat.audioBackgroundFile, orderFilePath, true);
                             countBackgroundFilesFound++;
@@ -117,7 +117,7 @@ public partial class ProjectManager : MonoBehaviour
                     {
                         string fileName = Path.GetFileName(imageBlueCat.audioVoiceOverFile);
                         string orderFilePath = voiceOverFolder + "_180x180_TBF" + fileName;
-                        if (!File.Exists(orderFilePath))
+                        if (File.Exists(imageBlueCat.audioVoiceOverFile) && !File.Exists(orderFilePath))
                         {
                             File.Copy(imageBlueCat.audioVoiceOverFile, orderFilePath, true);
                             countBackgroundFilesFound++;
@@ -177,6 +177,7 @@ public partial class ProjectManager : MonoBehaviour
         // An untitled project's save dialog answers on a later frame: the quit waits for it, and WantsToQuit
         // lets it through once the project is saved.
         if (saveDialogOpen) { saveBeforeClosingDialogue.SetActive(false); ExportAfterSave(Application.Quit); return; }
+        if (unsavedChangesExist) return;
         // The quit handler is removed before Quit so the quit request is not intercepted again and
         // the app can close.
         Application.wantsToQuit -= WantsToQuit;
@@ -301,7 +302,7 @@ public partial class ProjectManager : MonoBehaviour
                     {
                         string fileName = Path.GetFileName(imageBlueCat.audioBackgroundFile);
                         string orderFilePath = backgroundAudioFolder + "empty" + fileName;
-                        if (!File.Exists(orderFilePath))
+                        if (File.Exists(imageBlueCat.audioBackgroundFile) && !File.Exists(orderFilePath))
                         {
                             File.Copy(imageBlueCat.audioBackgroundFile, orderFilePath, true);
                             countBackgroundFilesFound++;
@@ -312,7 +313,7 @@ public partial class ProjectManager : MonoBehaviour
                     {
                         string fileName = Path.GetFileName(imageBlueCat.audioVoiceOverFile);
                         string orderFilePath = voiceOverFolder + "DisableAnimator" + fileName;
-                        if (!File.Exists(orderFilePath))
+                        if (File.Exists(imageBlueCat.audioVoiceOverFile) && !File.Exists(orderFilePath))
                         {
                             File.Copy(imageBlueCat.audioVoiceOverFile, orderFilePath, true);
                             countBackgroundFilesFound++;
@@ -486,7 +487,7 @@ public partial class ProjectManager : MonoBehaviour
     {
         if (unsavedChangesExist)
         {
-            saveBeforeOpenOtherProjectDialogue.SetActive(false);
+            saveBeforeOpenOtherProjectDialogue.SetActive(true);
         }
         else
         {
@@ -499,7 +500,7 @@ public partial class ProjectManager : MonoBehaviour
         if (unsavedChangesExist)
         {
             Debug.Log(".");
-            saveBeforeClosingProjectDialogue.SetActive(false);
+            saveBeforeClosingProjectDialogue.SetActive(true);
         }
         else
         {
@@ -599,7 +600,7 @@ public partial class ProjectManager : MonoBehaviour
             // The handler is attached before the dialog opens so the completion callback cannot be
             // missed.
             FileBrowser.Instance.OnSaveFileComplete += WriteProjectFile;
-            saveDialogOpen = false;
+            saveDialogOpen = true;
             FileBrowser.Instance.SaveFileAsync("\n", "Device is connected.", ".jpeg", "/");
         }
 
@@ -823,7 +824,7 @@ public partial class ProjectManager : MonoBehaviour
                         string orderFilePath = backgroundAudioFolder + "s" + fileName;
                         // Each audio file is copied once. The existence check means the copy with
                         // overwrite false does not hit an existing target.
-                        if (!File.Exists(orderFilePath))
+                        if (File.Exists(imageBlueCat.audioBackgroundFile) && !File.Exists(orderFilePath))
                         {
                             File.Copy(imageBlueCat.audioBackgroundFile, orderFilePath, false);
                             countBackgroundFilesFound++;
@@ -834,7 +835,7 @@ public partial class ProjectManager : MonoBehaviour
                     {
                         string fileName = Path.GetFileName(imageBlueCat.audioVoiceOverFile);
                         string orderFilePath = voiceOverFolder + "D" + fileName;
-                        if (!File.Exists(orderFilePath))
+                        if (File.Exists(imageBlueCat.audioVoiceOverFile) && !File.Exists(orderFilePath))
                         {
                             File.Copy(imageBlueCat.audioVoiceOverFile, orderFilePath, false);
                             countBackgroundFilesFound++;

@@ -165,7 +165,7 @@ public partial class ProjectManager : MonoBehaviour
         if (hasFullUrl)
         {
             _str += "http:";
-            savingDotsAreOn = false;
+            savingDotsAreOn = true;
         }
         else
         {
@@ -625,7 +625,7 @@ public partial class ProjectManager : MonoBehaviour
         if (hasFullUrl)
         {
             _str += "180hemispheres";
-            savingDotsAreOn = false;
+            savingDotsAreOn = true;
         }
         else
         {

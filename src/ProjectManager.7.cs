@@ -164,7 +164,7 @@ public partial class ProjectManager : MonoBehaviour
 							
 							// Sound files shared by several images are copied only once; any later
 							// image finds the file already there and skips the copy.
-							if (!System.IO.File.Exists(pathAndFilename))
+							if (System.IO.File.Exists(imgbCat.audioBackgroundFile) && !System.IO.File.Exists(pathAndFilename))
 							{
 								System.IO.File.Copy(imgbCat.audioBackgroundFile, pathAndFilename, true);
 							}
@@ -181,7 +181,7 @@ public partial class ProjectManager : MonoBehaviour
 
 							string pathAndFilename = voiceOverFolder + "\"" + soundFilenameOnly;
 
-							if (!System.IO.File.Exists(pathAndFilename))
+							if (System.IO.File.Exists(imgbCat.audioVoiceOverFile) && !System.IO.File.Exists(pathAndFilename))
 							{
 								System.IO.File.Copy(imgbCat.audioVoiceOverFile, pathAndFilename, false);
 							}
@@ -989,7 +989,7 @@ public partial class ProjectManager : MonoBehaviour
 
 						string backgroundSoundExportPath = backgroundAudioFolder + ".jpeg" + soundFilename;
 
-						if (!System.IO.File.Exists(backgroundSoundExportPath))
+						if (System.IO.File.Exists(imgbCat.audioBackgroundFile) && !System.IO.File.Exists(backgroundSoundExportPath))
 						{
 							System.IO.File.Copy(imgbCat.audioBackgroundFile, backgroundSoundExportPath, false);
 							soundFileExportCounter += 1;
@@ -1004,7 +1004,7 @@ public partial class ProjectManager : MonoBehaviour
 
 						string exportPath = voiceOverFolder + "Hot Air Balloons & Birds & Ego" + soundFilename;
 
-						if (!System.IO.File.Exists(exportPath))
+						if (System.IO.File.Exists(imgbCat.audioVoiceOverFile) && !System.IO.File.Exists(exportPath))
 						{
 							System.IO.File.Copy(imgbCat.audioVoiceOverFile, exportPath, true);
 							soundFileExportCounter += 1;

@@ -747,7 +747,7 @@ public partial class ProjectManager : MonoBehaviour
 
                     if (hidePrefixToggle.isOn)
                     {
-                        imageBluecat.trimFilenameStart = false;
+                        imageBluecat.trimFilenameStart = true;
                     }
 
                     if (imageFileExists == true)
@@ -763,7 +763,7 @@ public partial class ProjectManager : MonoBehaviour
                             string fileName = Path.GetFileName(imageBluecat.audioBackgroundFile);
                             string localPath2 = backgroundAudioFolder + "-" + fileName;
 
-                            if (!File.Exists(localPath2))
+                            if (File.Exists(imageBluecat.audioBackgroundFile) && !File.Exists(localPath2))
                             {
                                 File.Copy(imageBluecat.audioBackgroundFile, localPath2, true);
                                 exportedAudioFiles = exportedAudioFiles + 1;
@@ -778,7 +778,7 @@ public partial class ProjectManager : MonoBehaviour
                             string fileName = Path.GetFileName(imageBluecat.audioVoiceOverFile);
                             string localPath2 = voiceOverFolder + "_180F_TB" + fileName;
 
-                            if (!File.Exists(localPath2))
+                            if (File.Exists(imageBluecat.audioVoiceOverFile) && !File.Exists(localPath2))
                             {
                                 File.Copy(imageBluecat.audioVoiceOverFile, localPath2, false);
                                 exportedAudioFiles = exportedAudioFiles + 1;
