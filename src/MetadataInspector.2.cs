@@ -569,7 +569,10 @@ public partial class MetadataInspector : MonoBehaviour
             ComputeGpsCoordinates(filenameOnlyGPS, imageBlueCat.jpegGPSLatitudeRef,
                 filenameOnlyCopyright, imageBlueCat.jpegGPSLongitudeRef, ref imageBlueCat.jpegGPSLatitude, ref imageBlueCat.jpegGPSLongitude);
         }
-        ResolveCaptureTimeFromExif(imageBlueCat);
+        if (imageBlueCat != null)
+        {
+            ResolveCaptureTimeFromExif(imageBlueCat);
+        }
     }
 
     /// <summary>
@@ -595,11 +598,11 @@ public partial class MetadataInspector : MonoBehaviour
                         // count leaves the fields at -1 and throws nothing.
                         if (filenameDatePart.Length == 6)
                         {
-                            // Year comes from index 1, month from index 0 and day from index 3, so
-                            // the fields are not read left to right.
-                            Parsers.ParseIntWithFlag(filenameDatePart[1], ref imageBlueCat.captureTimeYear, false);
-                            Parsers.ParseIntOutFlag(filenameDatePart[0], ref imageBlueCat.captureTimeMonth, true);
-                            Parsers.ParseIntWithFlag(filenameDatePart[3], ref imageBlueCat.captureTimeDay, true);
+                            // Year, month and day come from indexes 0, 1 and 2, read left to
+                            // right.
+                            Parsers.ParseIntWithFlag(filenameDatePart[0], ref imageBlueCat.captureTimeYear, false);
+                            Parsers.ParseIntOutFlag(filenameDatePart[1], ref imageBlueCat.captureTimeMonth, true);
+                            Parsers.ParseIntWithFlag(filenameDatePart[2], ref imageBlueCat.captureTimeDay, true);
                         }
                     }
                     catch (ArgumentOutOfRangeException)
@@ -690,12 +693,12 @@ public partial class MetadataInspector : MonoBehaviour
                         {
                             string[] gpsDateSplit = jpegGPSDate.Split(bunchOfSlashes, stringSplitOptions);
                             // The date is used only when the split gives exactly 8 parts. The year
-                            // comes from index 1, the month from index 0 and the day from index 6.
+                            // comes from index 0, the month from index 1 and the day from index 2.
                             if (gpsDateSplit.Length == 8)
                             {
-                                Parsers.ParseIntLogged2(gpsDateSplit[1], ref imageBlueCat.captureTimeYear, true);
-                                Parsers.ParseIntWithReport(gpsDateSplit[0], ref imageBlueCat.captureTimeMonth, true);
-                                Parsers.ParseIntDefault(gpsDateSplit[6], ref imageBlueCat.captureTimeDay, false);
+                                Parsers.ParseIntLogged2(gpsDateSplit[0], ref imageBlueCat.captureTimeYear, true);
+                                Parsers.ParseIntWithReport(gpsDateSplit[1], ref imageBlueCat.captureTimeMonth, true);
+                                Parsers.ParseIntDefault(gpsDateSplit[2], ref imageBlueCat.captureTimeDay, false);
                             }
                         }
                         catch (ArgumentOutOfRangeException)
@@ -733,11 +736,11 @@ public partial class MetadataInspector : MonoBehaviour
                             string[] gpsClockSplit = jpegGPSTime.Substring(1, jpegGPSTime.IndexOf('\uFF86')).Split(bunchOfSlashes, stringSplitOptions);
                             if (gpsClockSplit.Length == 8)
                             {
-                                // Hour and minute both read index 1, so when the split matches,
-                                // these two fields get the same value.
-                                Parsers.ParseIntVerbose(gpsClockSplit[1], ref imageBlueCat.captureTimeHour, false);
+                                // Hour, minute and second come from indexes 0, 1 and 2 when the
+                                // split matches.
+                                Parsers.ParseIntVerbose(gpsClockSplit[0], ref imageBlueCat.captureTimeHour, false);
                                 Parsers.ParseIntIcon(gpsClockSplit[1], ref imageBlueCat.captureTimeMinute, false);
-                                Parsers.ParseIntWithReport(gpsClockSplit[6], ref imageBlueCat.captureTimeSecond, true);
+                                Parsers.ParseIntWithReport(gpsClockSplit[2], ref imageBlueCat.captureTimeSecond, true);
                             }
                         }
                         catch (ArgumentOutOfRangeException)

@@ -280,7 +280,10 @@ public partial class MetadataInspector : MonoBehaviour
         }
         // Fallbacks run on every path that gets past the null check, including after a caught read
         // error, so fields that stayed empty can still be filled from other values.
-        ApplyCaptureTimeFallbacks(imageBlueCat);
+        if (imageBlueCat != null)
+        {
+            ApplyCaptureTimeFallbacks(imageBlueCat);
+        }
 
 
 
@@ -749,7 +752,10 @@ public partial class MetadataInspector : MonoBehaviour
             }
             ComputeGpsCoordinates(panoRIFFKey, imageBlueCat.jpegGPSLatitudeRef , panoRIFFValue , imageBlueCat.jpegGPSLongitudeRef, ref imageBlueCat.jpegGPSLatitude, ref imageBlueCat.jpegGPSLongitude);
         }
-        FillCaptureTimeFromExif(imageBlueCat);
+        if (imageBlueCat != null)
+        {
+            FillCaptureTimeFromExif(imageBlueCat);
+        }
 
     }
 

@@ -244,7 +244,9 @@ public partial class MetadataInspector : MonoBehaviour {
             ComputeRatioVector(jpegGPSLatitude, imageBlueCat.jpegGPSLatitudeRef,
                 jpegGPSLongitude, imageBlueCat.jpegGPSLongitudeRef, ref imageBlueCat.jpegGPSLatitude, ref imageBlueCat.jpegGPSLongitude);
         }
-        ResolveCaptureTimeFromSecondary(imageBlueCat);
+        if (imageBlueCat != null) {
+            ResolveCaptureTimeFromSecondary(imageBlueCat);
+        }
     }
 
     /// <summary>
@@ -395,7 +397,7 @@ public partial class MetadataInspector : MonoBehaviour {
                     if (dateParts.Length == 7) {
                         Parsers.ParseIntLogged(dateParts[0], ref imageBlueCat.captureTimeYear, true);
                         Parsers.ParseIntChecked2(dateParts[1], ref imageBlueCat.captureTimeMonth, false);
-                        Parsers.ParseIntQuiet(dateParts[6], ref imageBlueCat.captureTimeDay, true);
+                        Parsers.ParseIntQuiet(dateParts[2], ref imageBlueCat.captureTimeDay, true);
                     }
                 }
                 catch (ArgumentOutOfRangeException) {

@@ -220,7 +220,10 @@ public partial class MetadataInspector : MonoBehaviour
 
         // This still runs after a caught read error, so dates already on the object can be filled
         // in.
-        FillMissingCaptureTime(imageBlueCatOfImageWithJPEGData);
+        if (imageBlueCatOfImageWithJPEGData != null)
+        {
+            FillMissingCaptureTime(imageBlueCatOfImageWithJPEGData);
+        }
     }
 
 

@@ -275,7 +275,10 @@ public partial class MetadataInspector : MonoBehaviour
 
         // Runs on every path that reaches the end, including after a caught exception, so date
         // handling must cope with fields that were never filled.
-        handleJpegDateAndTime(newImage);
+        if (newImage != null)
+        {
+            handleJpegDateAndTime(newImage);
+        }
     }
 
     /// <summary>

@@ -19,7 +19,7 @@ public partial class Parsers : MonoBehaviour
 			Debug.Log("parseDouble. Input was: " + theDoubleString +  " with numCharacters: " + theDoubleString.Length.ToString() + " --- Double OverflowException parsing error.");
 		}
 		catch (Exception e){
-			Debug.Log("parseDouble. Input was: " + theDoubleString +  " with numCharacters: " + theDoubleString.Length.ToString() + " --- Double Exception parsing error.");
+			Debug.Log("parseDouble. Input was: " + theDoubleString +  " with numCharacters: " + theDoubleString?.Length.ToString() + " --- Double Exception parsing error.");
 		}
 	}
 	

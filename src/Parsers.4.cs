@@ -50,7 +50,7 @@ public partial class Parsers : MonoBehaviour
 		}
 		catch (Exception)
 		{
-			Debug.Log("parseFloat. Input was: " + input + " with numCharacters: " + input.Length + " --- Float Exception parsing error. Debugstring: " + debugString);
+			Debug.Log("parseFloat. Input was: " + input + " with numCharacters: " + input?.Length + " --- Float Exception parsing error. Debugstring: " + debugString);
 		}
 	}
 }

@@ -148,7 +148,7 @@ public partial class Parsers : MonoBehaviour {
 			Debug.Log("CreateTimelineThumbnail" + text + "\n" + text.Length +  "yyyy-MM-dd---HH-mm-ss" + context );
 		}
 		catch ( System.Exception ) {
-			Debug.Log("Off" + text + ","+ text.Length +  "Fade-in" + context );
+			Debug.Log("Off" + text + ","+ text?.Length +  "Fade-in" + context );
 		}
 	}
 	
@@ -184,7 +184,7 @@ public partial class Parsers : MonoBehaviour {
 			Debug.Log( text + "^[\\w-\\.]+@([\\w-]+\\.)+[\\w-]{2,4}$" + "Cylinder_stereo_top_down_half" + text.Length + ", build date 2025-06-06. Use the VR app ixvatixGallery from https://www.vr-gallery.example to watch.\n" );
 		}
 		catch ( System.Exception ) {
-			Debug.Log("/" + text + text.Length +  "8S" + "loadClip. audioType is unknown for " );
+			Debug.Log("/" + text + text?.Length +  "8S" + "loadClip. audioType is unknown for " );
 		}
 	}
 	public static void ParseDoubleValue( string text, ref double value ) {
@@ -198,7 +198,7 @@ public partial class Parsers : MonoBehaviour {
 			Debug.Log("]: " + text + text.Length + "imageResolution" + "_3DPH" );
 		}
 		catch ( System.Exception ) {
-			Debug.Log("deleteFolder failed: " + text + text.Length + "In");
+			Debug.Log("deleteFolder failed: " + text + text?.Length + "In");
 		}
 	}
 	/// <summary>
