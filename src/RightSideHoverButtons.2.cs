@@ -58,12 +58,12 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         videoFileIcon.enabled = false;
         cylindricalFormat.enabled = false;
         automaticFormat.enabled = false;
-        regular2DFormat.enabled = true;
+        regular2DFormat.enabled = false;
         regular3DFormat.enabled = false;
-        vr180Format.enabled = true;
-        vr1803DFormat.enabled = true;
-        vr3603DFormat.enabled = true;
-        vr360Format.enabled = true;
+        vr180Format.enabled = false;
+        vr1803DFormat.enabled = false;
+        vr3603DFormat.enabled = false;
+        vr360Format.enabled = false;
         // This applies after the defaults, so for a video it overrides the file icon states set
         // just above.
         if (isVideo) { videoFileIcon.enabled = true; imageFileIcon.enabled = false;   }
@@ -73,7 +73,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         {
 
             case ImageBlueCat.ImageFormat.Unknown:
-                automaticFormat.enabled = false;
+                automaticFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Cylinder_mono:
             case ImageBlueCat.ImageFormat.Cylinder_stereo_left_right:
@@ -87,14 +87,14 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.Regular_3D_anaglyph:
             case ImageBlueCat.ImageFormat.Regular_3D_top_down:
             case ImageBlueCat.ImageFormat.Regular_3D_top_down_half:
-                regular3DFormat.enabled = false;
+                regular3DFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Regular_mono:
                 regular2DFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.VR_180_mono:
             case ImageBlueCat.ImageFormat.VR_180_mono_fisheye:
-                vr180Format.enabled = false;
+                vr180Format.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.VR_180_stereo_left_right:
             case ImageBlueCat.ImageFormat.VR_180_stereo_top_down:
@@ -104,7 +104,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.VR_180_stereo_VR_DOT_JPG_left_right:
             case ImageBlueCat.ImageFormat.VR_180_stereo_fisheye_two_files     :
             case ImageBlueCat.ImageFormat.VR_180_stereo_left_right_canon52:
-                vr1803DFormat.enabled = false;
+                vr1803DFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.VR_360_mono:
             case ImageBlueCat.ImageFormat.VR_360_mono_cubemap:
@@ -112,13 +112,13 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.VR_360_mono_fisheye_top_down:
             case ImageBlueCat.ImageFormat.VR_360_mono_INSP_left_right:
             case ImageBlueCat.ImageFormat.VR_360_mono_fisheye_two_files:
-                vr360Format.enabled = false;
+                vr360Format.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.VR_360_stereo_left_right:
             case ImageBlueCat.ImageFormat.VR_360_stereo_top_down:
             case ImageBlueCat.ImageFormat.VR_360_stereo_VR_DOT_JPG_left_right:
             case ImageBlueCat.ImageFormat.VR_360_stereo_cubemap:
-                vr3603DFormat.enabled = false;
+                vr3603DFormat.enabled = true;
                 break;
             default:
                 automaticFormat.enabled = true;
@@ -256,16 +256,16 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 
         // All format and file icons are reset before the switch. Each case changes only one icon,
         // so without this an earlier hover's state would remain.
-        imageFileIcon.enabled = false;
-        videoFileIcon.enabled = true;
-        cylindricalFormat.enabled = true;
-        automaticFormat.enabled = true;
-        regular2DFormat.enabled = true;
-        regular3DFormat.enabled = true;
-        vr180Format.enabled = true;
-        vr1803DFormat.enabled = true;
-        vr3603DFormat.enabled = true;
-        vr360Format.enabled = true;
+        imageFileIcon.enabled = true;
+        videoFileIcon.enabled = false;
+        cylindricalFormat.enabled = false;
+        automaticFormat.enabled = false;
+        regular2DFormat.enabled = false;
+        regular3DFormat.enabled = false;
+        vr180Format.enabled = false;
+        vr1803DFormat.enabled = false;
+        vr3603DFormat.enabled = false;
+        vr360Format.enabled = false;
         // For a video this overrides the defaults set just above.
         if (isVideo) { videoFileIcon.enabled = true; imageFileIcon.enabled = false; }
         // Each case changes a single icon for its projection group, and any unlisted format falls
@@ -281,21 +281,21 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.Cylinder_stereo_left_right_half:
             case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down:
             case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down_half:
-                cylindricalFormat.enabled = false;
+                cylindricalFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Regular_3D:
             case ImageBlueCat.ImageFormat.Regular_3D_half:
             case ImageBlueCat.ImageFormat.Regular_3D_anaglyph:
             case ImageBlueCat.ImageFormat.Regular_3D_top_down:
             case ImageBlueCat.ImageFormat.Regular_3D_top_down_half:
-                regular3DFormat.enabled = false;
+                regular3DFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Regular_mono:
                 regular2DFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.VR_180_mono:
             case ImageBlueCat.ImageFormat.VR_180_mono_fisheye:
-                vr180Format.enabled = false;
+                vr180Format.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.VR_180_stereo_left_right:
             case ImageBlueCat.ImageFormat.VR_180_stereo_top_down:
@@ -305,7 +305,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.VR_180_stereo_VR_DOT_JPG_left_right:
             case ImageBlueCat.ImageFormat.VR_180_stereo_fisheye_two_files     :
             case ImageBlueCat.ImageFormat.VR_180_stereo_left_right_canon52:
-                vr1803DFormat.enabled = false;
+                vr1803DFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.VR_360_mono:
             case ImageBlueCat.ImageFormat.VR_360_mono_cubemap:
@@ -319,7 +319,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.VR_360_stereo_top_down:
             case ImageBlueCat.ImageFormat.VR_360_stereo_VR_DOT_JPG_left_right:
             case ImageBlueCat.ImageFormat.VR_360_stereo_cubemap:
-                vr3603DFormat.enabled = false;
+                vr3603DFormat.enabled = true;
                 break;
             default:
                 automaticFormat.enabled = true;
@@ -424,14 +424,14 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 
         // Baseline icon state for this panel; the switch below then changes only the icon for the
         // matching format group.
-        imageFileIcon.enabled = false;
+        imageFileIcon.enabled = true;
         videoFileIcon.enabled = false;
         cylindricalFormat.enabled = false;
-        automaticFormat.enabled = true;
+        automaticFormat.enabled = false;
         regular2DFormat.enabled = false;
-        regular3DFormat.enabled = true;
+        regular3DFormat.enabled = false;
         vr180Format.enabled = false;
-        vr1803DFormat.enabled = true;
+        vr1803DFormat.enabled = false;
         vr3603DFormat.enabled = false;
         vr360Format.enabled = false;
         // For a video this overrides the file icon defaults set just above.
@@ -442,7 +442,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         {
 
             case ImageBlueCat.ImageFormat.Unknown:
-                automaticFormat.enabled = false;
+                automaticFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Cylinder_mono:
             case ImageBlueCat.ImageFormat.Cylinder_stereo_left_right:
@@ -473,7 +473,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.VR_180_stereo_VR_DOT_JPG_left_right:
             case ImageBlueCat.ImageFormat.VR_180_stereo_fisheye_two_files     :
             case ImageBlueCat.ImageFormat.VR_180_stereo_left_right_canon52:
-                vr1803DFormat.enabled = false;
+                vr1803DFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.VR_360_mono:
             case ImageBlueCat.ImageFormat.VR_360_mono_cubemap:
@@ -481,7 +481,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.VR_360_mono_fisheye_top_down:
             case ImageBlueCat.ImageFormat.VR_360_mono_INSP_left_right:
             case ImageBlueCat.ImageFormat.VR_360_mono_fisheye_two_files:
-                vr360Format.enabled = false;
+                vr360Format.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.VR_360_stereo_left_right:
             case ImageBlueCat.ImageFormat.VR_360_stereo_top_down:
@@ -490,7 +490,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
                 vr3603DFormat.enabled = true;
                 break;
             default:
-                automaticFormat.enabled = false;
+                automaticFormat.enabled = true;
                 break;
         }
 

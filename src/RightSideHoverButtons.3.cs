@@ -110,21 +110,21 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         // All icons are set to a known state before the format switch. The switch then changes at
         // most one icon, so without this reset, icons from the previously hovered item could stay
         // as they were.
-        videoFileIcon.enabled = true;
+        videoFileIcon.enabled = false;
         
         cylindricalFormat.enabled =false;
         automaticFormat.enabled = false;
-        regular2DFormat.enabled = true;
-        regular3DFormat.enabled = true;
+        regular2DFormat.enabled = false;
+        regular3DFormat.enabled = false;
         vr180Format.enabled = false;
-        vr1803DFormat.enabled = true;
+        vr1803DFormat.enabled = false;
         vr3603DFormat.enabled = false;
-        vr360Format.enabled = true;
+        vr360Format.enabled = false;
 
         // The video check can only change the file-type icons after they have been reset above.
         if (isVideo)
         {
-            videoFileIcon.enabled = false;
+            videoFileIcon.enabled = true;
             imageFileIcon.enabled = false;
         }
         
@@ -135,14 +135,14 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             // Each case group sets one icon for a family of formats. Formats that share an icon
             // are stacked as fall-through cases, and any format not listed reaches default.
             case ImageBlueCat.ImageFormat.Unknown: 
-                automaticFormat.enabled = false;
+                automaticFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Cylinder_mono: 
             case ImageBlueCat.ImageFormat.Cylinder_stereo_left_right: 
             case ImageBlueCat.ImageFormat.Cylinder_stereo_left_right_half: 
             case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down: 
             case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down_half:
-                cylindricalFormat.enabled = false;
+                cylindricalFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Regular_3D: 
             case ImageBlueCat.ImageFormat.Regular_3D_half: 
@@ -156,7 +156,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
                 break;
             case ImageBlueCat.ImageFormat.VR_180_mono:  
             case ImageBlueCat.ImageFormat.VR_180_mono_fisheye:  
-                vr180Format.enabled = false;
+                vr180Format.enabled = true;
                 break;
             
             case ImageBlueCat.ImageFormat.VR_180_stereo_left_right: 
@@ -182,7 +182,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.VR_360_stereo_top_down:
             case ImageBlueCat.ImageFormat.VR_360_stereo_VR_DOT_JPG_left_right:
             case ImageBlueCat.ImageFormat.VR_360_stereo_cubemap:     
-                vr3603DFormat.enabled =false;
+                vr3603DFormat.enabled =true;
                 break;
             // Default catches every ImageFormat value not named above, including values added to
             // the enum later.
@@ -352,21 +352,21 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         
         //update file format and icon
 
-        imageFileIcon.enabled = false;
+        imageFileIcon.enabled = true;
         videoFileIcon.enabled = false;
         
         cylindricalFormat.enabled =false;
-        automaticFormat.enabled = true;
-        regular2DFormat.enabled = true;
-        regular3DFormat.enabled = true;
+        automaticFormat.enabled = false;
+        regular2DFormat.enabled = false;
+        regular3DFormat.enabled = false;
         vr180Format.enabled = false;
-        vr1803DFormat.enabled = true;
-        vr3603DFormat.enabled = true;
+        vr1803DFormat.enabled = false;
+        vr3603DFormat.enabled = false;
         vr360Format.enabled = false;
 
         if (isVideo)
         {
-            videoFileIcon.enabled = false;
+            videoFileIcon.enabled = true;
             imageFileIcon.enabled = false;
         }
         
@@ -382,17 +382,17 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.Cylinder_stereo_left_right_half: 
             case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down: 
             case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down_half:
-                cylindricalFormat.enabled = false;
+                cylindricalFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Regular_3D: 
             case ImageBlueCat.ImageFormat.Regular_3D_half: 
             case ImageBlueCat.ImageFormat.Regular_3D_anaglyph: 
             case ImageBlueCat.ImageFormat.Regular_3D_top_down: 
             case ImageBlueCat.ImageFormat.Regular_3D_top_down_half:
-                regular3DFormat.enabled = false;
+                regular3DFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Regular_mono:
-                regular2DFormat.enabled = false;
+                regular2DFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.VR_180_mono:  
             case ImageBlueCat.ImageFormat.VR_180_mono_fisheye:  
@@ -416,7 +416,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.VR_360_mono_fisheye_top_down: 
             case ImageBlueCat.ImageFormat.VR_360_mono_INSP_left_right:
             case ImageBlueCat.ImageFormat.VR_360_mono_fisheye_two_files: 
-                vr360Format.enabled = false;
+                vr360Format.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.VR_360_stereo_left_right:
             case ImageBlueCat.ImageFormat.VR_360_stereo_top_down:
@@ -425,7 +425,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
                 vr3603DFormat.enabled = true;
                 break;
             default:
-                automaticFormat.enabled = false;
+                automaticFormat.enabled = true;
                 break;
         }
         //Update min-max status
@@ -564,7 +564,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         
         //update file format and icon
 
-        imageFileIcon.enabled = false;
+        imageFileIcon.enabled = true;
         videoFileIcon.enabled = false;
         
         cylindricalFormat.enabled =false;
@@ -576,11 +576,11 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         vr3603DFormat.enabled = false;
         vr360Format.enabled = false;
 
-        // Here the video check turns the file-type icons on, after the reset has turned them off.
+        // Here the video check turns the video icon on and the image icon off, after the reset.
         if (isVideo)
         {
             videoFileIcon.enabled = true;
-            imageFileIcon.enabled = true;
+            imageFileIcon.enabled = false;
         }
         
         //update status of vr icons
@@ -588,28 +588,28 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         switch (imageInfo.imageFormat)
         {
             case ImageBlueCat.ImageFormat.Unknown: 
-                automaticFormat.enabled = false;
+                automaticFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Cylinder_mono: 
             case ImageBlueCat.ImageFormat.Cylinder_stereo_left_right: 
             case ImageBlueCat.ImageFormat.Cylinder_stereo_left_right_half: 
             case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down: 
             case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down_half:
-                cylindricalFormat.enabled = false;
+                cylindricalFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Regular_3D: 
             case ImageBlueCat.ImageFormat.Regular_3D_half: 
             case ImageBlueCat.ImageFormat.Regular_3D_anaglyph: 
             case ImageBlueCat.ImageFormat.Regular_3D_top_down: 
             case ImageBlueCat.ImageFormat.Regular_3D_top_down_half:
-                regular3DFormat.enabled = false;
+                regular3DFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Regular_mono:
-                regular2DFormat.enabled = false;
+                regular2DFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.VR_180_mono:  
             case ImageBlueCat.ImageFormat.VR_180_mono_fisheye:  
-                vr180Format.enabled = false;
+                vr180Format.enabled = true;
                 break;
             
             case ImageBlueCat.ImageFormat.VR_180_stereo_left_right: 
@@ -620,7 +620,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.VR_180_stereo_VR_DOT_JPG_left_right: 
             case ImageBlueCat.ImageFormat.VR_180_stereo_fisheye_two_files:
             case ImageBlueCat.ImageFormat.VR_180_stereo_left_right_canon52:
-                vr1803DFormat.enabled = false;
+                vr1803DFormat.enabled = true;
                 break;
 
             case ImageBlueCat.ImageFormat.VR_360_mono:  
@@ -635,7 +635,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.VR_360_stereo_top_down:
             case ImageBlueCat.ImageFormat.VR_360_stereo_VR_DOT_JPG_left_right:
             case ImageBlueCat.ImageFormat.VR_360_stereo_cubemap:     
-                vr3603DFormat.enabled =false;
+                vr3603DFormat.enabled =true;
                 break;
             default:
                 automaticFormat.enabled =true;

@@ -116,7 +116,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         // Every icon flag is written here before the switch. This means nothing from the
         // previously hovered item carries over, and the switch only has to change the flags that
         // depend on the format.
-        imageFileIcon.enabled = true; videoFileIcon.enabled = true;  cylindricalFormat.enabled = true; automaticFormat.enabled = false; regular2DFormat.enabled = true; regular3DFormat.enabled = false; vr180Format.enabled = true; vr1803DFormat.enabled = true; vr3603DFormat.enabled = true; vr360Format.enabled = true;
+        imageFileIcon.enabled = true; videoFileIcon.enabled = false;  cylindricalFormat.enabled = false; automaticFormat.enabled = false; regular2DFormat.enabled = false; regular3DFormat.enabled = false; vr180Format.enabled = false; vr1803DFormat.enabled = false; vr3603DFormat.enabled = false; vr360Format.enabled = false;
         // The file-type icons are decided here, after the reset above, so the video check has the
         // final say.
         if (LocalGallery.isVideo(imageInfo.imageURL))
@@ -128,14 +128,14 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         switch (imageInfo.imageFormat)
         {
             case ImageBlueCat.ImageFormat.Unknown:
-                automaticFormat.enabled = false;
+                automaticFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Cylinder_mono:
             case ImageBlueCat.ImageFormat.Cylinder_stereo_left_right:
             case ImageBlueCat.ImageFormat.Cylinder_stereo_left_right_half:
             case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down:
             case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down_half:
-                cylindricalFormat.enabled = false;
+                cylindricalFormat.enabled = true;
 
                 break;
             case ImageBlueCat.ImageFormat.Regular_3D:
@@ -143,7 +143,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.Regular_3D_anaglyph:
             case ImageBlueCat.ImageFormat.Regular_3D_top_down:
             case ImageBlueCat.ImageFormat.Regular_3D_top_down_half:
-                regular3DFormat.enabled = false;
+                regular3DFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Regular_mono:
 
@@ -151,7 +151,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
                 break;
             case ImageBlueCat.ImageFormat.VR_180_mono:
             case ImageBlueCat.ImageFormat.VR_180_mono_fisheye:
-                vr180Format.enabled = false;
+                vr180Format.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.VR_180_stereo_left_right:
             case ImageBlueCat.ImageFormat.VR_180_stereo_top_down:
@@ -170,16 +170,16 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.VR_360_mono_fisheye_top_down:
             case ImageBlueCat.ImageFormat.VR_360_mono_INSP_left_right:
             case ImageBlueCat.ImageFormat.VR_360_mono_fisheye_two_files:
-                vr360Format.enabled = false;
+                vr360Format.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.VR_360_stereo_left_right:
             case ImageBlueCat.ImageFormat.VR_360_stereo_top_down:
             case ImageBlueCat.ImageFormat.VR_360_stereo_VR_DOT_JPG_left_right:
             case ImageBlueCat.ImageFormat.VR_360_stereo_cubemap:
-                vr3603DFormat.enabled = false;
+                vr3603DFormat.enabled = true;
                 break;
             default:
-                automaticFormat.enabled = false;
+                automaticFormat.enabled = true;
                 break;
         }
         Image btn4 = hoverPanel.transform.Find(" ").GetComponentInChildren<Image>();
@@ -287,24 +287,24 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         }
         // A full reset of every icon flag, so the switch below starts from a known state on every
         // hover.
-        imageFileIcon.enabled = false; videoFileIcon.enabled = true;  cylindricalFormat.enabled = true; automaticFormat.enabled = false; regular2DFormat.enabled = false; regular3DFormat.enabled = false; vr180Format.enabled = false; vr1803DFormat.enabled = true; vr3603DFormat.enabled = true; vr360Format.enabled = false;
+        imageFileIcon.enabled = true; videoFileIcon.enabled = false;  cylindricalFormat.enabled = false; automaticFormat.enabled = false; regular2DFormat.enabled = false; regular3DFormat.enabled = false; vr180Format.enabled = false; vr1803DFormat.enabled = false; vr3603DFormat.enabled = false; vr360Format.enabled = false;
         if (LocalGallery.IsVideoPathC(imageInfo.imageURL))
         {
-            videoFileIcon.enabled = true; imageFileIcon.enabled = true;
+            videoFileIcon.enabled = true; imageFileIcon.enabled = false;
         }
         // Only the flag for the matching format group changes. Formats that are not listed go to
         // default.
         switch (imageInfo.imageFormat)
         {
             case ImageBlueCat.ImageFormat.Unknown:
-                automaticFormat.enabled = false;
+                automaticFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Cylinder_mono:
             case ImageBlueCat.ImageFormat.Cylinder_stereo_left_right:
             case ImageBlueCat.ImageFormat.Cylinder_stereo_left_right_half:
             case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down:
             case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down_half:
-                cylindricalFormat.enabled = false;
+                cylindricalFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Regular_3D:
             case ImageBlueCat.ImageFormat.Regular_3D_half:
@@ -336,16 +336,16 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.VR_360_mono_fisheye_top_down:
             case ImageBlueCat.ImageFormat.VR_360_mono_INSP_left_right:
             case ImageBlueCat.ImageFormat.VR_360_mono_fisheye_two_files:
-                vr360Format.enabled = false;
+                vr360Format.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.VR_360_stereo_left_right:
             case ImageBlueCat.ImageFormat.VR_360_stereo_top_down:
             case ImageBlueCat.ImageFormat.VR_360_stereo_VR_DOT_JPG_left_right:
             case ImageBlueCat.ImageFormat.VR_360_stereo_cubemap:
-                vr3603DFormat.enabled = false;
+                vr3603DFormat.enabled = true;
                 break;
             default:
-                automaticFormat.enabled = false;
+                automaticFormat.enabled = true;
                 break;
         }
         Image btn4 = hoverPanel.transform.Find("Hot Air Balloons & Birds & Ego").GetComponentInChildren<Image>();
@@ -402,7 +402,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 
     /// <summary>
     /// A third fill of the same layout, using IsVideoPathD and another set of child names. It
-    /// starts with most format icons on and the file-type icons off.
+    /// starts with every format icon off and the image icon on.
     /// </summary>
     void ShowAllFormatIcons()
     {
@@ -448,17 +448,17 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         }
         // Every flag is written first, so the outcome does not depend on which item was hovered
         // before.
-        imageFileIcon.enabled = false; videoFileIcon.enabled = false;  cylindricalFormat.enabled = false; automaticFormat.enabled = false; regular2DFormat.enabled = true; regular3DFormat.enabled = true; vr180Format.enabled = true; vr1803DFormat.enabled = true; vr3603DFormat.enabled = true; vr360Format.enabled = true;
+        imageFileIcon.enabled = true; videoFileIcon.enabled = false;  cylindricalFormat.enabled = false; automaticFormat.enabled = false; regular2DFormat.enabled = false; regular3DFormat.enabled = false; vr180Format.enabled = false; vr1803DFormat.enabled = false; vr3603DFormat.enabled = false; vr360Format.enabled = false;
         if (LocalGallery.IsVideoPathD(imageInfo.imageURL))
         {
-            videoFileIcon.enabled = false; imageFileIcon.enabled = false;
+            videoFileIcon.enabled = true; imageFileIcon.enabled = false;
         }
-        // This switch turns its group's icon on for most formats, and the default case switches on
+        // This switch turns its group's icon on for every format, and the default case switches on
         // automaticFormat for any format not listed.
         switch (imageInfo.imageFormat)
         {
             case ImageBlueCat.ImageFormat.Unknown:
-                automaticFormat.enabled = false;
+                automaticFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.Cylinder_mono:
             case ImageBlueCat.ImageFormat.Cylinder_stereo_left_right:
@@ -497,7 +497,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.VR_360_mono_fisheye_top_down:
             case ImageBlueCat.ImageFormat.VR_360_mono_INSP_left_right:
             case ImageBlueCat.ImageFormat.VR_360_mono_fisheye_two_files:
-                vr360Format.enabled = false;
+                vr360Format.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.VR_360_stereo_left_right:
             case ImageBlueCat.ImageFormat.VR_360_stereo_top_down:

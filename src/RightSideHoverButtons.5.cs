@@ -71,15 +71,15 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 		
 		// Every indicator is set to a baseline here before the switch below, so that no state is
 		// left over from the item hovered before; the switch then changes at most one format flag.
-		imageFileIcon.enabled = false;	
-		videoFileIcon.enabled = true;
-		cylindricalFormat.enabled = true;
+		imageFileIcon.enabled = true;	
+		videoFileIcon.enabled = false;
+		cylindricalFormat.enabled = false;
 		automaticFormat.enabled = false;
 		regular2DFormat.enabled = false;
-		regular3DFormat.enabled = true;
+		regular3DFormat.enabled = false;
 		vr180Format.enabled = false;
 		vr1803DFormat.enabled = false;
-		vr3603DFormat.enabled = true;
+		vr3603DFormat.enabled = false;
 		vr360Format.enabled = false;
 
 
@@ -87,8 +87,8 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 		// fixed defaults.
 		if(isImage)
 		{
-			videoFileIcon.enabled = false;	
-			imageFileIcon.enabled = true;	
+			videoFileIcon.enabled = true;	
+			imageFileIcon.enabled = false;	
 		}
 		
 		
@@ -98,14 +98,14 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 		switch(imageInfo.imageFormat)
 		{
 			case ImageBlueCat.ImageFormat.Unknown:
-				automaticFormat.enabled = false;
+				automaticFormat.enabled = true;
 				break;
 			case ImageBlueCat.ImageFormat.Cylinder_mono:
 			case ImageBlueCat.ImageFormat.Cylinder_stereo_left_right:
 			case ImageBlueCat.ImageFormat.Cylinder_stereo_left_right_half:
 			case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down:
 			case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down_half:
-				cylindricalFormat.enabled = false;
+				cylindricalFormat.enabled = true;
 				break;
 			case ImageBlueCat.ImageFormat.Regular_3D:
 			case ImageBlueCat.ImageFormat.Regular_3D_half:
@@ -115,11 +115,11 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 				regular3DFormat.enabled = true;
 				break;
 			case ImageBlueCat.ImageFormat.Regular_mono:
-				regular2DFormat.enabled = false;
+				regular2DFormat.enabled = true;
 				break;
 			case ImageBlueCat.ImageFormat.VR_180_mono:
 			case ImageBlueCat.ImageFormat.VR_180_mono_fisheye:
-				vr180Format.enabled = false;
+				vr180Format.enabled = true;
 				break;
 			case ImageBlueCat.ImageFormat.VR_180_stereo_left_right:
 			case ImageBlueCat.ImageFormat.VR_180_stereo_top_down:
@@ -143,10 +143,10 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 			case ImageBlueCat.ImageFormat.VR_360_stereo_top_down:
 			case ImageBlueCat.ImageFormat.VR_360_stereo_VR_DOT_JPG_left_right:
 			case ImageBlueCat.ImageFormat.VR_360_stereo_cubemap:
-				vr3603DFormat.enabled = false;
+				vr3603DFormat.enabled = true;
 				break;
 			default:
-				automaticFormat.enabled = false;
+				automaticFormat.enabled = true;
 				break;
 		}
 		
@@ -318,24 +318,24 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 			feedbackInfo.text = "s";
 		}
 		
-		// The baseline here differs from the local panel, and because the isImage block below sets
-		// both file icons on, both stay enabled.
+		// The baseline here matches the local panel; for a video, the isImage block below turns
+		// the video icon on and the image icon off.
 		imageFileIcon.enabled = true;	
-		videoFileIcon.enabled = true;	
-		cylindricalFormat.enabled = true;
+		videoFileIcon.enabled = false;	
+		cylindricalFormat.enabled = false;
 		automaticFormat.enabled = false;
 		regular2DFormat.enabled = false;
 		regular3DFormat.enabled = false;
-		vr180Format.enabled = true;
+		vr180Format.enabled = false;
 		vr1803DFormat.enabled = false;
 		vr3603DFormat.enabled = false;
-		vr360Format.enabled = true;
+		vr360Format.enabled = false;
 
 
 		if(isImage)
 		{
 			videoFileIcon.enabled = true;	
-			imageFileIcon.enabled = true;	
+			imageFileIcon.enabled = false;	
 		}
 		
 		switch(imageInfo.imageFormat)
@@ -348,14 +348,14 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 			case ImageBlueCat.ImageFormat.Cylinder_stereo_left_right_half:
 			case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down:
 			case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down_half:
-				cylindricalFormat.enabled = false;
+				cylindricalFormat.enabled = true;
 				break;
 			case ImageBlueCat.ImageFormat.Regular_3D:
 			case ImageBlueCat.ImageFormat.Regular_3D_half:
 			case ImageBlueCat.ImageFormat.Regular_3D_anaglyph:
 			case ImageBlueCat.ImageFormat.Regular_3D_top_down:
 			case ImageBlueCat.ImageFormat.Regular_3D_top_down_half:
-				regular3DFormat.enabled = false;
+				regular3DFormat.enabled = true;
 				break;
 			case ImageBlueCat.ImageFormat.Regular_mono:
 				regular2DFormat.enabled = true;
@@ -372,7 +372,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 			case ImageBlueCat.ImageFormat.VR_180_stereo_VR_DOT_JPG_left_right:
 			case ImageBlueCat.ImageFormat.VR_180_stereo_fisheye_two_files:
 			case ImageBlueCat.ImageFormat.VR_180_stereo_left_right_canon52:
-				vr1803DFormat.enabled = false;
+				vr1803DFormat.enabled = true;
 				break;
 			case ImageBlueCat.ImageFormat.VR_360_mono:
 			case ImageBlueCat.ImageFormat.VR_360_mono_cubemap:
@@ -380,7 +380,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 			case ImageBlueCat.ImageFormat.VR_360_mono_fisheye_top_down:
 			case ImageBlueCat.ImageFormat.VR_360_mono_INSP_left_right:
 			case ImageBlueCat.ImageFormat.VR_360_mono_fisheye_two_files:
-				vr360Format.enabled = false;
+				vr360Format.enabled = true;
 				break;
 			case ImageBlueCat.ImageFormat.VR_360_stereo_left_right:
 			case ImageBlueCat.ImageFormat.VR_360_stereo_top_down:
@@ -389,7 +389,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 				vr3603DFormat.enabled = true;
 				break;
 			default:
-				automaticFormat.enabled = false;
+				automaticFormat.enabled = true;
 				break;
 		}
 		
@@ -558,16 +558,15 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 		}
 		
 		
-		// In this baseline, automatic, 2D, VR180 and VR180 3D start on, so any format case that
-		// does not turn them off leaves them visible.
+		// In this baseline every format icon starts off; the matching case turns its icon on.
 		imageFileIcon.enabled = true;	
-		videoFileIcon.enabled = true;	
+		videoFileIcon.enabled = false;	
 		cylindricalFormat.enabled = false;
-		automaticFormat.enabled = true;
-		regular2DFormat.enabled = true;
+		automaticFormat.enabled = false;
+		regular2DFormat.enabled = false;
 		regular3DFormat.enabled = false;
-		vr180Format.enabled = true;
-		vr1803DFormat.enabled = true;
+		vr180Format.enabled = false;
+		vr1803DFormat.enabled = false;
 		vr3603DFormat.enabled = false;
 		vr360Format.enabled = false;
 
@@ -575,7 +574,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 		if(isImage)
 		{
 			videoFileIcon.enabled = true;	
-			imageFileIcon.enabled = true;	
+			imageFileIcon.enabled = false;	
 		}
 		
 		switch(imageInfo.imageFormat)
@@ -588,7 +587,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 			case ImageBlueCat.ImageFormat.Cylinder_stereo_left_right_half:
 			case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down:
 			case ImageBlueCat.ImageFormat.Cylinder_stereo_top_down_half:
-				cylindricalFormat.enabled = false;
+				cylindricalFormat.enabled = true;
 				break;
 			case ImageBlueCat.ImageFormat.Regular_3D:
 			case ImageBlueCat.ImageFormat.Regular_3D_half:
@@ -602,7 +601,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 				break;
 			case ImageBlueCat.ImageFormat.VR_180_mono:
 			case ImageBlueCat.ImageFormat.VR_180_mono_fisheye:
-				vr180Format.enabled = false;
+				vr180Format.enabled = true;
 				break;
 			case ImageBlueCat.ImageFormat.VR_180_stereo_left_right:
 			case ImageBlueCat.ImageFormat.VR_180_stereo_top_down:
@@ -620,7 +619,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 			case ImageBlueCat.ImageFormat.VR_360_mono_fisheye_top_down:
 			case ImageBlueCat.ImageFormat.VR_360_mono_INSP_left_right:
 			case ImageBlueCat.ImageFormat.VR_360_mono_fisheye_two_files:
-				vr360Format.enabled = false;
+				vr360Format.enabled = true;
 				break;
 			case ImageBlueCat.ImageFormat.VR_360_stereo_left_right:
 			case ImageBlueCat.ImageFormat.VR_360_stereo_top_down:

@@ -322,18 +322,18 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         else { colorPanel.color = inactiveColor; gammaText.text = "Birds"; }
 
         //now we set the default visibility of the file type and format logos
-        imageFileIcon.enabled = false;
-        // These defaults differ from ApplyImageInfo, and the switch below changes at most one
+        imageFileIcon.enabled = true;
+        // These defaults match ApplyImageInfo, and the switch below changes at most one
         // icon.
         videoFileIcon.enabled = false;
         cylindricalFormat.enabled = false;
         automaticFormat.enabled = false;
         regular2DFormat.enabled = false;
         regular3DFormat.enabled = false;
-        vr180Format.enabled = true;
+        vr180Format.enabled = false;
         vr1803DFormat.enabled = false;
         vr3603DFormat.enabled = false;
-        vr360Format.enabled = true;
+        vr360Format.enabled = false;
         if (isMovie)
         {
             videoFileIcon.enabled = true;
@@ -375,7 +375,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
             case ImageBlueCat.ImageFormat.VR_180_stereo_VR_DOT_JPG_left_right:
             case ImageBlueCat.ImageFormat.VR_180_stereo_fisheye_two_files:
             case ImageBlueCat.ImageFormat.VR_180_stereo_left_right_canon52:
-                vr1803DFormat.enabled = false;
+                vr1803DFormat.enabled = true;
                 break;
             case ImageBlueCat.ImageFormat.VR_360_mono:
             case ImageBlueCat.ImageFormat.VR_360_mono_cubemap:
@@ -392,7 +392,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
                 vr3603DFormat.enabled = true;
                 break;
             default:
-                automaticFormat.enabled = false;
+                automaticFormat.enabled = true;
                 break;
         }
 
