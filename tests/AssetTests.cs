@@ -173,6 +173,8 @@ namespace Tests
             Run("set SliderInput 25");
 
             Assert.Contains("[input: \"10.0\"]", Show("SliderInput"));
+            Run("set SliderInput -");
+            Assert.Equal(10f, ((Michsky.MUIP.SliderManager)SceneBuilder.Find("SliderManager")).mainSlider.value);
         }
 
         [Fact]

@@ -231,6 +231,21 @@ namespace Tests
         }
 
         [Fact]
+        public void ExportsSkipAudioWhoseFileIsGone()
+        {
+            Import("alps.jpg");
+            ImageBlueCat image = Example.Commands.Resolve("LocalGallery.timelineContent/0").GetComponent<ImageBlueCat>();
+            image.audioBackgroundFile = Path.Combine(Temp, "gone.wav");
+            image.audioVoiceOverFile = Path.Combine(Temp, "gone voice.wav");
+            Answer(Project, Path.Combine(Temp, "MyGallery.ixvatixGallery"));
+            Run("call ProjectManager.ExportOrSaveProject", "frames 3");
+            Assert.Contains("alps.jpg", Names(OnlyFolder(Path.Combine(Temp, "projects", "Trip", "Export"))));
+
+            Export("ProjectManager.exportScreen/exportToPCButton");
+            Assert.Equal(new[] { "alps.caldeVel", "alps.jpg" }, Names(Path.Combine(Temp, "MyGallery")).Where(n => n.Contains('.')));
+        }
+
+        [Fact]
         public void DuplicateImageNamesAreNumberedEvenWithoutTheRenameToggle()
         {
             Import("alps.jpg", "lake.jpg");

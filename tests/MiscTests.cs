@@ -116,6 +116,21 @@ namespace Tests
         }
 
         [Fact]
+        public void AnAudioFileThatFailedToLoadLoadsWhenPickedAgain()
+        {
+            ImportAndSelectImage();
+            string music = Path.Combine(Temp, "music.wav");
+            File.WriteAllBytes(music, new byte[10]);
+            Answer(music);
+            Run("call AudioFileBrowser.OpenBackgroundAudioFile", "frames 3");
+            Assert.Null(LocalGallery.currentImageBlueCat.audioBackgroundClip);
+
+            Answer(Wav("music.wav", 3));
+            Run("call AudioFileBrowser.OpenBackgroundAudioFile", "frames 3");
+            Assert.Equal(3f, LocalGallery.currentImageBlueCat.audioBackgroundClip.length, 2);
+        }
+
+        [Fact]
         public void SoundLoaderLoadsResourcePathsThroughResourcesAndReportsMissingOnes()
         {
             ImportAndSelectImage();
@@ -312,10 +327,11 @@ namespace Tests
             Run("frames 1");
             Assert.Equal((1280, 720), (Screen.width, Screen.height));
 
-            Run("click \"WindowsManager/Full screen\"");
+            Run("click \"WindowsManager/Full screen\"", "frames 2");
             Assert.True(Screen.fullScreen);
             Run("click \"WindowsManager/Full screen\"");
             Assert.False(Screen.fullScreen);
+            Assert.Equal((1280, 720), (Screen.width, Screen.height));
             Run("click WindowsManager/Quit");
             Assert.True(EngineLoop.Quit);
         }
@@ -514,6 +530,8 @@ namespace Tests
             RectTransform drawn = (RectTransform)manager.transform.Find("rectanglePrefab(Clone)");
             Assert.True(drawn.gameObject.activeSelf);
             Assert.Equal(new Vector2(40, 20), drawn.sizeDelta);
+            Run("drag RectangleSelectionManager.mainImage -30 -10");
+            Assert.Equal(new Vector2(30, 10), drawn.sizeDelta);
         }
 
         [Fact]

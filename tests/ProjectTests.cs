@@ -230,6 +230,40 @@ namespace Tests
         }
 
         [Fact]
+        public void MissingFileCancelForgetsItsRemovalsAndACancelledBrowseKeepsThePrompt()
+        {
+            string gone = Path.Combine(Temp, "gone.jpg"), a = Jpeg("a.jpg");
+            string first = ProjectFile("First", gone, Path.Combine(Temp, "gone2.jpg")), second = ProjectFile("Second", gone, a);
+            Answer(first, second, "");
+            MenuHandler handler = SceneBuilder.Get<MenuHandler>();
+
+            Run("menu Open project...", "click \"MenuHandler.fileNotFoundScreen/Remove\"", "click \"MenuHandler.fileNotFoundScreen/Cancel\"", "frames 2");
+            Jpeg("gone.jpg");
+            Run("menu Open project...", "frames 5");
+            Assert.Equal(2, Timeline.childCount);
+            Assert.Equal("Second.ixvatixGallery", Project.titleTextMesh.text);
+
+            File.Delete(gone);
+            Run("menu Close project", "menu Open last project", "click \"MenuHandler.fileNotFoundScreen/Browse\"");
+            Assert.True(handler.fileNotFoundScreen.activeSelf);
+            Run("click \"MenuHandler.fileNotFoundScreen/Ignore\"", "frames 5");
+            Assert.Equal(gone, First.imageURL);
+        }
+
+        [Fact]
+        public void SavingIntoAFolderThatCannotBeMadeKeepsTheChangesAndQuitWaits()
+        {
+            string image = Jpeg("a.jpg");
+            Answer(image, Path.Combine(image, "Trip.ixvatixGallery"));
+            Run("menu Import media...", "frames 5", "menu Save project...", "frames 2");
+            Assert.Equal("Untitled.ixvatixGallery*", Project.titleTextMesh.text);
+            Assert.False(PlayerPrefs.HasKey("lastProjectFilenameAndPath"));
+
+            Run("quit", "click ProjectManager.saveBeforeClosingDialogue/Save", "frames 2");
+            Assert.False(EngineLoop.Quit);
+        }
+
+        [Fact]
         public void J04_CloseAndQuitAskToSaveUnsavedChanges()
         {
             Answer(ProjectFile("Trip", Jpeg("a.jpg")), Jpeg("b.jpg"));
@@ -327,6 +361,17 @@ namespace Tests
             Assert.Equal((false, true, "0123456789abcdef"), (back.showGPS, back.showTime, back.aesPassword));
             Assert.Equal((2024, 5, 7, 14, 3, -1), (back.captureTimeYear, back.captureTimeMonth, back.captureTimeDay, back.captureTimeHour, back.captureTimeMinute, back.captureTimeSecond));
             Assert.Equal((5f, 12, 1.5f, 180f, true), (back.autoSwitchToNextImageSeconds, back.minimumAgeRequiredToWatch, back.cinemaWallOffset, back.cylinderPanoramaHorizontalDegrees, back.lowerMusicDuringVoiceover));
+        }
+
+        [Fact]
+        public void J15_APositionKeptOnlyAsLongitudeLatitudeIsSaved()
+        {
+            Answer(Jpeg("a.jpg"), Path.Combine(Temp, "Trip.ixvatixGallery"));
+            Run("menu Import media...", "frames 5");
+            First.gpsLongLatAltitude = new Vector3(13.4f, 52.5f, 34f);
+
+            Run("menu Save project...", "frames 2", "menu Close project", "menu Open last project", "frames 5");
+            Assert.Equal(new Vector3(13.4f, 52.5f, 34f), First.gpsLongLatAltitude);
         }
 
         [Fact]
