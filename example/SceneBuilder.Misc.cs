@@ -139,7 +139,7 @@ namespace Example
 
             // The timeline's scrolling: its scroll view and scroll bar, the arrow buttons beside it.
             ScrollableListController list = Get<ScrollableListController>();
-            list.scrollrect.content = (RectTransform)gallery.timelineContent.transform;
+            list.scrollrect.content = (RectTransform)Get<ThumbnailSorter>().transform;
             list.scrollrect.horizontalScrollbar = list.slider;
             foreach ((string name, bool right) in new[] { ("Left arrow", false), ("Right arrow", true) })
             {
