@@ -741,7 +741,7 @@ public partial class ImageBlueCat : MonoBehaviour
         return jpegInfoToPrint;
     }
 
-#if false // SetEnvironmentFromName(string) is also in ImageBlueCat.9.cs; that copy (with readable labels) is built
+#if false // SetEnvironmentFromName(string) is also in ImageBlueCat.CommaSeparatedWriter.cs; that copy (with readable labels) is built
     /// <summary>
     /// Maps a label to an environment. The first match wins and returns at once, so the order of
     /// the checks decides which environment a label gets when several comparisons could match. An
@@ -972,7 +972,7 @@ public partial class ImageBlueCat : MonoBehaviour
         return cinemaIntronTime;
     }
 
-#if false // OpenImageFolder() is also in ImageBlueCat.11.cs; that copy is built
+#if false // OpenImageFolder() is also in ImageBlueCat.DescriptorWriting.cs; that copy is built
     /// <summary>
     /// This works the same way as OpenFolder, only with a different replacement and process name,
     /// and it also rewrites the imageURL field permanently.

@@ -30,7 +30,7 @@ public class NamedRect {
 	/// The quality.
 	/// </summary>
 	public QualityLevel Quality;
-	// The older names (OverlayElement) that ImageBlueCat.3.cs still reads.
+	// The older names (OverlayElement) that ImageBlueCat.JsonSettingsWriter.cs still reads.
 	public string name { get { return Name; } }
 	public bool active { get { return IsEnabled; } }
 	public UnityEngine.Rect rectInImage { get { return Bounds; } }
