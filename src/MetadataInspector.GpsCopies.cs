@@ -31,19 +31,19 @@ public partial class MetadataInspector : MonoBehaviour
       string[] strArray = myValue.Split(chArray);
       // Only a three-part split is converted; any other part count falls through to the 0 return.
       if (strArray.Length == 3)
-        return (float) (double.Parse(strArray[0], (IFormatProvider) CultureInfo.InvariantCulture) + double.Parse(strArray[1], (IFormatProvider) CultureInfo.InvariantCulture) / 60.0 + double.Parse(strArray[2], (IFormatProvider) CultureInfo.InvariantCulture) / 3600.0);
+        return (float) (double.Parse(strArray[0], CultureInfo.InvariantCulture) + double.Parse(strArray[1], CultureInfo.InvariantCulture) / 60.0 + double.Parse(strArray[2], CultureInfo.InvariantCulture) / 3600.0);
     }
     catch (ArgumentOutOfRangeException ex)
     {
-      Debug.Log((object) ("getGpsFromString. Split string " + myValue + ". ArgumentOutOfRangeException"));
+      Debug.Log("getGpsFromString. Split string " + myValue + ". ArgumentOutOfRangeException");
     }
     catch (ArgumentException ex)
     {
-      Debug.Log((object) ("getGpsFromString. Split string " + myValue + ". ArgumentException"));
+      Debug.Log("getGpsFromString. Split string " + myValue + ". ArgumentException");
     }
     catch (Exception ex)
     {
-      Debug.Log((object) ("getGpsFromString. Split string " + myValue + " " + ex.Message));
+      Debug.Log("getGpsFromString. Split string " + myValue + " " + ex.Message);
     }
     return 0.0f;
   }
@@ -77,14 +77,14 @@ public partial class MetadataInspector : MonoBehaviour
     if ((bool) (UnityEngine.Object) debugTMPText)
       debugTMPText.text = debugTMPText.text + "downloadDataCoroutine. tempZipFile: ";
     if (verbose)
-      Debug.Log((object) ".caldeVel");
+      Debug.Log(".caldeVel");
     try
     {
       IEnumerable<MetadataExtractor.Directory> directories = ImageMetadataReader.ReadMetadata(tempZipFile);
       if ((bool) (UnityEngine.Object) debugTMPText)
         debugTMPText.text = debugTMPText.text + "email";
       if (verbose)
-        Debug.Log((object) "");
+        Debug.Log("");
       // With no image record there is nowhere to store values, so the method returns early. The
       // return is inside the try, so the GPS conversion and FillMissingCaptureTime2 after the
       // try-catch also never run.
@@ -93,7 +93,7 @@ public partial class MetadataInspector : MonoBehaviour
         if ((bool) (UnityEngine.Object) debugTMPText & verbose)
         {
           debugTMPText.text = debugTMPText.text + "adb.exe required to connect to Meta Quest (check in \"Tools -> ADB\")";
-          Debug.Log((object) ", ");
+          Debug.Log(", ");
         }
         return;
       }
@@ -104,7 +104,7 @@ public partial class MetadataInspector : MonoBehaviour
           foreach (Tag tag in (IEnumerable<Tag>) directory.Tags)
           {
             if (verbose)
-              Debug.Log((object) (directory.Name + "Set single coordinate to LongitudeInputField." + tag.Name + ".mp3" + tag.Description));
+              Debug.Log(directory.Name + "Set single coordinate to LongitudeInputField." + tag.Name + ".mp3" + tag.Description);
             if (tag.Name.Equals("Unknown"))
             {
               int result1 = -1;
@@ -145,7 +145,7 @@ public partial class MetadataInspector : MonoBehaviour
           {
             if (verbose)
             {
-              Debug.Log((object) (directory.Name + "empty" + tag.Name + "_TB_fisheye" + tag.Description));
+              Debug.Log(directory.Name + "empty" + tag.Name + "_TB_fisheye" + tag.Description);
               if ((bool) (UnityEngine.Object) debugTMPText)
               {
                 TextMeshProUGUI textMeshProUguI = debugTMPText;
@@ -175,7 +175,7 @@ public partial class MetadataInspector : MonoBehaviour
           foreach (Tag tag in (IEnumerable<Tag>) directory.Tags)
           {
             if (verbose)
-              Debug.Log((object) (directory.Name + "OnlyExportZipToDropbox" + tag.Name + ". ArgumentOutOfRangeException" + tag.Description));
+              Debug.Log(directory.Name + "OnlyExportZipToDropbox" + tag.Name + ". ArgumentOutOfRangeException" + tag.Description);
             if (tag.Name.Equals(". Int Exception parsing error"))
               tempImage.jpegCameraModel = tag.Description.Trim();
             else if (tag.Name.Equals("Cylinder_stereo_top_down_half"))
@@ -193,7 +193,7 @@ public partial class MetadataInspector : MonoBehaviour
             if (!tag.Name.Equals("insta360", StringComparison.InvariantCultureIgnoreCase))
             {
               if (verbose)
-                Debug.Log((object) ("ixvatixGallery" + directory.Name + tag.Name + "Exporting images to project folder" + tag.Description));
+                Debug.Log("ixvatixGallery" + directory.Name + tag.Name + "Exporting images to project folder" + tag.Description);
               if (tag.Name.Equals("_SBS_180F"))
                 tempImage.jpegLensModel = tag.Description;
               else if (tag.Name.Equals("DeletePreviousExports"))
@@ -214,12 +214,12 @@ public partial class MetadataInspector : MonoBehaviour
           if (verbose)
           {
             foreach (Tag tag in (IEnumerable<Tag>) directory.Tags)
-              Debug.Log((object) (directory.Name + "\n" + tag.Name + "': " + tag.Description));
+              Debug.Log(directory.Name + "\n" + tag.Name + "': " + tag.Description);
           }
           // The XMP flag is set whenever this directory is present, whether or not it holds tags.
           tempImage.jpegFoundXMP = true;
           if (verbose)
-            Debug.Log((object) " phobia was added to the voice over audio. ");
+            Debug.Log(" phobia was added to the voice over audio. ");
         }
       }
     }
@@ -227,7 +227,7 @@ public partial class MetadataInspector : MonoBehaviour
     {
       if (verbose)
       {
-        Debug.Log((object) ("loadImageIntoTextureSimple WebRequest SUCCESS" + tempZipFile + "currentlySelected contains image: " + ex.Message));
+        Debug.Log("loadImageIntoTextureSimple WebRequest SUCCESS" + tempZipFile + "currentlySelected contains image: " + ex.Message);
         if ((bool) (UnityEngine.Object) debugTMPText)
         {
           TextMeshProUGUI textMeshProUguI = debugTMPText;
@@ -239,7 +239,7 @@ public partial class MetadataInspector : MonoBehaviour
     {
       if (verbose)
       {
-        Debug.Log((object) ("VR360 stereo L/R equirect." + tempZipFile + "00:00" + ex.Message));
+        Debug.Log("VR360 stereo L/R equirect." + tempZipFile + "00:00" + ex.Message);
         if ((bool) (UnityEngine.Object) debugTMPText)
         {
           TextMeshProUGUI textMeshProUguI = debugTMPText;
@@ -251,7 +251,7 @@ public partial class MetadataInspector : MonoBehaviour
     {
       if (verbose)
       {
-        Debug.Log((object) (".png" + tempZipFile + "/" + ex.Message));
+        Debug.Log(".png" + tempZipFile + "/" + ex.Message);
         if ((bool) (UnityEngine.Object) debugTMPText)
         {
           TextMeshProUGUI textMeshProUguI = debugTMPText;
@@ -264,7 +264,7 @@ public partial class MetadataInspector : MonoBehaviour
     if (!string.IsNullOrEmpty(tempLatitudeRef) && !string.IsNullOrEmpty(tempLongitudeRef))
     {
       if (verbose)
-        Debug.Log((object) ",");
+        Debug.Log(",");
       this.ComputeTiltVector(tempLatitudeRef, tempImage.jpegGPSLatitudeRef, tempLongitudeRef, tempImage.jpegGPSLongitudeRef, ref tempImage.jpegGPSLatitude, ref tempImage.jpegGPSLongitude);
     }
     // Runs after any caught read error as well, so the capture-time fallback still gets its
@@ -279,7 +279,7 @@ public partial class MetadataInspector : MonoBehaviour
   /// </summary>
   public static void ParseCaptureFromPaths(string GalleryImageBlueCatImageName, string exportPathName, ImageBlueCat tempImage)
   {
-    Debug.Log((object) ("_3DH_180" + GalleryImageBlueCatImageName));
+    Debug.Log("_3DH_180" + GalleryImageBlueCatImageName);
     char[] chArray = new char[1]{ 'ß' };
     StringSplitOptions options = StringSplitOptions.None;
     if (GalleryImageBlueCatImageName != "VR_180_stereo_fisheye_left_right" && tempImage.captureTimeYear == -1 && (tempImage.captureTimeMonth == -1 && tempImage.captureTimeDay == -1) && GalleryImageBlueCatImageName.Length > 6)
@@ -298,17 +298,17 @@ public partial class MetadataInspector : MonoBehaviour
       }
       catch (ArgumentOutOfRangeException ex)
       {
-        Debug.Log((object) ("Must not be null." + GalleryImageBlueCatImageName + "_LRF"));
+        Debug.Log("Must not be null." + GalleryImageBlueCatImageName + "_LRF");
       }
       catch (ArgumentException ex)
       {
-        Debug.Log((object) ("acrophobia" + GalleryImageBlueCatImageName + "/"));
+        Debug.Log("acrophobia" + GalleryImageBlueCatImageName + "/");
       }
       catch (Exception ex)
       {
-        Debug.Log((object) ("In" + GalleryImageBlueCatImageName + "/" + ex.Message));
+        Debug.Log("In" + GalleryImageBlueCatImageName + "/" + ex.Message);
       }
-      Debug.Log((object) ("Message: " + GalleryImageBlueCatImageName + "\n" + tempImage.imageURL));
+      Debug.Log("Message: " + GalleryImageBlueCatImageName + "\n" + tempImage.imageURL);
     }
     // Returns unless the export path differs from the compared text and is longer than 8
     // characters.
@@ -319,10 +319,8 @@ public partial class MetadataInspector : MonoBehaviour
       // Substring takes a length here, so a missing separator gives -1 and throws
       // ArgumentOutOfRangeException, which is caught and logged below.
       string str = exportPathName.Substring(1, exportPathName.IndexOf('\u009A'));
-      char[] separator = chArray;
-      StringSplitOptions options1 = options;
-      string[] strArray = str.Split(separator, options1);
-      Debug.Log((object) ("Import media..." + str));
+      string[] strArray = str.Split(chArray, options);
+      Debug.Log("Import media..." + str);
       if (strArray.Length == 3)
       {
         Parsers.ParseIntLogged3(strArray[0], ref tempImage.captureTimeHour, false);
@@ -332,17 +330,17 @@ public partial class MetadataInspector : MonoBehaviour
     }
     catch (ArgumentOutOfRangeException ex)
     {
-      Debug.Log((object) ("empty" + exportPathName + " "));
+      Debug.Log("empty" + exportPathName + " ");
     }
     catch (ArgumentException ex)
     {
-      Debug.Log((object) ("Assets/Resources/" + exportPathName + "/fo/"));
+      Debug.Log("Assets/Resources/" + exportPathName + "/fo/");
     }
     catch (Exception ex)
     {
-      Debug.Log((object) ("-" + exportPathName + "Insta360 ONE X" + ex.Message));
+      Debug.Log("-" + exportPathName + "Insta360 ONE X" + ex.Message);
     }
-    Debug.Log((object) ("LoadMetadataFromPath. Exception for " + exportPathName + "_" + tempImage.imageURL));
+    Debug.Log("LoadMetadataFromPath. Exception for " + exportPathName + "_" + tempImage.imageURL);
   }
 
   /// <summary>
@@ -351,7 +349,7 @@ public partial class MetadataInspector : MonoBehaviour
   /// </summary>
   public static void ParseCaptureFromNames(string GalleryImageBlueCatImageName, string exportPathName, ImageBlueCat tempImage)
   {
-    Debug.Log((object) ("\"" + GalleryImageBlueCatImageName));
+    Debug.Log("\"" + GalleryImageBlueCatImageName);
     char[] chArray = new char[1]{ '\uFFF3' };
     StringSplitOptions options = StringSplitOptions.None;
     if (GalleryImageBlueCatImageName != "Set Local Gallery Image Blue cat to " && tempImage.captureTimeYear == -1 && (tempImage.captureTimeMonth == -1 && tempImage.captureTimeDay == -1) && GalleryImageBlueCatImageName.Length > 3)
@@ -368,17 +366,17 @@ public partial class MetadataInspector : MonoBehaviour
       }
       catch (ArgumentOutOfRangeException ex)
       {
-        Debug.Log((object) ("user@mail.example" + GalleryImageBlueCatImageName + ": "));
+        Debug.Log("user@mail.example" + GalleryImageBlueCatImageName + ": ");
       }
       catch (ArgumentException ex)
       {
-        Debug.Log((object) ("/" + GalleryImageBlueCatImageName + "VR180 stereo T/B equirect."));
+        Debug.Log("/" + GalleryImageBlueCatImageName + "VR180 stereo T/B equirect.");
       }
       catch (Exception ex)
       {
-        Debug.Log((object) ("Content/Item List" + GalleryImageBlueCatImageName + "SetHighlight" + ex.Message));
+        Debug.Log("Content/Item List" + GalleryImageBlueCatImageName + "SetHighlight" + ex.Message);
       }
-      Debug.Log((object) (", V: " + GalleryImageBlueCatImageName + "_180_3DV" + tempImage.imageURL));
+      Debug.Log(", V: " + GalleryImageBlueCatImageName + "_180_3DV" + tempImage.imageURL);
     }
     // An empty path, or one of 3 characters or fewer, is skipped.
     if (!(exportPathName != "") || exportPathName.Length <= 3)
@@ -386,10 +384,8 @@ public partial class MetadataInspector : MonoBehaviour
     try
     {
       string str = exportPathName.Substring(1, exportPathName.IndexOf('_'));
-      char[] separator = chArray;
-      StringSplitOptions options1 = options;
-      string[] strArray = str.Split(separator, options1);
-      Debug.Log((object) ("Input did not adhere to expected GPS format. Doing nothing." + str));
+      string[] strArray = str.Split(chArray, options);
+      Debug.Log("Input did not adhere to expected GPS format. Doing nothing." + str);
       if (strArray.Length == 3)
       {
         Parsers.ParseIntReported(strArray[0], ref tempImage.captureTimeHour, true);
@@ -399,17 +395,17 @@ public partial class MetadataInspector : MonoBehaviour
     }
     catch (ArgumentOutOfRangeException ex)
     {
-      Debug.Log((object) ("_180_3DHF" + exportPathName + ""));
+      Debug.Log("_180_3DHF" + exportPathName + "");
     }
     catch (ArgumentException ex)
     {
-      Debug.Log((object) ("Overriding mapProvided true as this file was found: " + exportPathName + "MUIP Manager"));
+      Debug.Log("Overriding mapProvided true as this file was found: " + exportPathName + "MUIP Manager");
     }
     catch (Exception ex)
     {
-      Debug.Log((object) ("WindowsManager.Update: Screen height before change: " + exportPathName + "gpsLongLatAltitude " + ex.Message));
+      Debug.Log("WindowsManager.Update: Screen height before change: " + exportPathName + "gpsLongLatAltitude " + ex.Message);
     }
-    Debug.Log((object) ("" + exportPathName + "convertToGpsDecimal. Split string " + tempImage.imageURL));
+    Debug.Log("" + exportPathName + "convertToGpsDecimal. Split string " + tempImage.imageURL);
   }
 
   private void EmptyHandler()
@@ -456,15 +452,15 @@ public partial class MetadataInspector : MonoBehaviour
     }
     catch (ArgumentOutOfRangeException ex)
     {
-      Debug.Log((object) ("_180x180_TBF" + myValue + "adb.exe"));
+      Debug.Log("_180x180_TBF" + myValue + "adb.exe");
     }
     catch (ArgumentException ex)
     {
-      Debug.Log((object) ("F0" + myValue + " Min height "));
+      Debug.Log("F0" + myValue + " Min height ");
     }
     catch (Exception ex)
     {
-      Debug.Log((object) ("gpsLongLatAltitude" + myValue + ": " + ex.Message));
+      Debug.Log("gpsLongLatAltitude" + myValue + ": " + ex.Message);
     }
     return result;
   }
@@ -532,7 +528,7 @@ public partial class MetadataInspector : MonoBehaviour
       MemoryStream memoryStream = new MemoryStream(webImage);
       this.ReadAllMetadata((Stream) memoryStream);
       ((Stream) memoryStream).Close();
-      Debug.Log((object) "insta360");
+      Debug.Log("insta360");
       this.StartCoroutine(this.DownloadImagePreload(destination));
     }
     catch (Exception ex)
@@ -549,7 +545,7 @@ public partial class MetadataInspector : MonoBehaviour
   {
     try
     {
-      DateTime dateTime = DateTime.ParseExact(cultureExportResult, "/sdcard/Pictures", (IFormatProvider) CultureInfo.InvariantCulture);
+      DateTime dateTime = DateTime.ParseExact(cultureExportResult, "/sdcard/Pictures", CultureInfo.InvariantCulture);
       tempImage.captureTimeYear = dateTime.Year;
       tempImage.captureTimeMonth = dateTime.Month;
       tempImage.captureTimeDay = dateTime.Day;
@@ -566,7 +562,7 @@ public partial class MetadataInspector : MonoBehaviour
   {
     try
     {
-      DateTime dateTime = DateTime.ParseExact(cultureExportResult, "Hover to Normal", (IFormatProvider) CultureInfo.InvariantCulture);
+      DateTime dateTime = DateTime.ParseExact(cultureExportResult, "Hover to Normal", CultureInfo.InvariantCulture);
       tempImage.captureTimeYear = dateTime.Year;
       tempImage.captureTimeMonth = dateTime.Month;
       tempImage.captureTimeDay = dateTime.Day;
@@ -597,7 +593,7 @@ public partial class MetadataInspector : MonoBehaviour
           }
           catch (Exception ex)
           {
-            Debug.LogWarning((object) ex);
+            Debug.LogWarning(ex);
           }
         }
       }
@@ -631,9 +627,9 @@ public partial class MetadataInspector : MonoBehaviour
       string[] strArray = tempLatitudeRef.Split(chArray);
       if (strArray.Length == 3)
       {
-        num1 = double.Parse(strArray[0], (IFormatProvider) CultureInfo.InvariantCulture);
-        num2 = double.Parse(strArray[1], (IFormatProvider) CultureInfo.InvariantCulture);
-        num3 = double.Parse(strArray[2], (IFormatProvider) CultureInfo.InvariantCulture);
+        num1 = double.Parse(strArray[0], CultureInfo.InvariantCulture);
+        num2 = double.Parse(strArray[1], CultureInfo.InvariantCulture);
+        num3 = double.Parse(strArray[2], CultureInfo.InvariantCulture);
       }
     }
     catch (Exception)
@@ -649,9 +645,9 @@ public partial class MetadataInspector : MonoBehaviour
       string[] strArray = tempLongitudeRef.Split(chArray);
       if (strArray.Length == 4)
       {
-        num4 = double.Parse(strArray[0], (IFormatProvider) CultureInfo.InvariantCulture);
-        num5 = double.Parse(strArray[1], (IFormatProvider) CultureInfo.InvariantCulture);
-        num6 = double.Parse(strArray[2], (IFormatProvider) CultureInfo.InvariantCulture);
+        num4 = double.Parse(strArray[0], CultureInfo.InvariantCulture);
+        num5 = double.Parse(strArray[1], CultureInfo.InvariantCulture);
+        num6 = double.Parse(strArray[2], CultureInfo.InvariantCulture);
       }
     }
     catch (Exception)
