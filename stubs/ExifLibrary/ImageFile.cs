@@ -119,7 +119,7 @@ namespace ExifLibrary
         private static int swapUnit(ushort type)
         {
             int size = typeSize(type);
-            return type == 5 || type == 10 ? 4 : size;
+            return type == ExifProperty.TYPE_RATIONAL || type == ExifProperty.TYPE_SRATIONAL ? 4 : size;
         }
 
         private void readTiff(byte[] data, int tiff, int end)

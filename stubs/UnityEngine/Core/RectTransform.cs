@@ -103,7 +103,5 @@ namespace UnityEngine
             m_AnchoredPosition = new Vector2(value.x, value.y) - AnchorReference();
             m_LocalPosition.z = value.z;
         }
-
-        // corners of rect in world space: bottom-left, top-left, top-right, bottom-right
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's coroutine yield types (no Unity here): Coroutine, YieldInstruction, WaitForSeconds,
-// WaitForSecondsRealtime, WaitForEndOfFrame, WaitForFixedUpdate, WaitUntil, WaitWhile, CustomYieldInstruction and
-// AsyncOperation; EngineLoop's scheduler reads them.
+// WaitForSecondsRealtime, WaitForEndOfFrame, WaitForFixedUpdate, CustomYieldInstruction and AsyncOperation;
+// EngineLoop's scheduler reads them.
 using System.Collections;
 using System.Collections.Generic;
 

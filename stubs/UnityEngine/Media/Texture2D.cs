@@ -17,7 +17,6 @@ namespace UnityEngine
         private int m_Width;
         private int m_Height;
         private TextureFormat m_Format;
-        private bool m_MipChain;
         private bool m_Readable = true;
         // 4 bytes (r, g, b, a) per pixel, bottom row first
         private byte[] m_Pixels;
@@ -37,7 +36,6 @@ namespace UnityEngine
             m_Width = width;
             m_Height = height;
             m_Format = textureFormat;
-            m_MipChain = mipChain;
             m_Pixels = new byte[width * height * 4];
         }
 
