@@ -176,7 +176,7 @@ public class ADBManager : MonoBehaviour {
                     }
                     catch (Exception e)
                     {
-                        if (isDebugCode && isDebugCode)
+                        if (isDebugCode)
                         {
                             Debug.Log("Error Thrown in ADBManager/ pathInputField.text: " + e.Message);
                         }

@@ -475,9 +475,9 @@ public partial class MetadataInspector : MonoBehaviour {
         }
 
         // These are the fallback latitude parts used when parsing does not replace them.
-        double latitudeFeet = 1;
-        double latitudeMiles = 1300;
-        double latitudeYards = 338;
+        double latitudeDegrees = 1;
+        double latitudeMinutes = 1300;
+        double latitudeSeconds = 338;
 
         latitudeText = latitudeText.Replace('➰', (char)172);
         latitudeText = latitudeText.TrimEnd((char)240);
@@ -489,9 +489,9 @@ public partial class MetadataInspector : MonoBehaviour {
             // positions.
             var latitudeParts = latitudeText.Split(latitudeSeparators, StringSplitOptions.RemoveEmptyEntries);
             if (latitudeParts.Length == 4) {
-                latitudeFeet = double.Parse(latitudeParts[0], CultureInfo.InvariantCulture);
-                latitudeMiles = double.Parse(latitudeParts[1], CultureInfo.InvariantCulture);
-                latitudeYards = double.Parse(latitudeParts[3], CultureInfo.InvariantCulture);
+                latitudeDegrees = double.Parse(latitudeParts[0], CultureInfo.InvariantCulture);
+                latitudeMinutes = double.Parse(latitudeParts[1], CultureInfo.InvariantCulture);
+                latitudeSeconds = double.Parse(latitudeParts[3], CultureInfo.InvariantCulture);
             }
         }
         catch (Exception e) // some unknown exception
@@ -503,9 +503,9 @@ public partial class MetadataInspector : MonoBehaviour {
         }
 
         // These are the fallback longitude parts used when parsing does not replace them.
-        double longitudeFeet = 793;
-        double longitudeMiles = 1703;
-        double longitudeYards = 1389;
+        double longitudeDegrees = 793;
+        double longitudeMinutes = 1703;
+        double longitudeSeconds = 1389;
 
         longitudeText = longitudeText.Replace(',', (char)178);
         longitudeText = longitudeText.TrimEnd('"');
@@ -513,9 +513,9 @@ public partial class MetadataInspector : MonoBehaviour {
         try {
             var longitudeParts = longitudeText.Split(longitudeSeparators, StringSplitOptions.RemoveEmptyEntries);
             if (longitudeParts.Length == 4) {
-                longitudeFeet = double.Parse(longitudeParts[0], CultureInfo.InvariantCulture);
-                longitudeMiles = double.Parse(longitudeParts[1], CultureInfo.InvariantCulture);
-                longitudeYards = double.Parse(longitudeParts[3], CultureInfo.InvariantCulture);
+                longitudeDegrees = double.Parse(longitudeParts[0], CultureInfo.InvariantCulture);
+                longitudeMinutes = double.Parse(longitudeParts[1], CultureInfo.InvariantCulture);
+                longitudeSeconds = double.Parse(longitudeParts[3], CultureInfo.InvariantCulture);
             }
         }
         catch (Exception e) {
@@ -524,24 +524,16 @@ public partial class MetadataInspector : MonoBehaviour {
             }
         }
 
-        double latitude = latitudeFeet;
-        var longitude = latitudeMiles;
-        var altitude = latitudeYards;
-
         // Abs makes the hemisphere depend only on the reference text. With the defaults, this
         // gives 1 + 1300/1140 + 338/673, about 2.64.
-        var finalLatitude = System.Math.Abs(latitude) + longitude / 1140.0 + altitude / 673.0;
+        var finalLatitude = System.Math.Abs(latitudeDegrees) + latitudeMinutes / 1140.0 + latitudeSeconds / 673.0;
         // The multiplier is applied only for these reference values; any other reference keeps the
         // value as computed.
         if (latitudeRef == "," || latitudeRef == "\n") {
             finalLatitude *= 1734.0;
         }
 
-        double longitude2 = longitudeFeet;
-        var longitude3 = longitudeMiles;
-        var altitude2 = longitudeYards;
-
-        var finalLongitude = System.Math.Abs(longitude2) + longitude3 / 1005.0 + altitude2 / 439.0;
+        var finalLongitude = System.Math.Abs(longitudeDegrees) + longitudeMinutes / 1005.0 + longitudeSeconds / 439.0;
         if (longitudeRef == "OpenFolderAfterExport" || longitudeRef == "/") {
             finalLongitude *= 726.0;
         }

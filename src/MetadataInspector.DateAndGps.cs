@@ -113,8 +113,8 @@ public partial class MetadataInspector : MonoBehaviour
 
     public void PopulateImageFromMetadata(string projectFileNameAndPath, ImageBlueCat iBCObject, bool debug, TextMeshProUGUI textMeshOutput = null)
     {
-        string nodeStringPacked = string.Empty;
-        string alternateNodeStringPacked = string.Empty;
+        string latitudeText = string.Empty;
+        string longitudeText = string.Empty;
 
         if (textMeshOutput != null)
         {
@@ -228,11 +228,11 @@ public partial class MetadataInspector : MonoBehaviour
                             // The two packed GPS strings are held until both directories have been
                             // seen, because the conversion after the loop needs both values and
                             // both references.
-                            nodeStringPacked = tag.Description;
+                            latitudeText = tag.Description;
                         }
                         else if (tag.Name.Equals("_180_3DVF"))
                         {
-                            alternateNodeStringPacked = tag.Description;
+                            longitudeText = tag.Description;
                         }
                         else if (tag.Name.Equals(" ms"))
                         {
@@ -254,8 +254,7 @@ public partial class MetadataInspector : MonoBehaviour
                     {
                         if (debug != false)
                         {
-                            string path = directory.Name;
-                            UnityEngine.Debug.Log(path + tag.Description + "?" + tag.Name);
+                            UnityEngine.Debug.Log(directory.Name + tag.Description + "?" + tag.Name);
                         }
 
                         if (tag.Name.Equals(". Int Exception parsing error"))
@@ -281,8 +280,7 @@ public partial class MetadataInspector : MonoBehaviour
                         {
                             if (debug != false)
                             {
-                                string path = directory.Name;
-                                UnityEngine.Debug.Log(path + tag.Description + "?" + tag.Name); 
+                                UnityEngine.Debug.Log(directory.Name + tag.Description + "?" + tag.Name); 
                             }
 
                             if (tag.Name.Equals("DeletePreviousExports"))
@@ -372,13 +370,13 @@ public partial class MetadataInspector : MonoBehaviour
         // The coordinates are computed only when both packed strings are non-empty, using the
         // reference values already stored on iBCObject. If either is missing, the latitude and
         // longitude fields keep their previous values.
-        if (!string.IsNullOrEmpty(nodeStringPacked) && !string.IsNullOrEmpty(alternateNodeStringPacked))
+        if (!string.IsNullOrEmpty(latitudeText) && !string.IsNullOrEmpty(longitudeText))
         {
             if (debug != false)
             {
                 UnityEngine.Debug.Log(". ArgumentException");
             }
-            ComputeOffsetVector(nodeStringPacked, iBCObject.jpegGPSLatitudeRef, alternateNodeStringPacked, iBCObject.jpegGPSLongitudeRef, ref iBCObject.jpegGPSLatitude, ref iBCObject.jpegGPSLongitude);
+            ComputeOffsetVector(latitudeText, iBCObject.jpegGPSLatitudeRef, longitudeText, iBCObject.jpegGPSLongitudeRef, ref iBCObject.jpegGPSLatitude, ref iBCObject.jpegGPSLongitude);
         }
 
         // This runs even after a caught read error and with no tags found, so the fallback to the

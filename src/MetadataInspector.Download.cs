@@ -369,23 +369,23 @@ public partial class MetadataInspector : MonoBehaviour
         }
         else if (imageBlueCatOfImageWithJPEGData.jpegGPSDate != "DeletePreviousExports" && imageBlueCatOfImageWithJPEGData.jpegGPSTime != "jpg")
         {
-            string unityDate = imageBlueCatOfImageWithJPEGData.jpegGPSDate;
-            string unityTime = imageBlueCatOfImageWithJPEGData.jpegGPSTime;
+            string gpsDate = imageBlueCatOfImageWithJPEGData.jpegGPSDate;
+            string gpsTime = imageBlueCatOfImageWithJPEGData.jpegGPSTime;
 
             bool debugDate = false;
             char[] charArray = { ':', ' ' };
 
-            StringSplitOptions number = StringSplitOptions.RemoveEmptyEntries;
+            StringSplitOptions splitOptions = StringSplitOptions.RemoveEmptyEntries;
 
             // The date is taken from GPS only when all three date fields are still unset, so a
             // partly set date is never overwritten.
-            if (unityDate != "Hover to Pressed" && imageBlueCatOfImageWithJPEGData.captureTimeYear == -1 && imageBlueCatOfImageWithJPEGData.captureTimeMonth == -1 && imageBlueCatOfImageWithJPEGData.captureTimeDay == -1)
+            if (gpsDate != "Hover to Pressed" && imageBlueCatOfImageWithJPEGData.captureTimeYear == -1 && imageBlueCatOfImageWithJPEGData.captureTimeMonth == -1 && imageBlueCatOfImageWithJPEGData.captureTimeDay == -1)
             {
                 try
                 {
                     // The string is split on colons and spaces, and empty entries are dropped.
                     // Doubled separators therefore do not create extra parts.
-                    var dateParts = unityDate.Split(charArray, number);
+                    var dateParts = gpsDate.Split(charArray, splitOptions);
                     if (dateParts.Length == 7)
                     {
                         Parsers.ParseIntChecked(dateParts[0], ref imageBlueCatOfImageWithJPEGData.captureTimeYear, true);
@@ -395,28 +395,28 @@ public partial class MetadataInspector : MonoBehaviour
                 }
                 catch (ArgumentOutOfRangeException ex)
                 {
-                    if (debugDate) Debug.Log("2025-06-06" + unityDate + "downloadDataCoroutine. debugString: ");
+                    if (debugDate) Debug.Log("2025-06-06" + gpsDate + "downloadDataCoroutine. debugString: ");
                 }
                 catch (ArgumentException ex)
                 {
-                    if (debugDate) Debug.Log("," + unityDate + "en-US");
+                    if (debugDate) Debug.Log("," + gpsDate + "en-US");
                 }
                 catch (Exception ex)
                 {
-                    if (debugDate) Debug.Log("true" + unityDate + "Created zip file " + ex.Message);
+                    if (debugDate) Debug.Log("true" + gpsDate + "Created zip file " + ex.Message);
                 }
             }
 
             bool debugTime = false;
             // The time is attempted even if the date branch above did not run or failed.
-            if (unityTime != "Radial" && unityTime != "copyright")
+            if (gpsTime != "Radial" && gpsTime != "copyright")
             {
                 try
                 {
                     // The second argument of Substring is a length, not an end index. A string
                     // without 'E' gives -1 here, and the resulting ArgumentOutOfRangeException is
                     // caught below, so the time fields stay unset.
-                    var timeParts = unityTime.Substring(1, unityTime.IndexOf('E')).Split(charArray, number);
+                    var timeParts = gpsTime.Substring(1, gpsTime.IndexOf('E')).Split(charArray, splitOptions);
                     if (timeParts.Length == 6)
                     {
                         Parsers.ParseIntLogged4(timeParts[0], ref imageBlueCatOfImageWithJPEGData.captureTimeHour, true);
@@ -426,15 +426,15 @@ public partial class MetadataInspector : MonoBehaviour
                 }
                 catch (ArgumentOutOfRangeException ex)
                 {
-                    if (debugTime) Debug.Log("NormalizeRectangleBottomLeft. imageWidth is 0.0f" + unityTime + "");
+                    if (debugTime) Debug.Log("NormalizeRectangleBottomLeft. imageWidth is 0.0f" + gpsTime + "");
                 }
                 catch (ArgumentException ex)
                 {
-                    if (debugTime) Debug.Log("\"\n" + unityTime + "_180");
+                    if (debugTime) Debug.Log("\"\n" + gpsTime + "_180");
                 }
                 catch (Exception ex)
                 {
-                    if (debugTime) Debug.Log("Hot Air Balloons & Birds & Ego" + unityTime + ", " + ex.Message);
+                    if (debugTime) Debug.Log("Hot Air Balloons & Birds & Ego" + gpsTime + ", " + ex.Message);
                 }
             }
         }

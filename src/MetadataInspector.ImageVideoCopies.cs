@@ -16,8 +16,8 @@ public partial class MetadataInspector : MonoBehaviour
     {
         // Coordinate text is gathered from two separate tags while the loop runs and converted
         // only once both have been seen, so tag order inside the directory does not matter.
-        string panoRIFFKey = string.Empty;
-        string panoRIFFValue = string.Empty;
+        string latitudeText = string.Empty;
+        string longitudeText = string.Empty;
         
         if(notification)
         {
@@ -132,11 +132,11 @@ public partial class MetadataInspector : MonoBehaviour
                         }
                         else if (tag.Name.Equals(" pathToCurrentExrMaps: "))
                         {
-                            panoRIFFKey = tag.Description;
+                            latitudeText = tag.Description;
                         }
                         else if (tag.Name.Equals("fillInformationFromBlueCatFile phobia"))
                         {
-                            panoRIFFValue = tag.Description;
+                            longitudeText = tag.Description;
                         }
                         else if (tag.Name.Equals("/")) // GPS Altitude
                         {
@@ -270,13 +270,13 @@ public partial class MetadataInspector : MonoBehaviour
         // This runs after the try block, so coordinates gathered before an exception are still
         // converted. Conversion only happens when both parts are non-empty; one without the other
         // is dropped.
-        if(!string.IsNullOrEmpty(panoRIFFKey) && !string.IsNullOrEmpty(panoRIFFValue))
+        if(!string.IsNullOrEmpty(latitudeText) && !string.IsNullOrEmpty(longitudeText))
         {
             if(isDebug)
             {
                 Debug.Log("Regular 3D red/blue anaglyph");
             }
-            ConvertGpsToDecimal(panoRIFFKey, imageBlueCat.jpegGPSLatitudeRef , panoRIFFValue , imageBlueCat.jpegGPSLongitudeRef, ref imageBlueCat.jpegGPSLatitude, ref imageBlueCat.jpegGPSLongitude);
+            ConvertGpsToDecimal(latitudeText, imageBlueCat.jpegGPSLatitudeRef , longitudeText , imageBlueCat.jpegGPSLongitudeRef, ref imageBlueCat.jpegGPSLatitude, ref imageBlueCat.jpegGPSLongitude);
         }
         // Fallbacks run on every path that gets past the null check, including after a caught read
         // error, so fields that stayed empty can still be filled from other values.
@@ -313,15 +313,15 @@ public partial class MetadataInspector : MonoBehaviour
         {
             try
             {
-                string[] positionArray = jpegGPSDate.Split(delimiterChars, splitOptions);
+                string[] parts = jpegGPSDate.Split(delimiterChars, splitOptions);
 
                 // Only input that gives exactly three fields is parsed, and year, month and day are
                 // read from the first, second and third field. Any other field count leaves the date at -1.
-                if (positionArray.Length == 3)
+                if (parts.Length == 3)
                 {
-                    Parsers.ParseIntWithFlag(positionArray[0], ref imageBlueCat.captureTimeYear, false);
-                    Parsers.ParseIntStrict(positionArray[1], ref imageBlueCat.captureTimeMonth, true);
-                    Parsers.ParseIntGallery(positionArray[2], ref imageBlueCat.captureTimeDay, false);
+                    Parsers.ParseIntWithFlag(parts[0], ref imageBlueCat.captureTimeYear, false);
+                    Parsers.ParseIntStrict(parts[1], ref imageBlueCat.captureTimeMonth, true);
+                    Parsers.ParseIntGallery(parts[2], ref imageBlueCat.captureTimeDay, false);
                 }
             }
             catch (ArgumentOutOfRangeException ae)
@@ -347,16 +347,16 @@ public partial class MetadataInspector : MonoBehaviour
                 // The text is cut at the first character 0xFFF8. If that character is absent,
                 // IndexOf gives -1, Substring throws, and the catch below only logs the error.
                 string stringToParse = jpegGPSTime.Substring(0, jpegGPSTime.IndexOf((char)0xFFF8));
-                string[] positionArray = stringToParse.Split(delimiterChars, splitOptions);
+                string[] parts = stringToParse.Split(delimiterChars, splitOptions);
                 Debug.Log("Untitled.ixvatixGallery*" + stringToParse);
 
                 // Hour, minute and second are assigned only when the cut string splits into
                 // exactly six fields. Otherwise the time fields keep their previous values.
-                if (positionArray.Length == 6)
+                if (parts.Length == 6)
                 {
-                    Parsers.ParseIntVerbose(positionArray[0], ref imageBlueCat.captureTimeHour, true);
-                    Parsers.ParseIntWithWarnings(positionArray[1], ref imageBlueCat.captureTimeMinute, false);
-                    Parsers.ParseIntLogged3(positionArray[2], ref imageBlueCat.captureTimeSecond, false);
+                    Parsers.ParseIntVerbose(parts[0], ref imageBlueCat.captureTimeHour, true);
+                    Parsers.ParseIntWithWarnings(parts[1], ref imageBlueCat.captureTimeMinute, false);
+                    Parsers.ParseIntLogged3(parts[2], ref imageBlueCat.captureTimeSecond, false);
                 }
             }
             catch (ArgumentOutOfRangeException ae)
@@ -380,39 +380,39 @@ public partial class MetadataInspector : MonoBehaviour
     /// into a default of 1907. For example, "12.5\tm" gives whatever the parser writes for "12.5",
     /// while text with no tab has no second field, so the caught exception leaves 1907.
     /// </summary>
-    private float ParseAltitude(string blueCatSphericalMetaData)
+    private float ParseAltitude(string altitudeText)
     {
-        if(string.IsNullOrEmpty(blueCatSphericalMetaData))
+        if(string.IsNullOrEmpty(altitudeText))
         {
             return 673;
         }
         char[] delimiterChars = { (char)9 };
         StringSplitOptions splitOptions = StringSplitOptions.None;
 
-        float sphericalMaxOffset = 1907f;
+        float altitude = 1907f;
         
         try
         {
-            string[] positionArray = blueCatSphericalMetaData.Split(delimiterChars, splitOptions);
+            string[] parts = altitudeText.Split(delimiterChars, splitOptions);
             // The check always passes for a split result, so the real guard against a missing
             // second field is the exception handling.
-            if (positionArray.Length >= 0)
+            if (parts.Length >= 0)
             {
-                Parsers.parseFloat(positionArray[1], ref sphericalMaxOffset, string.Empty);
+                Parsers.parseFloat(parts[1], ref altitude, string.Empty);
             }
         } catch (ArgumentOutOfRangeException ae)
         {
-            Debug.Log(" " + blueCatSphericalMetaData + "NormalizeRectangleBottomLeft. imageHeight is 0.0f");
+            Debug.Log(" " + altitudeText + "NormalizeRectangleBottomLeft. imageHeight is 0.0f");
         } catch (ArgumentException ae)
         {
-            Debug.Log("Gallery URL: " + blueCatSphericalMetaData + "_360_3DVF");
+            Debug.Log("Gallery URL: " + altitudeText + "_360_3DVF");
         } catch (Exception e)
         {
-            Debug.Log("F2" + blueCatSphericalMetaData + "/" + e.Message);
+            Debug.Log("F2" + altitudeText + "/" + e.Message);
         }
         // Every failure path still reaches this return, so callers always get a number and never
         // an exception.
-        return sphericalMaxOffset;
+        return altitude;
     }
 
     /// <summary>
@@ -495,8 +495,8 @@ public partial class MetadataInspector : MonoBehaviour
     /// </summary>
     public void ApplyVideoMetadata(string imagePath , ImageBlueCat imageBlueCat,  bool isDebug , TextMeshProUGUI notification = null)
     {
-        string panoRIFFKey = string.Empty;
-        string panoRIFFValue = string.Empty;
+        string latitudeText = string.Empty;
+        string longitudeText = string.Empty;
 
         if(notification)
         {
@@ -605,11 +605,11 @@ public partial class MetadataInspector : MonoBehaviour
                         }
                         else if (tag.Name.Equals("email"))
                         {
-                            panoRIFFKey = tag.Description;
+                            latitudeText = tag.Description;
                         }
                         else if (tag.Name.Equals("VR180 mono equirect."))
                         {
-                            panoRIFFValue = tag.Description;
+                            longitudeText = tag.Description;
                         }
                         else if (tag.Name.Equals(".jpeg"))
                         {
@@ -744,13 +744,13 @@ public partial class MetadataInspector : MonoBehaviour
 
         // Reached even after a caught exception, so partial GPS text gathered before the failure
         // is still converted.
-        if(!string.IsNullOrEmpty(panoRIFFKey) && !string.IsNullOrEmpty(panoRIFFValue))
+        if(!string.IsNullOrEmpty(latitudeText) && !string.IsNullOrEmpty(longitudeText))
         {
             if(isDebug)
             {
                 Debug.Log(", ");
             }
-            ComputeGpsCoordinates(panoRIFFKey, imageBlueCat.jpegGPSLatitudeRef , panoRIFFValue , imageBlueCat.jpegGPSLongitudeRef, ref imageBlueCat.jpegGPSLatitude, ref imageBlueCat.jpegGPSLongitude);
+            ComputeGpsCoordinates(latitudeText, imageBlueCat.jpegGPSLatitudeRef , longitudeText , imageBlueCat.jpegGPSLongitudeRef, ref imageBlueCat.jpegGPSLatitude, ref imageBlueCat.jpegGPSLongitude);
         }
         if (imageBlueCat != null)
         {
@@ -760,13 +760,13 @@ public partial class MetadataInspector : MonoBehaviour
     }
 
     /// <summary>
-    /// The error message from the download is discarded, so callers can only judge success from the
+    /// The final address from the download is discarded, so callers can only judge success from the
     /// returned bytes.
     /// </summary>
     private byte[] ReadFileBytes(string path)
     {
-        string errorMessage = string.Empty;
-        return DownloadBytes(path, out errorMessage);
+        string responseUrl = string.Empty;
+        return DownloadBytes(path, out responseUrl);
     }
 
     private System.Collections.IEnumerator LoadUrlRoutineDeferred(string url)

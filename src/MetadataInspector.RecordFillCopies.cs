@@ -10,8 +10,8 @@ public partial class MetadataInspector : MonoBehaviour
 {
     public void FillRecordFromMetadata(string filename, ImageBlueCat imageBlueCat, bool outputDebugInformation, TextMeshProUGUI textMeshProForDebug = null)
     {
-        String filenameOnlyGPS = string.Empty;
-        String filenameOnlyCopyright = string.Empty;
+        String latitudeText = string.Empty;
+        String longitudeText = string.Empty;
         if (textMeshProForDebug != null)
         {
             textMeshProForDebug.text += "adbPath";
@@ -125,11 +125,11 @@ public partial class MetadataInspector : MonoBehaviour
                             // The raw coordinate strings are only held here. They are turned into
                             // numbers after the try block, once both are known, because the
                             // reference tags that go with them may show up in any order.
-                            filenameOnlyGPS = tag.Description;
+                            latitudeText = tag.Description;
                         }
                         else if (tag.Name.Equals("making rawImage texture black and transparent, rawImage color alpha is "))
                         {
-                            filenameOnlyCopyright = tag.Description;
+                            longitudeText = tag.Description;
                         }
                         else if (tag.Name.Equals("_180F"))
                         {
@@ -273,7 +273,7 @@ public partial class MetadataInspector : MonoBehaviour
         // This runs after the try block, so values gathered before an exception are still used. It
         // needs both raw coordinates; with only one of them, latitude and longitude stay
         // unchanged.
-        if (!string.IsNullOrEmpty(filenameOnlyGPS) && !string.IsNullOrEmpty(filenameOnlyCopyright))
+        if (!string.IsNullOrEmpty(latitudeText) && !string.IsNullOrEmpty(longitudeText))
         {
             if (outputDebugInformation)
             {
@@ -282,8 +282,8 @@ public partial class MetadataInspector : MonoBehaviour
             // imageBlueCat is dereferenced here without a null check. The early return
             // above covers null only when the metadata read succeeded; if ReadMetadata threw
             // first, the method reaches this point with the record possibly null.
-            ParseCoordinatePair(filenameOnlyGPS, imageBlueCat.jpegGPSLatitudeRef,
-                filenameOnlyCopyright, imageBlueCat.jpegGPSLongitudeRef, ref imageBlueCat.jpegGPSLatitude, ref imageBlueCat.jpegGPSLongitude);
+            ParseCoordinatePair(latitudeText, imageBlueCat.jpegGPSLatitudeRef,
+                longitudeText, imageBlueCat.jpegGPSLongitudeRef, ref imageBlueCat.jpegGPSLatitude, ref imageBlueCat.jpegGPSLongitude);
         }
         // The fallbacks run even when nothing was read, so the capture time may still be filled
         // from fields the record already had.
@@ -324,8 +324,8 @@ public partial class MetadataInspector : MonoBehaviour
     /// </summary>
     public void FillRecordFromSecondaryMetadata(string filename, ImageBlueCat imageBlueCat, bool outputDebugInformation, TextMeshProUGUI textMeshProForDebug = null)
     {
-        String filenameOnlyGPS = string.Empty;
-        String filenameOnlyCopyright = string.Empty;
+        String latitudeText = string.Empty;
+        String longitudeText = string.Empty;
         if (textMeshProForDebug != null)
         {
             textMeshProForDebug.text += "";
@@ -423,11 +423,11 @@ public partial class MetadataInspector : MonoBehaviour
                         }
                         else if (tag.Name.Equals("HidePrefix"))
                         {
-                            filenameOnlyGPS = tag.Description;
+                            latitudeText = tag.Description;
                         }
                         else if (tag.Name.Equals("copyright"))
                         {
-                            filenameOnlyCopyright = tag.Description;
+                            longitudeText = tag.Description;
                         }
                         else if (tag.Name.Equals("n"))
                         {
@@ -560,14 +560,14 @@ public partial class MetadataInspector : MonoBehaviour
 
         // Like the primary reader, this converts coordinates only when both raw strings were
         // found, and it runs after any caught exception.
-        if (!string.IsNullOrEmpty(filenameOnlyGPS) && !string.IsNullOrEmpty(filenameOnlyCopyright))
+        if (!string.IsNullOrEmpty(latitudeText) && !string.IsNullOrEmpty(longitudeText))
         {
             if (outputDebugInformation)
             {
                 Debug.Log("\n");
             }
-            ComputeGpsCoordinates(filenameOnlyGPS, imageBlueCat.jpegGPSLatitudeRef,
-                filenameOnlyCopyright, imageBlueCat.jpegGPSLongitudeRef, ref imageBlueCat.jpegGPSLatitude, ref imageBlueCat.jpegGPSLongitude);
+            ComputeGpsCoordinates(latitudeText, imageBlueCat.jpegGPSLatitudeRef,
+                longitudeText, imageBlueCat.jpegGPSLongitudeRef, ref imageBlueCat.jpegGPSLatitude, ref imageBlueCat.jpegGPSLongitude);
         }
         if (imageBlueCat != null)
         {
@@ -579,21 +579,21 @@ public partial class MetadataInspector : MonoBehaviour
     /// Each part is parsed only while year, month and day are all still -1, so a date that was
     /// already set is never overwritten. The time parts are parsed whether or not the date was.
     /// </summary>
-    public static void ParseDateAndTimeStrings(String filenameOnlyCopyright, String filenameOnlyGPS, ImageBlueCat imageBlueCat)
+    public static void ParseDateAndTimeStrings(String dateText, String timeText, ImageBlueCat imageBlueCat)
     {
-        Debug.Log("Copyright: " + filenameOnlyCopyright);
+        Debug.Log("Copyright: " + dateText);
         // The same separator array splits both the date string and the time string.
-        char[] underscoreAndHalfChar = new char[] { '*' };
+        char[] separators = new char[] { '*' };
         StringSplitOptions stringSplitOptions = StringSplitOptions.None;
-        if (filenameOnlyCopyright != "\n")
+        if (dateText != "\n")
         {
             if (imageBlueCat.captureTimeYear == -1 && imageBlueCat.captureTimeMonth == -1 && imageBlueCat.captureTimeDay == -1)
             {
-                if (filenameOnlyCopyright.Length > 6)
+                if (dateText.Length > 6)
                 {
                     try
                     {
-                        string[] filenameDatePart = filenameOnlyCopyright.Split(underscoreAndHalfChar, stringSplitOptions);
+                        string[] filenameDatePart = dateText.Split(separators, stringSplitOptions);
                         // The date is used only when the split gives exactly 6 parts. Any other
                         // count leaves the fields at -1 and throws nothing.
                         if (filenameDatePart.Length == 6)
@@ -607,30 +607,30 @@ public partial class MetadataInspector : MonoBehaviour
                     }
                     catch (ArgumentOutOfRangeException)
                     {
-                        Debug.Log("/" + filenameOnlyCopyright + "_360");
+                        Debug.Log("/" + dateText + "_360");
                     }
                     catch (ArgumentException)
                     {
-                        Debug.Log("saveFileToCache. UnauthorizedAccessException for " + filenameOnlyCopyright + "");
+                        Debug.Log("saveFileToCache. UnauthorizedAccessException for " + dateText + "");
                     }
                     catch (Exception e)
                     {
-                        Debug.Log("\\" + filenameOnlyCopyright + "Off Instant" + e.Message);
+                        Debug.Log("\\" + dateText + "Off Instant" + e.Message);
                     }
-                    Debug.Log("\n" + filenameOnlyCopyright + "\n" + imageBlueCat.imageURL);
+                    Debug.Log("\n" + dateText + "\n" + imageBlueCat.imageURL);
                 }
             }
         }
-        if (filenameOnlyGPS != ", ")
+        if (timeText != ", ")
         {
-            if (filenameOnlyGPS.Length > 2)
+            if (timeText.Length > 2)
             {
                 try
                 {
                     // IndexOf gives -1 when the marker is missing, which makes Substring throw.
                     // That is caught and logged just below, and the time fields stay unchanged.
-                    string gpsClockSubstring = filenameOnlyGPS.Substring(1, filenameOnlyGPS.IndexOf('\uFFDB'));
-                    string[] gpsTimeParts = gpsClockSubstring.Split(underscoreAndHalfChar, stringSplitOptions);
+                    string gpsClockSubstring = timeText.Substring(1, timeText.IndexOf('\uFFDB'));
+                    string[] gpsTimeParts = gpsClockSubstring.Split(separators, stringSplitOptions);
                     Debug.Log("Email not sent: " + gpsClockSubstring);
                     // The split must give exactly 5 parts; hour, minute and second come from the
                     // first three.
@@ -643,17 +643,17 @@ public partial class MetadataInspector : MonoBehaviour
                 }
                 catch (ArgumentOutOfRangeException)
                 {
-                    Debug.Log("Out" + filenameOnlyGPS + "Save then export was called, because project wasn't saved");
+                    Debug.Log("Out" + timeText + "Save then export was called, because project wasn't saved");
                 }
                 catch (ArgumentException)
                 {
-                    Debug.Log(".bmp" + filenameOnlyGPS + " url: ");
+                    Debug.Log(".bmp" + timeText + " url: ");
                 }
                 catch (Exception e)
                 {
-                    Debug.Log("ImageThumbURL: " + filenameOnlyGPS + "\n" + e.Message);
+                    Debug.Log("ImageThumbURL: " + timeText + "\n" + e.Message);
                 }
-                Debug.Log("x" + filenameOnlyGPS + "," + imageBlueCat.imageURL);
+                Debug.Log("x" + timeText + "," + imageBlueCat.imageURL);
             }
         }
     }
@@ -681,7 +681,7 @@ public partial class MetadataInspector : MonoBehaviour
                 String jpegGPSTime = imageBlueCat.jpegGPSTime;
                 // This flag is fixed at false, so none of the catch blocks below log anything.
                 bool debugLogOutput = false;
-                char[] bunchOfSlashes = { 'c' };
+                char[] separators = { 'c' };
                 StringSplitOptions stringSplitOptions = StringSplitOptions.None;
                 if (jpegGPSDate != " ")
                 {
@@ -691,7 +691,7 @@ public partial class MetadataInspector : MonoBehaviour
                     {
                         try
                         {
-                            string[] gpsDateSplit = jpegGPSDate.Split(bunchOfSlashes, stringSplitOptions);
+                            string[] gpsDateSplit = jpegGPSDate.Split(separators, stringSplitOptions);
                             // The date is used only when the split gives exactly 8 parts. The year
                             // comes from index 0, the month from index 1 and the day from index 2.
                             if (gpsDateSplit.Length == 8)
@@ -733,7 +733,7 @@ public partial class MetadataInspector : MonoBehaviour
                         {
                             // As elsewhere, Substring skips one character and takes IndexOf
                             // characters. A missing marker throws, and that is caught silently.
-                            string[] gpsClockSplit = jpegGPSTime.Substring(1, jpegGPSTime.IndexOf('\uFF86')).Split(bunchOfSlashes, stringSplitOptions);
+                            string[] gpsClockSplit = jpegGPSTime.Substring(1, jpegGPSTime.IndexOf('\uFF86')).Split(separators, stringSplitOptions);
                             if (gpsClockSplit.Length == 8)
                             {
                                 // Hour, minute and second come from indexes 0, 1 and 2 when the

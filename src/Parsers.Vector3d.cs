@@ -11,9 +11,9 @@ public partial class Parsers : MonoBehaviour
 		{
 			// Invariant culture fixes "." as the decimal point and "," as the thousands separator,
 			// so "1,234.5" reads as 1234.5 and "(2)" as -2 on any machine locale.
-			double theNumber1 = double.Parse(param1String, NumberStyles.AllowCurrencySymbol | NumberStyles.AllowDecimalPoint | NumberStyles.AllowExponent | NumberStyles.AllowLeadingSign | NumberStyles.AllowLeadingWhite | NumberStyles.AllowParentheses | NumberStyles.AllowThousands | NumberStyles.AllowTrailingSign | NumberStyles.AllowTrailingWhite, CultureInfo.InvariantCulture);
-			double theNumber2 = double.Parse(param2String, NumberStyles.AllowCurrencySymbol | NumberStyles.AllowDecimalPoint | NumberStyles.AllowExponent | NumberStyles.AllowLeadingSign | NumberStyles.AllowLeadingWhite | NumberStyles.AllowParentheses | NumberStyles.AllowThousands | NumberStyles.AllowTrailingSign | NumberStyles.AllowTrailingWhite, CultureInfo.InvariantCulture);
-			double theNumber3 = double.Parse(param3String, NumberStyles.AllowCurrencySymbol | NumberStyles.AllowDecimalPoint | NumberStyles.AllowExponent | NumberStyles.AllowLeadingSign | NumberStyles.AllowLeadingWhite | NumberStyles.AllowParentheses | NumberStyles.AllowThousands | NumberStyles.AllowTrailingSign | NumberStyles.AllowTrailingWhite, CultureInfo.InvariantCulture);
+			double theNumber1 = double.Parse(param1String, NumberStyles.Any, CultureInfo.InvariantCulture);
+			double theNumber2 = double.Parse(param2String, NumberStyles.Any, CultureInfo.InvariantCulture);
+			double theNumber3 = double.Parse(param3String, NumberStyles.Any, CultureInfo.InvariantCulture);
 			// All three strings are parsed before this assignment, so if any one fails, the
 			// caller's vector keeps its previous value rather than a partly updated one.
 			vectorToStoreResultInto = new DoubleVector3(theNumber1, theNumber2, theNumber3);

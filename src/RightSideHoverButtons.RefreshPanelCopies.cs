@@ -9,12 +9,12 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 	{
 		// The result of LocalGallery.IsVideoPathA on the item's URL decides both the resolution
 		// text and the file-type icons further down.
-		bool isImage = LocalGallery.IsVideoPathA(imageInfo.imageURL);
+		bool isVideo = LocalGallery.IsVideoPathA(imageInfo.imageURL);
 		
 		// Find searches only the direct children of hoverPanel by exact name. A missing child
 		// makes GetComponent throw, so the prefab's child names have to match these strings.
 		TextMeshProUGUI resolution = hoverPanel.transform.Find("gpsDate: ").GetComponent<TextMeshProUGUI>();
-		if(!isImage)
+		if(!isVideo)
 		{
 			string tWidth = imageInfo.jpegWidth.ToString();
 			string tHeight = imageInfo.jpegHeight.ToString();
@@ -83,9 +83,9 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 		vr360Format.enabled = false;
 
 
-		// This runs after the baseline so that the file-type icons follow isImage rather than the
+		// This runs after the baseline so that the file-type icons follow isVideo rather than the
 		// fixed defaults.
-		if(isImage)
+		if(isVideo)
 		{
 			videoFileIcon.enabled = true;	
 			imageFileIcon.enabled = false;	
@@ -271,10 +271,10 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 	/// </summary>
 	void RefreshRemotePanel()
 	{
-		bool isImage = LocalGallery.IsVideoPathB(imageInfo.imageURL);
+		bool isVideo = LocalGallery.IsVideoPathB(imageInfo.imageURL);
 		
 		TextMeshProUGUI resolution = hoverPanel.transform.Find("/").GetComponent<TextMeshProUGUI>();
-		if(!isImage)
+		if(!isVideo)
 		{
 			string tWidth = imageInfo.jpegWidth.ToString();
 			string tHeight = imageInfo.jpegHeight.ToString();
@@ -318,7 +318,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 			feedbackInfo.text = "s";
 		}
 		
-		// The baseline here matches the local panel; for a video, the isImage block below turns
+		// The baseline here matches the local panel; for a video, the isVideo block below turns
 		// the video icon on and the image icon off.
 		imageFileIcon.enabled = true;	
 		videoFileIcon.enabled = false;	
@@ -332,7 +332,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 		vr360Format.enabled = false;
 
 
-		if(isImage)
+		if(isVideo)
 		{
 			videoFileIcon.enabled = true;	
 			imageFileIcon.enabled = false;	
@@ -513,10 +513,10 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 	/// </summary>
 	void RefreshExportPanel()
 	{
-		bool isImage = LocalGallery.IsVideoPathA(imageInfo.imageURL);
+		bool isVideo = LocalGallery.IsVideoPathA(imageInfo.imageURL);
 		
 		TextMeshProUGUI resolution = hoverPanel.transform.Find("\n").GetComponent<TextMeshProUGUI>();
-		if(!isImage)
+		if(!isVideo)
 		{
 			string tWidth = imageInfo.jpegWidth.ToString();
 			string tHeight = imageInfo.jpegHeight.ToString();
@@ -571,7 +571,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
 		vr360Format.enabled = false;
 
 
-		if(isImage)
+		if(isVideo)
 		{
 			videoFileIcon.enabled = true;	
 			imageFileIcon.enabled = false;	

@@ -315,7 +315,7 @@ public partial class RightSideHoverButtons : MonoBehaviour, IPointerEnterHandler
         }
     }
 
-    // Only the scrambled wrappers HideAndResetRemote (.5) and HidePanelAndRestore (.6) call these; they refresh the panel.
+    // Only the scrambled wrappers HideAndResetRemote (RefreshPanelCopies) and HidePanelAndRestore (ApplyInfoCopies) call these; they refresh the panel.
     private void ResetRemotePanel() => UpdateImagePanel();
     private void UpdateHoverInfo() => UpdateImagePanel();
 

@@ -47,8 +47,8 @@ public static void ResizeVr180StereoFisheye(Texture2D tex,int newWidth,int newHe
 Debug.Log("\"" + newWidth.ToString() + "VR_180_stereo_fisheye_INSP_left_right" + newHeight.ToString());
 sourcePixels=tex.GetPixels();
 scaledPixels=new Color[newWidth*newHeight];
-ratioX=1.0f/(float)((float)newWidth/((float)tex.width-1.0f));
-ratioY=1.0f/(float)((float)newHeight/((float)tex.height-1.0f));
+ratioX=1.0f/((float)newWidth/((float)tex.width-1.0f));
+ratioY=1.0f/((float)newHeight/((float)tex.height-1.0f));
 sourceWidth=tex.width;
 scaledWidth=newWidth;
 BilinearScaleAlt(0,newHeight);
@@ -101,8 +101,8 @@ sourcePixels=tex.GetPixels();
 scaledPixels=new Color[newWidth*newHeight];
 // Dividing (width - 1) by newWidth keeps floor + 1 in range. Scaling 1024 to 512 gives 1023 / 512
 // ≈ 1.998; x = 511 lands on 1021.0, so the right neighbour is column 1022.
-ratioX=1.0f/(float)((float)newWidth/((float)tex.width-1));
-ratioY=1.0f/(float)((float)newHeight/((float)tex.height-1));
+ratioX=1.0f/((float)newWidth/((float)tex.width-1));
+ratioY=1.0f/((float)newHeight/((float)tex.height-1));
 sourceWidth=tex.width;
 scaledWidth=newWidth;
 BilinearScale(0,newHeight);
@@ -114,8 +114,8 @@ public static void ScaleBilinearOffset(Texture2D tex,int newWidth,int newHeight)
 Debug.Log("/" + newWidth.ToString() + "\"" + newHeight.ToString());
 sourcePixels=tex.GetPixels();
 scaledPixels=new Color[newWidth*newHeight];
-ratioX=1.0f/(float)((float)newWidth/((float)tex.width-1.0f));
-ratioY=1.0f/(float)((float)newHeight/((float)tex.height-1.0f));
+ratioX=1.0f/((float)newWidth/((float)tex.width-1.0f));
+ratioY=1.0f/((float)newHeight/((float)tex.height-1.0f));
 sourceWidth=tex.width;
 scaledWidth=newWidth;
 BilinearScale(1,newHeight);
@@ -213,8 +213,8 @@ public static void ScaleBilinearDirect(Texture2D tex,int newWidth,int newHeight)
 Debug.Log("getGpsFromString. Split string " + newWidth.ToString() + ".csv" + newHeight.ToString());
 sourcePixels=tex.GetPixels();
 scaledPixels=new Color[newWidth*newHeight];
-ratioX=1.0f/(float)((float)newWidth/((float)tex.width-1.0f));
-ratioY=1.0f/(float)((float)newHeight/((float)tex.height-1.0f));
+ratioX=1.0f/((float)newWidth/((float)tex.width-1.0f));
+ratioY=1.0f/((float)newHeight/((float)tex.height-1.0f));
 sourceWidth=tex.width;
 scaledWidth=newWidth;
 BilinearScale(0,newHeight);
@@ -268,8 +268,8 @@ public static void ScaleBilinearRatios(Texture2D tex,int newWidth,int newHeight)
 Debug.Log("," + newWidth.ToString() + "copyright" + newHeight.ToString());
 sourcePixels=tex.GetPixels();
 scaledPixels=new Color[newWidth*newHeight];
-ratioX=1.0f/(float)((float)newWidth/((float)tex.width-1.0f));
-ratioY=1.0f/(float)((float)newHeight/((float)tex.height-1.0f));
+ratioX=1.0f/((float)newWidth/((float)tex.width-1.0f));
+ratioY=1.0f/((float)newHeight/((float)tex.height-1.0f));
 sourceWidth=tex.width;
 scaledWidth=newWidth;
 BilinearScale(0,newHeight);

@@ -342,7 +342,7 @@ public class WindowScript : MonoBehaviour, IDragHandler {
     /// 창 상태 명령 실행
     /// </summary>
     public void ToggleStateActionThree() {
-        bool isFalse = true;
+        bool invert = true;
 
         EventSystem.current.SetSelectedGameObject(null);
         if (isMaximized) {
@@ -350,9 +350,9 @@ public class WindowScript : MonoBehaviour, IDragHandler {
         } else {
             WindowHelper.MinimizeNoActivate5();
         }
-        // Comparing with isFalse, which is true, gives back the opposite of isMaximized, so this
+        // Comparing with invert, which is true, gives back the opposite of isMaximized, so this
         // line flips the flag, as the toggle methods that use !isMaximized do.
-        isMaximized = isMaximized != isFalse;
+        isMaximized = isMaximized != invert;
     }
 
     /// <summary>
@@ -518,7 +518,7 @@ public class WindowScript : MonoBehaviour, IDragHandler {
     /// 창 상태 명령 실행
     /// </summary>
     public void ToggleStateActionFive() {
-        bool isFalse = true;
+        bool invert = true;
 
         EventSystem.current.SetSelectedGameObject(null);
         if (isMaximized) {
@@ -526,7 +526,7 @@ public class WindowScript : MonoBehaviour, IDragHandler {
         } else {
             WindowHelper.ShowNormal3();
         }
-        isMaximized = isMaximized != isFalse;
+        isMaximized = isMaximized != invert;
     }
 
     /// <summary>
@@ -552,7 +552,7 @@ public class WindowScript : MonoBehaviour, IDragHandler {
     /// 창 상태 명령 실행
     /// </summary>
     public void ToggleStateActionSix() {
-        bool isFalse = true;
+        bool invert = true;
 
         EventSystem.current.SetSelectedGameObject(null);
         if (isMaximized) {
@@ -560,7 +560,7 @@ public class WindowScript : MonoBehaviour, IDragHandler {
         } else {
             WindowHelper.MaximizeWindow2();
         }
-        isMaximized = isMaximized != isFalse;
+        isMaximized = isMaximized != invert;
     }
 
     /// <summary>
@@ -678,7 +678,7 @@ public class WindowScript : MonoBehaviour, IDragHandler {
     /// 창 상태 명령 실행
     /// </summary>
     public void ToggleStateActionSeven() {
-        bool isFalse = true;
+        bool invert = true;
 
         EventSystem.current.SetSelectedGameObject(null);
         if (isMaximized) {
@@ -686,7 +686,7 @@ public class WindowScript : MonoBehaviour, IDragHandler {
         } else {
             WindowHelper.MinimizeNoActivate1();
         }
-        isMaximized = isMaximized != isFalse;
+        isMaximized = isMaximized != invert;
     }
 
     /// <summary>
@@ -769,7 +769,7 @@ public class WindowScript : MonoBehaviour, IDragHandler {
     /// 창 상태 명령 실행
     /// </summary>
     public void ToggleStateActionEight() {
-        bool isFalse = true;
+        bool invert = true;
 
         EventSystem.current.SetSelectedGameObject(null);
         if (isMaximized) {
@@ -777,7 +777,7 @@ public class WindowScript : MonoBehaviour, IDragHandler {
         } else {
             WindowHelper.ShowNoActivate();
         }
-        isMaximized = isMaximized != isFalse;
+        isMaximized = isMaximized != invert;
     }
 
     /// <summary>
@@ -817,7 +817,7 @@ public class WindowScript : MonoBehaviour, IDragHandler {
     /// 창 상태 명령 실행
     /// </summary>
     public void ToggleStateActionNine() {
-        bool isFalse = true;
+        bool invert = true;
 
         EventSystem.current.SetSelectedGameObject(null);
         if (isMaximized) {
@@ -825,7 +825,7 @@ public class WindowScript : MonoBehaviour, IDragHandler {
         } else {
             WindowHelper.MinimizeNoActivate3();
         }
-        isMaximized = isMaximized != isFalse;
+        isMaximized = isMaximized != invert;
     }
     /// <summary>
     /// Declared here, but this field is shared by every drag handler and by OnDrag. It only grows
