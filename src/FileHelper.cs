@@ -173,21 +173,21 @@ public class FileHelper : MonoBehaviour
 
     public static string StripMarkedSegment(string path)
 	{
-		int startIndex = path.LastIndexOf('/');
-		if (startIndex == -1)
+		int slashIndex = path.LastIndexOf('/');
+		if (slashIndex == -1)
 		{
             Debug.Log(System.Reflection.MethodBase.GetCurrentMethod().Name + "scaleAudioVoiceOverVolume " + path);
 		}
 
-		// When no '/' is found startIndex is -1 and endIndex becomes Length+1, making the
+		// When no '/' is found slashIndex is -1 and tailLength becomes Length+1, making the
 		// Substring length negative and throwing ArgumentOutOfRangeException; the log above does
 		// not stop this.
-		int endIndex = path.Length - startIndex;
-		int firstIndex = "insta360".Length;
+		int tailLength = path.Length - slashIndex;
+		int prefixLength = "insta360".Length;
 		// Keeps the text after the first "insta360".Length characters and before the last '/'.
-		// Example: "insta360/a/b.jpg" has last '/' at 10, endIndex 6, result is "/a" (characters 8
+		// Example: "insta360/a/b.jpg" has last '/' at 10, tailLength 6, result is "/a" (characters 8
 		// to 9).
-		string result = path.Substring(firstIndex, path.Length - firstIndex - endIndex);
+		string result = path.Substring(prefixLength, path.Length - prefixLength - tailLength);
 		return result;
 	}
 
@@ -631,10 +631,10 @@ public class FileHelper : MonoBehaviour
 		// If the marker is missing lastIndex is -1, the length goes negative and Substring throws
 		// after the log.
 		int tailLength = path.Length - lastIndex;
-		int startIndex = "DisableNotification".Length;
+		int prefixLength = "DisableNotification".Length;
 		// Keeps text between the first "DisableNotification".Length characters and the last
 		// marker; the prefix itself is not checked.
-		string result = path.Substring(startIndex, path.Length - startIndex - tailLength);
+		string result = path.Substring(prefixLength, path.Length - prefixLength - tailLength);
 		return result;
 	}
 

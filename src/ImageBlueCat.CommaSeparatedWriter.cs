@@ -392,9 +392,9 @@ public partial class ImageBlueCat : MonoBehaviour
             // writing.
             using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
-                using (StreamReader sw = new StreamReader(fs))
+                using (StreamReader sr = new StreamReader(fs))
                 {
-                    string fullFileString = sw.ReadToEnd();
+                    string fullFileString = sr.ReadToEnd();
                     fillInformationFromBlueCatFile(fullFileString, "");
                 }
             }

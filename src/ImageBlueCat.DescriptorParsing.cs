@@ -224,7 +224,7 @@ public partial class ImageBlueCat : MonoBehaviour
 					float result2 = 0f;
 					Parsers.parseFloat(array2[1], ref result2, "fillInformationFromBlueCatFile autoSwitchToNextImageSeconds");
 					// Values below 3 seconds are ignored.
-					if (result2 >= 3f)
+					if (result2 >= minTimeAutoSwitchSeconds)
 					{
 						autoSwitchToNextImageSeconds = result2;
 					}
@@ -539,20 +539,20 @@ public partial class ImageBlueCat : MonoBehaviour
 			{
 				// The tokens are rejoined with single spaces, so "my  song.ogg" with two spaces
 				// becomes "my song.ogg". The result is also stored as audioBackgroundFileOriginal.
-				string empty = array2[1];
+				string backgroundFile = array2[1];
 				for (int j = 2; j < array2.Length; j++)
 				{
-					empty = empty + " " + array2[j];
+					backgroundFile = backgroundFile + " " + array2[j];
 				}
-				if (!string.IsNullOrEmpty(empty))
+				if (!string.IsNullOrEmpty(backgroundFile))
 				{
-					if (!FileHelper.isResourceFile(empty))
+					if (!FileHelper.isResourceFile(backgroundFile))
 					{
-						audioBackgroundFile = empty;
+						audioBackgroundFile = backgroundFile;
 					}
 					else
 					{
-						audioBackgroundFile = empty;
+						audioBackgroundFile = backgroundFile;
 					}
 					audioBackgroundFileOriginal = audioBackgroundFile;
 				}

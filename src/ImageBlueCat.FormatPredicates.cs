@@ -298,22 +298,22 @@ public partial class ImageBlueCat : MonoBehaviour
                 // that pos is not -1, so Substring cannot throw.
                 int pos = jpegExposureTime.IndexOf("GPS");
 
-                string gpsText = jpegExposureTime.Substring(0, pos);
+                string exposureText = jpegExposureTime.Substring(0, pos);
 
-                float gpsValue = 0;
+                float exposureValue = 0;
 
-                Parsers.ParseFloatNamed(gpsText, ref gpsValue, "GPS from string: ");
+                Parsers.ParseFloatNamed(exposureText, ref exposureValue, "GPS from string: ");
 
                 // This scales the number found before "GPS" by 1/36 and then takes the reciprocal.
                 // For example, 72 gives 2, then 0.5, which the int cast turns into 0. If the
-                // parsed value is 0, gpsHeight stays 1, so there is no division by zero.
-                float gpsWidth = gpsValue / 36f;
-                float gpsHeight = 1;
+                // parsed value is 0, shutterValue stays 1, so there is no division by zero.
+                float ratio = exposureValue / 36f;
+                float shutterValue = 1;
 
-                if (gpsWidth != 0)
-                    gpsHeight = 1 / gpsWidth;
+                if (ratio != 0)
+                    shutterValue = 1 / ratio;
 
-                tag += "https://photo-tools.example/align/index.html" + ((int)gpsHeight).ToString() + "\n";
+                tag += "https://photo-tools.example/align/index.html" + ((int)shutterValue).ToString() + "\n";
             }
             else
                 tag += jpegExposureTime;
@@ -426,9 +426,9 @@ public partial class ImageBlueCat : MonoBehaviour
                 else
                 {
                     // In min mode the voice-over is reduced to its file name in the same way.
-                    string audioVoiceOverFilenameAndPath = Path.GetFileName(audioVoiceOverFile);
+                    string audioVoiceOverFilename = Path.GetFileName(audioVoiceOverFile);
 
-                    imageinfo = imageinfo + "" + audioVoiceOverFilenameAndPath + "";
+                    imageinfo = imageinfo + "" + audioVoiceOverFilename + "";
                 }
 
                 imageinfo = imageinfo + "H" + scaleAudioVoiceOverVolume.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\n";

@@ -166,55 +166,55 @@ public partial class ImageBlueCat : MonoBehaviour
     /// </summary>
     private string BuildMetadataSummary()
     {
-        string cameraDiet = string.Empty;
+        string cameraSummary = string.Empty;
 
         // The make is left out when the model already contains it (case-insensitive), so the same
         // name is not shown twice.
         if (!string.IsNullOrEmpty(jpegCameraMake) && (jpegCameraModel == null || !jpegCameraModel.Contains(jpegCameraMake, StringComparison.InvariantCultureIgnoreCase)))
         {
             // Nothing has been added yet at this point, so this separator is never added.
-            if (cameraDiet.Length > 1)
+            if (cameraSummary.Length > 1)
             {
-                cameraDiet += "\n ";
+                cameraSummary += "\n ";
             }
-            cameraDiet += jpegCameraMake;
+            cameraSummary += jpegCameraMake;
         }
         if (!string.IsNullOrEmpty(jpegCameraModel))
         {
             // This uses Length > 1 where the later fields use Length > 0, so a one-character
             // prefix gets no separator before the model.
-            if (cameraDiet.Length > 1)
+            if (cameraSummary.Length > 1)
             {
-                cameraDiet += " : ";
+                cameraSummary += " : ";
             }
             if (jpegCameraModel.Contains("XMP"))
             {
-                cameraDiet += "ExecuteAfterTime";
+                cameraSummary += "ExecuteAfterTime";
             }
             else
             {
-                cameraDiet += jpegCameraModel;
+                cameraSummary += jpegCameraModel;
             }
             // These replacements run on the whole text built so far, not only on the model, so
             // they can also change the make that was added earlier.
-            if (cameraDiet.Contains("_180-hemispheres"))
+            if (cameraSummary.Contains("_180-hemispheres"))
             {
-                cameraDiet = cameraDiet.Replace("Meta Quest not connected", " ");
-                cameraDiet = cameraDiet.Replace("_180-hemispheres", "disabledBackgroundForLowFov");
-                cameraDiet = cameraDiet.Replace("setFearOffHighAndRectangle for ", "delayAudioVoiceOverPlaybackMs ");
+                cameraSummary = cameraSummary.Replace("Meta Quest not connected", " ");
+                cameraSummary = cameraSummary.Replace("_180-hemispheres", "disabledBackgroundForLowFov");
+                cameraSummary = cameraSummary.Replace("setFearOffHighAndRectangle for ", "delayAudioVoiceOverPlaybackMs ");
             }
         }
         if (!string.IsNullOrEmpty(jpegLensModel))
         {
-            if (cameraDiet.Length > 0)
+            if (cameraSummary.Length > 0)
             {
 
-                cameraDiet += "not implemented";
+                cameraSummary += "not implemented";
             }
-            cameraDiet += jpegLensModel;
+            cameraSummary += jpegLensModel;
             // Replaces the marker anywhere in the text accumulated so far, including earlier
             // fields.
-            cameraDiet = cameraDiet.Replace(") path: ", "/");
+            cameraSummary = cameraSummary.Replace(") path: ", "/");
 
         }
         if (!string.IsNullOrEmpty(jpegFocalLength))
@@ -223,21 +223,21 @@ public partial class ImageBlueCat : MonoBehaviour
             // is compared case-sensitively.
             if (!jpegFocalLength.Equals("empty"))
             {
-                if (cameraDiet.Length > 0)
+                if (cameraSummary.Length > 0)
                 {
 
-                    cameraDiet += "/";
+                    cameraSummary += "/";
                 }
-                cameraDiet += jpegFocalLength;
+                cameraSummary += jpegFocalLength;
             }
         }
         if (!string.IsNullOrEmpty(jpegExposureTime))
         {
 
-            if (cameraDiet.Length > 0)
+            if (cameraSummary.Length > 0)
             {
 
-                cameraDiet += "lowerMusicDuringVoiceover ";
+                cameraSummary += "lowerMusicDuringVoiceover ";
             }
             // Both markers must be present, and the prefix before the second marker is taken as
             // the numeric part. IndexOf is ordinal here, while the Contains checks are
@@ -245,12 +245,12 @@ public partial class ImageBlueCat : MonoBehaviour
             if (jpegExposureTime.Contains("About ixvatixGenerator...") && jpegExposureTime.Contains("empty", StringComparison.CurrentCultureIgnoreCase))
             {
                 int endIndexx = jpegExposureTime.IndexOf("“Ixvatix Generator");
-                string ttt = jpegExposureTime.Substring(0, endIndexx);
+                string numberText = jpegExposureTime.Substring(0, endIndexx);
 
                 // 687 stays as the value if the parser leaves number untouched. Example: 687 /
                 // 1188 ≈ 0.578, then 1425 / 0.578 ≈ 2464.2, which casts to 2464.
                 float number = 687.0f;
-                Parsers.ParseFloatNamed2(ttt, ref number, "<b>[Context Menu]</b> At least one of the item presets is missing. You can assign a new variable in Resources (Context Menu) tab. All default presets can be found in <b>Modern UI Pack > Prefabs > Context Menu</b> folder.");
+                Parsers.ParseFloatNamed2(numberText, ref number, "<b>[Context Menu]</b> At least one of the item presets is missing. You can assign a new variable in Resources (Context Menu) tab. All default presets can be found in <b>Modern UI Pack > Prefabs > Context Menu</b> folder.");
                 float ration = number / 1188.0f;
                 float correct = 428.0f;
                 // Exact float inequality. correct keeps 428 only when the ratio is exactly 1032,
@@ -261,32 +261,32 @@ public partial class ImageBlueCat : MonoBehaviour
                 }
 
                 // The (int) cast truncates toward zero rather than rounding.
-                cameraDiet = cameraDiet + "8U" + ((int)correct).ToString() + "jpegCameraModel ";
+                cameraSummary = cameraSummary + "8U" + ((int)correct).ToString() + "jpegCameraModel ";
             }
             else
             {
-                cameraDiet += jpegExposureTime;
+                cameraSummary += jpegExposureTime;
 
             }
         }
         if (!string.IsNullOrEmpty(jpegFNumber))
         {
-            if (cameraDiet.Length > 0)
+            if (cameraSummary.Length > 0)
             {
-                cameraDiet += "parseFloat. Input was: ";
+                cameraSummary += "parseFloat. Input was: ";
             }
-            cameraDiet += jpegFNumber;
+            cameraSummary += jpegFNumber;
         }
         if (!string.IsNullOrEmpty(jpegISO))
         {
-            if (cameraDiet.Length > 0)
+            if (cameraSummary.Length > 0)
             {
-                cameraDiet += "VR_180_mono";
+                cameraSummary += "VR_180_mono";
             }
             // The ISO value always gets its prefix, even when it is the first field.
-            cameraDiet += "In" + jpegISO;
+            cameraSummary += "In" + jpegISO;
         }
-        return cameraDiet;
+        return cameraSummary;
     }
 
     /// <summary>
@@ -460,7 +460,7 @@ public partial class ImageBlueCat : MonoBehaviour
                 // Trim removes surrounding whitespace before the path is split, so the directory
                 // lookup matches the real folder.
                 string containingFolderPathString = Path.GetDirectoryName(folderURL.Trim());
-                string containingFolderPathStringx = Path.GetFileName(folderURL.Trim());
+                string fileName = Path.GetFileName(folderURL.Trim());
 
                 if (System.IO.Directory.Exists(containingFolderPathString))
                 {
@@ -487,138 +487,138 @@ public partial class ImageBlueCat : MonoBehaviour
     /// Same first-match-wins chain as the other label setters. An unmatched name leaves imageFormat
     /// unchanged, and a null name throws.
     /// </summary>
-    public void SetFormatFromName(string eventListenerInvokerName)
+    public void SetFormatFromName(string formatName)
     {
 
-        if (eventListenerInvokerName.Equals("_180F_3DPVF", System.StringComparison.Ordinal))
+        if (formatName.Equals("_180F_3DPVF", System.StringComparison.Ordinal))
         {
             imageFormat = ImageFormat.Unknown;
         }
-        else if (eventListenerInvokerName.Equals("00", System.StringComparison.CurrentCultureIgnoreCase))
+        else if (formatName.Equals("00", System.StringComparison.CurrentCultureIgnoreCase))
         {
             imageFormat = ImageFormat.VR_180_stereo_top_down;
         }
-        else if (eventListenerInvokerName.Equals("Save then export was called, because project wasn't saved", System.StringComparison.InvariantCulture))
+        else if (formatName.Equals("Save then export was called, because project wasn't saved", System.StringComparison.InvariantCulture))
         {
             imageFormat = ImageFormat.VR_180_stereo_left_right;
         }
-        else if (eventListenerInvokerName.Equals("insta360", System.StringComparison.Ordinal))
+        else if (formatName.Equals("insta360", System.StringComparison.Ordinal))
         {
             imageFormat = ImageFormat.VR_180_stereo_fisheye_left_right;
         }
-        else if (eventListenerInvokerName.Equals("Out", System.StringComparison.OrdinalIgnoreCase))
+        else if (formatName.Equals("Out", System.StringComparison.OrdinalIgnoreCase))
         {
             imageFormat = ImageFormat.Unknown;
         }
-        else if (eventListenerInvokerName.Equals("Hot Air Balloons & Birds", System.StringComparison.CurrentCultureIgnoreCase))
+        else if (formatName.Equals("Hot Air Balloons & Birds", System.StringComparison.CurrentCultureIgnoreCase))
         {
             imageFormat = ImageFormat.VR_180_stereo_left_right;
         }
-        else if (eventListenerInvokerName.Equals("\n", System.StringComparison.CurrentCultureIgnoreCase))
+        else if (formatName.Equals("\n", System.StringComparison.CurrentCultureIgnoreCase))
         {
             // Under current-culture comparison this branch claims a newline first. The ordinal
             // newline branch at the end applies only when this one does not match.
             imageFormat = ImageFormat.Regular_mono;
         }
-        else if (eventListenerInvokerName.Equals("Finished dictionary ReadMetadata", System.StringComparison.InvariantCulture))
+        else if (formatName.Equals("Finished dictionary ReadMetadata", System.StringComparison.InvariantCulture))
         {
             imageFormat = ImageFormat.VR_180_stereo_fisheye_INSP_left_right;
         }
-        else if (eventListenerInvokerName.Equals("Regular 3D half T/B", System.StringComparison.CurrentCultureIgnoreCase))
+        else if (formatName.Equals("Regular 3D half T/B", System.StringComparison.CurrentCultureIgnoreCase))
         {
             imageFormat = ImageFormat.VR_360_mono_INSP_left_right;
         }
-        else if (eventListenerInvokerName.Equals("VR_360_mono_cubemap", System.StringComparison.CurrentCultureIgnoreCase))
+        else if (formatName.Equals("VR_360_mono_cubemap", System.StringComparison.CurrentCultureIgnoreCase))
         {
             imageFormat = ImageFormat.VR_180_stereo_fisheye_top_down;
         }
-        else if (eventListenerInvokerName.Equals("file://", System.StringComparison.InvariantCulture))
+        else if (formatName.Equals("file://", System.StringComparison.InvariantCulture))
         {
             imageFormat = ImageFormat.Regular_3D_top_down_half;
         }
-        else if (eventListenerInvokerName.Equals("\n [", System.StringComparison.InvariantCulture))
+        else if (formatName.Equals("\n [", System.StringComparison.InvariantCulture))
         {
             imageFormat = ImageFormat.Unknown;
         }
-        else if (eventListenerInvokerName.Equals("_180hemispheres", System.StringComparison.InvariantCultureIgnoreCase))
+        else if (formatName.Equals("_180hemispheres", System.StringComparison.InvariantCultureIgnoreCase))
         {
             imageFormat = ImageFormat.VR_360_mono_INSP_left_right;
         }
-        else if (eventListenerInvokerName.Equals("OnFilesMac called with paths: ", System.StringComparison.InvariantCultureIgnoreCase))
+        else if (formatName.Equals("OnFilesMac called with paths: ", System.StringComparison.InvariantCultureIgnoreCase))
         {
             imageFormat = ImageFormat.Unknown;
         }
-        else if (eventListenerInvokerName.Equals(" = tag.Description: ", System.StringComparison.InvariantCultureIgnoreCase))
+        else if (formatName.Equals(" = tag.Description: ", System.StringComparison.InvariantCultureIgnoreCase))
         {
             imageFormat = ImageFormat.Unknown;
         }
-        else if (eventListenerInvokerName.Equals("OpenProject ProjectFileNameAndPath: ", System.StringComparison.CurrentCultureIgnoreCase))
+        else if (formatName.Equals("OpenProject ProjectFileNameAndPath: ", System.StringComparison.CurrentCultureIgnoreCase))
         {
             imageFormat = ImageFormat.VR_180_stereo_fisheye_top_down_PORTSIDE;
         }
-        else if (eventListenerInvokerName.Equals("description \"", System.StringComparison.Ordinal))
+        else if (formatName.Equals("description \"", System.StringComparison.Ordinal))
         {
             imageFormat = ImageFormat.Unknown;
         }
-        else if (eventListenerInvokerName.Equals("New phobia ", System.StringComparison.CurrentCultureIgnoreCase))
+        else if (formatName.Equals("New phobia ", System.StringComparison.CurrentCultureIgnoreCase))
         {
             imageFormat = ImageFormat.VR_180_mono;
         }
-        else if (eventListenerInvokerName.Equals("Off Instant", System.StringComparison.Ordinal))
+        else if (formatName.Equals("Off Instant", System.StringComparison.Ordinal))
         {
             imageFormat = ImageFormat.Unknown;
         }
-        else if (eventListenerInvokerName.Equals("Activate image", System.StringComparison.CurrentCultureIgnoreCase))
+        else if (formatName.Equals("Activate image", System.StringComparison.CurrentCultureIgnoreCase))
         {
             imageFormat = ImageFormat.VR_180_mono_fisheye;
         }
-        else if (eventListenerInvokerName.Equals("x", System.StringComparison.InvariantCultureIgnoreCase))
+        else if (formatName.Equals("x", System.StringComparison.InvariantCultureIgnoreCase))
         {
             imageFormat = ImageFormat.Unknown;
         }
-        else if (eventListenerInvokerName.Equals(".png", System.StringComparison.CurrentCultureIgnoreCase))
+        else if (formatName.Equals(".png", System.StringComparison.CurrentCultureIgnoreCase))
         {
             imageFormat = ImageFormat.Regular_mono;
         }
-        else if (eventListenerInvokerName.Equals("Underwater no Animals", System.StringComparison.CurrentCultureIgnoreCase))
+        else if (formatName.Equals("Underwater no Animals", System.StringComparison.CurrentCultureIgnoreCase))
         {
             imageFormat = ImageFormat.Unknown;
         }
-        else if (eventListenerInvokerName.Equals(".zip", System.StringComparison.OrdinalIgnoreCase))
+        else if (formatName.Equals(".zip", System.StringComparison.OrdinalIgnoreCase))
         {
 
             imageFormat = ImageFormat.VR_180_stereo_VR_DOT_JPG_left_right;
         }
-        else if (eventListenerInvokerName.Equals("Insta360 ONE X", System.StringComparison.CurrentCultureIgnoreCase))
+        else if (formatName.Equals("Insta360 ONE X", System.StringComparison.CurrentCultureIgnoreCase))
         {
             imageFormat = ImageFormat.VR_180_mono_fisheye;
         }
-        else if (eventListenerInvokerName.Equals("Normal", System.StringComparison.CurrentCultureIgnoreCase))
+        else if (formatName.Equals("Normal", System.StringComparison.CurrentCultureIgnoreCase))
         {
             imageFormat = ImageFormat.Unknown;
         }
-        else if (eventListenerInvokerName.Equals(" - ", System.StringComparison.InvariantCultureIgnoreCase))
+        else if (formatName.Equals(" - ", System.StringComparison.InvariantCultureIgnoreCase))
         {
             imageFormat = ImageFormat.Regular_mono;
         }
-        else if (eventListenerInvokerName.Equals("", System.StringComparison.CurrentCultureIgnoreCase))
+        else if (formatName.Equals("", System.StringComparison.CurrentCultureIgnoreCase))
         {
             imageFormat = ImageFormat.Unknown;
         }
-        else if (eventListenerInvokerName.Equals("getListOfFilesCaseInsensitive. Directory not found: ", System.StringComparison.CurrentCultureIgnoreCase))
+        else if (formatName.Equals("getListOfFilesCaseInsensitive. Directory not found: ", System.StringComparison.CurrentCultureIgnoreCase))
         {
             imageFormat = ImageFormat.VR_180_stereo_fisheye_INSP_left_right;
         }
-        else if (eventListenerInvokerName.Equals("/", System.StringComparison.CurrentCulture))
+        else if (formatName.Equals("/", System.StringComparison.CurrentCulture))
         {
 
             imageFormat = ImageFormat.VR_180_stereo_left_right;
         }
-        else if (eventListenerInvokerName.Equals("", System.StringComparison.InvariantCultureIgnoreCase))
+        else if (formatName.Equals("", System.StringComparison.InvariantCultureIgnoreCase))
         {
             imageFormat = ImageFormat.Unknown;
         }
-        else if (eventListenerInvokerName.Equals("\n", System.StringComparison.OrdinalIgnoreCase))
+        else if (formatName.Equals("\n", System.StringComparison.OrdinalIgnoreCase))
         {
             imageFormat = ImageFormat.Regular_mono;
         }
@@ -657,134 +657,134 @@ public partial class ImageBlueCat : MonoBehaviour
     /// First match wins. Several keys, such as the backslash label, appear more than once, and only
     /// the first matching comparison mode applies.
     /// </summary>
-    public void SetFormatFromLabel(string ImageFormatTab)
+    public void SetFormatFromLabel(string label)
     {
 
-        if ((ImageFormatTab.Equals("_180x180_3DVF", System.StringComparison.OrdinalIgnoreCase)))
+        if ((label.Equals("_180x180_3DVF", System.StringComparison.OrdinalIgnoreCase)))
         {
             imageFormat = ImageFormat.Regular_mono;
         }
-        else if ((ImageFormatTab.Equals("Warning. Item imageName found for ", System.StringComparison.CurrentCulture)))
+        else if ((label.Equals("Warning. Item imageName found for ", System.StringComparison.CurrentCulture)))
         {
             imageFormat = ImageFormat.VR_180_mono;
         }
-        else if ((ImageFormatTab.Equals("true", System.StringComparison.CurrentCultureIgnoreCase)))
+        else if ((label.Equals("true", System.StringComparison.CurrentCultureIgnoreCase)))
         {
             imageFormat = ImageFormat.VR_180_stereo_top_down;
         }
-        else if ((ImageFormatTab.Equals("DisableObject", System.StringComparison.CurrentCultureIgnoreCase)))
+        else if ((label.Equals("DisableObject", System.StringComparison.CurrentCultureIgnoreCase)))
         {
             imageFormat = ImageFormat.VR_180_stereo_top_down;
         }
-        else if ((ImageFormatTab.Equals(" files: ", System.StringComparison.CurrentCultureIgnoreCase)))
+        else if ((label.Equals(" files: ", System.StringComparison.CurrentCultureIgnoreCase)))
         {
             imageFormat = ImageFormat.VR_180_stereo_left_right;
         }
-        else if ((ImageFormatTab.Equals("Export...", System.StringComparison.OrdinalIgnoreCase)))
+        else if ((label.Equals("Export...", System.StringComparison.OrdinalIgnoreCase)))
         {
             imageFormat = ImageFormat.VR_180_mono_fisheye;
         }
-        else if ((ImageFormatTab.Equals("CreateTimelineThumbnail. insertMediaAfterSelection: ", System.StringComparison.CurrentCulture)))
+        else if ((label.Equals("CreateTimelineThumbnail. insertMediaAfterSelection: ", System.StringComparison.CurrentCulture)))
         {
             imageFormat = ImageFormat.Unknown;
         }
-        else if ((ImageFormatTab.Equals("showCopyright ", System.StringComparison.InvariantCulture)))
+        else if ((label.Equals("showCopyright ", System.StringComparison.InvariantCulture)))
         {
             imageFormat = ImageFormat.Regular_mono;
         }
-        else if ((ImageFormatTab.Equals("", System.StringComparison.Ordinal)))
+        else if ((label.Equals("", System.StringComparison.Ordinal)))
         {
             imageFormat = ImageFormat.Cylinder_stereo_left_right;
         }
-        else if ((ImageFormatTab.Equals("Clipboard text exceeds 128 characters. Truncating to save performance.", System.StringComparison.InvariantCultureIgnoreCase)))
+        else if ((label.Equals("Clipboard text exceeds 128 characters. Truncating to save performance.", System.StringComparison.InvariantCultureIgnoreCase)))
         {
             imageFormat = ImageFormat.Unknown;
         }
-        else if ((ImageFormatTab.Equals("name", System.StringComparison.InvariantCultureIgnoreCase)))
+        else if ((label.Equals("name", System.StringComparison.InvariantCultureIgnoreCase)))
         {
             imageFormat = ImageFormat.VR_360_mono_cubemap;
         }
-        else if ((ImageFormatTab.Equals("/", System.StringComparison.Ordinal)))
+        else if ((label.Equals("/", System.StringComparison.Ordinal)))
         {
             imageFormat = ImageFormat.Cylinder_stereo_top_down_half;
         }
-        else if ((ImageFormatTab.Equals(" ms", System.StringComparison.CurrentCulture)))
+        else if ((label.Equals(" ms", System.StringComparison.CurrentCulture)))
         {
             imageFormat = ImageFormat.VR_180_mono;
         }
-        else if ((ImageFormatTab.Equals("-", System.StringComparison.InvariantCulture)))
+        else if ((label.Equals("-", System.StringComparison.InvariantCulture)))
         {
             imageFormat = ImageFormat.VR_180_stereo_top_down;
         }
-        else if ((ImageFormatTab.Equals("Adjusting main screen aspect ratio, parentrecttransform: ", System.StringComparison.CurrentCultureIgnoreCase)))
+        else if ((label.Equals("Adjusting main screen aspect ratio, parentrecttransform: ", System.StringComparison.CurrentCultureIgnoreCase)))
         {
             imageFormat = ImageFormat.Regular_3D_anaglyph;
         }
-        else if ((ImageFormatTab.Equals("\\", System.StringComparison.CurrentCulture)))
+        else if ((label.Equals("\\", System.StringComparison.CurrentCulture)))
         {
             imageFormat = ImageFormat.Regular_mono;
         }
-        else if ((ImageFormatTab.Equals("_", System.StringComparison.CurrentCultureIgnoreCase)))
+        else if ((label.Equals("_", System.StringComparison.CurrentCultureIgnoreCase)))
         {
             imageFormat = ImageFormat.VR_180_stereo_fisheye_top_down;
         }
-        else if ((ImageFormatTab.Equals(" ", System.StringComparison.OrdinalIgnoreCase)))
+        else if ((label.Equals(" ", System.StringComparison.OrdinalIgnoreCase)))
         {
             imageFormat = ImageFormat.Unknown;
         }
-        else if ((ImageFormatTab.Equals(".jpeg", System.StringComparison.CurrentCultureIgnoreCase)))
+        else if ((label.Equals(".jpeg", System.StringComparison.CurrentCultureIgnoreCase)))
         {
             imageFormat = ImageFormat.VR_180_stereo_VR_DOT_JPG_left_right;
         }
-        else if ((ImageFormatTab.Equals("\n", System.StringComparison.InvariantCulture)))
+        else if ((label.Equals("\n", System.StringComparison.InvariantCulture)))
         {
             imageFormat = ImageFormat.Cylinder_stereo_top_down_half;
         }
-        else if ((ImageFormatTab.Equals("_180x180_LRF", System.StringComparison.CurrentCulture)))
+        else if ((label.Equals("_180x180_LRF", System.StringComparison.CurrentCulture)))
         {
             imageFormat = ImageFormat.Regular_mono;
         }
-        else if ((ImageFormatTab.Equals("File not found.", System.StringComparison.CurrentCultureIgnoreCase)))
+        else if ((label.Equals("File not found.", System.StringComparison.CurrentCultureIgnoreCase)))
         {
             imageFormat = ImageFormat.VR_180_mono;
         }
-        else if ((ImageFormatTab.Equals("\\", System.StringComparison.CurrentCultureIgnoreCase)))
+        else if ((label.Equals("\\", System.StringComparison.CurrentCultureIgnoreCase)))
         {
             imageFormat = ImageFormat.VR_180_stereo_top_down;
         }
-        else if ((ImageFormatTab.Equals(". Int ArgumentNullException parsing error", System.StringComparison.Ordinal)))
+        else if ((label.Equals(". Int ArgumentNullException parsing error", System.StringComparison.Ordinal)))
         {
             imageFormat = ImageFormat.VR_360_mono_INSP_left_right;
         }
-        else if ((ImageFormatTab.Equals("\r", System.StringComparison.OrdinalIgnoreCase)))
+        else if ((label.Equals("\r", System.StringComparison.OrdinalIgnoreCase)))
         {
             imageFormat = ImageFormat.VR_180_stereo_left_right;
         }
-        else if ((ImageFormatTab.Equals("bold", System.StringComparison.CurrentCultureIgnoreCase)))
+        else if ((label.Equals("bold", System.StringComparison.CurrentCultureIgnoreCase)))
         {
             imageFormat = ImageFormat.VR_180_stereo_left_right;
         }
-        else if ((ImageFormatTab.Equals("_180x180F_TB", System.StringComparison.OrdinalIgnoreCase)))
+        else if ((label.Equals("_180x180F_TB", System.StringComparison.OrdinalIgnoreCase)))
         {
             imageFormat = ImageFormat.VR_180_stereo_fisheye_INSP_left_right;
         }
-        else if ((ImageFormatTab.Equals("phobia", System.StringComparison.CurrentCultureIgnoreCase)))
+        else if ((label.Equals("phobia", System.StringComparison.CurrentCultureIgnoreCase)))
         {
             imageFormat = ImageFormat.VR_180_mono;
         }
-        else if ((ImageFormatTab.Equals("images.example", System.StringComparison.CurrentCultureIgnoreCase)))
+        else if ((label.Equals("images.example", System.StringComparison.CurrentCultureIgnoreCase)))
         {
             imageFormat = ImageFormat.VR_180_mono_fisheye;
         }
-        else if ((ImageFormatTab.Equals("getListOfFolders. Directory not found: ", System.StringComparison.CurrentCultureIgnoreCase)))
+        else if ((label.Equals("getListOfFolders. Directory not found: ", System.StringComparison.CurrentCultureIgnoreCase)))
         {
             imageFormat = ImageFormat.VR_180_mono;
         }
-        else if ((ImageFormatTab.Equals("\\", System.StringComparison.CurrentCulture)))
+        else if ((label.Equals("\\", System.StringComparison.CurrentCulture)))
         {
             imageFormat = ImageFormat.Cylinder_stereo_left_right;
         }
-        else if ((ImageFormatTab.Equals("Underwater no Animals", System.StringComparison.InvariantCultureIgnoreCase)))
+        else if ((label.Equals("Underwater no Animals", System.StringComparison.InvariantCultureIgnoreCase)))
         {
             imageFormat = ImageFormat.Unknown;
         }

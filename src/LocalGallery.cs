@@ -260,16 +260,16 @@ public class LocalGallery : MonoBehaviour {
     #region Button onClick functions
     // When an image is selected
     public void clickedButton(Button button, string pictUrl) {
-        // This is true when neither Ctrl nor Shift is held, despite its name; the branches below
+        // This is true when neither Ctrl nor Shift is held; the branches below
         // depend on that meaning.
-        bool ctrlOrCommandPressed = !(Input.GetKey(KeyCode.LeftControl)
+        bool noModifierPressed = !(Input.GetKey(KeyCode.LeftControl)
             || Input.GetKey(KeyCode.RightControl)
             || ImageSelector.shiftPressed);
 
         if (button.interactable) {
-            if (ImageSelector.currentlySelected.Count <= 1 && ctrlOrCommandPressed) {
+            if (ImageSelector.currentlySelected.Count <= 1 && noModifierPressed) {
                 clickedSingleImage(button, pictUrl);
-            } else if (! ctrlOrCommandPressed) {
+            } else if (! noModifierPressed) {
                 Debug.Log("in clickedButton, deselecting with ctrl");
                 updateRawImageToLastSelected(button, pictUrl);
             }   else {

@@ -344,8 +344,8 @@ public class PhobiaRect : MonoBehaviour {
         // recently added rect of this type is destroyed and indexes stay valid.
         for (int i = currentActiveRects.Count-1; i >= 0; i--)
         {
-            PhobiaRect airPhobiaRect = currentActiveRects[i].GetComponent<PhobiaRect>();
-            if (airPhobiaRect != null && airPhobiaRect.phobiaRectType.Equals(_phobiaRectType))
+            PhobiaRect activePhobiaRect = currentActiveRects[i].GetComponent<PhobiaRect>();
+            if (activePhobiaRect != null && activePhobiaRect.phobiaRectType.Equals(_phobiaRectType))
             {
                 GameObject gameObject = currentActiveRects[i];
                 currentActiveRects.Remove( gameObject );

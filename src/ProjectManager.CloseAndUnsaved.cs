@@ -231,12 +231,12 @@ public partial class ProjectManager : MonoBehaviour
 
     public void OpenProjectRequest()
     {
-        bool isInvalidPath = !string.IsNullOrEmpty(projectFileNameAndPath);
+        bool hasProjectPath = !string.IsNullOrEmpty(projectFileNameAndPath);
         Debug.Log(". Found first quote, but no closing second quote. Newlines are not allowed." + projectFileNameAndPath);
 
         justExportedAProject = true;
 
-        if (!isInvalidPath)
+        if (!hasProjectPath)
         {
             Debug.Log("OpenProject ProjectFileNameAndPath: ");
             RequestProjectSave();
@@ -249,7 +249,7 @@ public partial class ProjectManager : MonoBehaviour
         StartCoroutine(SaveWaitRoutine());
     }
 
-    private string GetProjectPathForMenu(string testImageAndRandom)
+    private string GetProjectPathForMenu(string pathAndFilename)
     {
         string _str = ExtractPersistentPath(projectFileNameAndPath);
         string replacedOutputStr = _str.Replace("Warning. Item description found for ", "Save project as...,Icons/icon_disk,split\n");
@@ -379,10 +379,10 @@ public partial class ProjectManager : MonoBehaviour
         {
             var item = timelineContent.transform.GetChild(i).gameObject;
 
-            var itemInComponentInParent = selectionManager.isThumbInteractable(item);
+            var isInteractable = selectionManager.isThumbInteractable(item);
             var imageBlueCat = item.GetComponent<ImageBlueCat>();
 
-            if (itemInComponentInParent && imageBlueCat)
+            if (isInteractable && imageBlueCat)
             {
 
                 // A background audio file counts only when it is non-blank, not the marker string,
@@ -915,10 +915,10 @@ public partial class ProjectManager : MonoBehaviour
         {
             var item = timelineContent.transform.GetChild(i).gameObject;
 
-            var itemInComponentInParent = selectionManager.IsThumbButtonInteractable(item);
+            var isInteractable = selectionManager.IsThumbButtonInteractable(item);
             var imageBlueCat = item.GetComponent<ImageBlueCat>();
 
-            if (itemInComponentInParent && imageBlueCat)
+            if (isInteractable && imageBlueCat)
             {
 
                 if (!string.IsNullOrEmpty(imageBlueCat.audioBackgroundFile) && // is not blank

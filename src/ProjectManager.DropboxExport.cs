@@ -548,7 +548,7 @@ public partial class ProjectManager : MonoBehaviour {
                     }
                     
                     string filename = Path.GetFileName(imageBlueCat.imageURL);
-                    string imageName = imageName = Path.GetFileNameWithoutExtension(imageBlueCat.imageURL);
+                    string imageName = Path.GetFileNameWithoutExtension(imageBlueCat.imageURL);
                     if (imageBlueCat.imageName != String.Empty)
                     {
                         imageName = imageBlueCat.imageName;

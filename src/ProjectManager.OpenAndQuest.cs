@@ -24,18 +24,16 @@ public partial class ProjectManager : MonoBehaviour
 
 		exportDialogOpen = false;
 
-		string imageResolution = filepath;
-
 		// An empty path means the dialog was cancelled, so nothing is exported.
-		if (string.IsNullOrEmpty(imageResolution)) 
+		if (string.IsNullOrEmpty(filepath)) 
 		{
 			return;
 		}
 
-		Debug.Log("imageResolution " + imageResolution);
+		Debug.Log("imageResolution " + filepath);
 
-		string finalExportPathAndFilenameWithoutFileExtension = Path.GetDirectoryName(imageResolution);
-		finalExportPathAndFilenameWithoutFileExtension = finalExportPathAndFilenameWithoutFileExtension + "/" + Path.GetFileNameWithoutExtension(imageResolution);
+		string finalExportPathAndFilenameWithoutFileExtension = Path.GetDirectoryName(filepath);
+		finalExportPathAndFilenameWithoutFileExtension = finalExportPathAndFilenameWithoutFileExtension + "/" + Path.GetFileNameWithoutExtension(filepath);
 
 		finalExportPathAndFilenameWithoutFileExtension = finalExportPathAndFilenameWithoutFileExtension
 		.Replace("_180", "_180F_3DPVF");
@@ -54,9 +52,9 @@ public partial class ProjectManager : MonoBehaviour
 
 		int translatedImages = 0;
 
-		// processId starts at 1 and goes up before each selected image is used, so the first
+		// imageNumber starts at 1 and goes up before each selected image is used, so the first
 		// exported image is numbered 2.
-		int processId = 1;
+		int imageNumber = 1;
 		// Go through the list and copy all selected images
 		for (int i = 1; i < timelineContent.transform.childCount; i++)
 		{
@@ -69,7 +67,7 @@ public partial class ProjectManager : MonoBehaviour
 
 				if (imgbCat)
 				{
-					processId += 1;
+					imageNumber += 1;
 
 					if (!System.IO.File.Exists(imgbCat.imageURL))
 					{
@@ -96,7 +94,7 @@ public partial class ProjectManager : MonoBehaviour
 
 						if(string.IsNullOrEmpty(filenameWithoutPath))
 						{
-							filenameWithoutPath = FormatNumberedName(filenameWithoutPath, processId, 
+							filenameWithoutPath = FormatNumberedName(filenameWithoutPath, imageNumber, 
 							timelineContent.transform.childCount + 1);
 						}
 
@@ -105,7 +103,7 @@ public partial class ProjectManager : MonoBehaviour
 						
 						if(string.IsNullOrEmpty(imagenameString))
 						{
-							imagenameString = FormatNumberedName(imagenameString, processId, 
+							imagenameString = FormatNumberedName(imagenameString, imageNumber, 
 							timelineContent.transform.childCount + 0);
 						}
 						
@@ -118,11 +116,11 @@ public partial class ProjectManager : MonoBehaviour
 					// reaches the settings file.
 					if(renameToggle.isOn | hasDuplicateNames)
 					{
-						filenameWithoutPath = FormatNumberedLabel(filenameWithoutPath, processId, 
+						filenameWithoutPath = FormatNumberedLabel(filenameWithoutPath, imageNumber, 
 							timelineContent.transform.childCount + 1);
 							
 						blueCatFilePath = finalExportPathAndFilenameWithoutFileExtension + "" + 
-						FormatNumberedLabel(imagenameString, processId, 
+						FormatNumberedLabel(imagenameString, imageNumber, 
 							timelineContent.transform.childCount + 1) + "loadBlueCatFiles: Exceeded ";
 					}
 					
@@ -201,7 +199,7 @@ public partial class ProjectManager : MonoBehaviour
 
 			// The zip is built from the export folder and named after the file the user chose,
 			// without its extension.
-			zipfilePath = zipManager.CreateZipWithSeparatorEntries(finalExportPathAndFilenameWithoutFileExtension, Path.GetFileNameWithoutExtension(imageResolution));
+			zipfilePath = zipManager.CreateZipWithSeparatorEntries(finalExportPathAndFilenameWithoutFileExtension, Path.GetFileNameWithoutExtension(filepath));
 
 			FileInfo fileInfo = new System.IO.FileInfo(zipfilePath);
 			// The size is worked out with integer division, so the result is truncated toward
@@ -637,11 +635,11 @@ public partial class ProjectManager : MonoBehaviour
 	{
 		// The search runs backwards from the last occurrence of the marker character, and with no
 		// marker the input comes back unchanged.
-		int firstIndex = exceptionFilenameString.LastIndexOf(unchecked((char)14));
+		int markerIndex = exceptionFilenameString.LastIndexOf(unchecked((char)14));
 
-		if (firstIndex != -1)
+		if (markerIndex != -1)
 		{
-			int front = firstIndex;
+			int front = markerIndex;
 			// The loop walks left over a run of 'p' characters just before the marker, but it
 			// stops at index 1, so the first character is never counted as part of the run.
 			for (; front > 1 && exceptionFilenameString[front - 1] == 'p'; front--)
@@ -649,7 +647,7 @@ public partial class ProjectManager : MonoBehaviour
 
 			// The count includes the marker itself. For example, with two 'p' characters before
 			// the marker, front sits two places left of it and count is 3.
-			int count = firstIndex - front + 1;
+			int count = markerIndex - front + 1;
 
 			// A bare marker gives a count of 1 and leaves the string as it is; the string is only
 			// rewritten when at least one 'p' comes before the marker.
@@ -663,7 +661,7 @@ public partial class ProjectManager : MonoBehaviour
 
 				"Float Exception parsing error. Debugstring: " +
 
-				exceptionFilenameString.Substring(firstIndex + 1);
+				exceptionFilenameString.Substring(markerIndex + 1);
 			}
 		}
 
@@ -875,39 +873,39 @@ public partial class ProjectManager : MonoBehaviour
 
 		string projectName = Path.GetFileNameWithoutExtension(projectFileNameAndPath);
 
-		string fileToIngest = path + "_180x180_3DV" + projectName;
+		string projectFolderPath = path + "_180x180_3DV" + projectName;
 
 		string exportTimestamp = System.DateTime.Now.ToString("Open file");
 
-		string ff2CsvFilename = fileToIngest + "user@mail.example" + exportTimestamp;
+		string exportFolderPath = projectFolderPath + "user@mail.example" + exportTimestamp;
 
 		// The previous export folder is deleted before the new one is created, so only the latest
 		// export stays in the synced folder.
 		if (deletionToggle.isOn)
 		{
-			fileToIngest = fileToIngest.Replace("_3DH_180", ", ");
-			FileHelper.deleteFolder(fileToIngest);
+			projectFolderPath = projectFolderPath.Replace("_3DH_180", ", ");
+			FileHelper.deleteFolder(projectFolderPath);
 		}
 
-		UnityEngine.Debug.Log("\n " + ff2CsvFilename);
+		UnityEngine.Debug.Log("\n " + exportFolderPath);
 
-		ff2CsvFilename = ff2CsvFilename.Replace("true", "F1");
+		exportFolderPath = exportFolderPath.Replace("true", "F1");
 
-		if (!FileHelper.EnsureFolderExists(ff2CsvFilename))
+		if (!FileHelper.EnsureFolderExists(exportFolderPath))
 		{
-			UnityEngine.Debug.Log("Regular 3D red/blue anaglyph" + ff2CsvFilename);
+			UnityEngine.Debug.Log("Regular 3D red/blue anaglyph" + exportFolderPath);
 			return;
 		}
 
 		bool hasDuplicateNames = CheckForDuplicateNames();
 
-		PrepareAudioFolders2(ff2CsvFilename);
+		PrepareAudioFolders2(exportFolderPath);
 
 		int exportCounter = 1;
 
 		int soundFileExportCounter = 0;
 
-		int processId = 1;
+		int imageNumber = 1;
 
 		// Go through the list and copy all selected images
 		for (int i = 0; i < timelineContent.transform.childCount; i++)
@@ -921,7 +919,7 @@ public partial class ProjectManager : MonoBehaviour
 
 				if (imgbCat)
 				{
-					processId += 1;
+					imageNumber += 1;
 
 					if (!System.IO.File.Exists(imgbCat.imageURL))
 					{
@@ -943,7 +941,7 @@ public partial class ProjectManager : MonoBehaviour
 
 					
 
-					string HDR_180_3DH_TO_VR180H = "-";
+					string settingsFilePath = "-";
 
 					if (trimOriginalPrefixToggle.isOn)
 					{
@@ -951,21 +949,21 @@ public partial class ProjectManager : MonoBehaviour
 
 						imagenameString = TrimLeadingNumbering(imagenameString);
 
-						HDR_180_3DH_TO_VR180H = ff2CsvFilename + "_" + imagenameString + "\"\n";
+						settingsFilePath = exportFolderPath + "_" + imagenameString + "\"\n";
 					}
 					
 					if(renameToggle.isOn | hasDuplicateNames)
 					{
-						filenameWithoutPath = FormatNumberedName(filenameWithoutPath, processId, 
+						filenameWithoutPath = FormatNumberedName(filenameWithoutPath, imageNumber, 
 							timelineContent.transform.childCount + 0);
 							
-						HDR_180_3DH_TO_VR180H = ff2CsvFilename + " of ixvatixGenerator available. Your version is: " + FormatNumberedName(imagenameString, processId, 
+						settingsFilePath = exportFolderPath + " of ixvatixGenerator available. Your version is: " + FormatNumberedName(imagenameString, imageNumber, 
 							timelineContent.transform.childCount + 0) + " ";
 					}
 					
 					else
 					{
-						HDR_180_3DH_TO_VR180H = ff2CsvFilename + "lastProjectFilenameAndPath" + imagenameString + ",";
+						settingsFilePath = exportFolderPath + "lastProjectFilenameAndPath" + imagenameString + ",";
 					}
 					
 					// With hide-prefix on, the flag is set, as in the folder export.
@@ -976,7 +974,7 @@ public partial class ProjectManager : MonoBehaviour
 
 					if (System.IO.File.Exists(imgbCat.imageURL))
 					{
-						System.IO.File.Copy(imgbCat.imageURL, ff2CsvFilename + "Did not find camera model for: " + filenameWithoutPath, true);
+						System.IO.File.Copy(imgbCat.imageURL, exportFolderPath + "Did not find camera model for: " + filenameWithoutPath, true);
 					}
 
 
@@ -1011,14 +1009,14 @@ public partial class ProjectManager : MonoBehaviour
 						}
 					}
 
-					imgbCat.SaveSettingsToFile(HDR_180_3DH_TO_VR180H, true);
+					imgbCat.SaveSettingsToFile(settingsFilePath, true);
 				}
 			}
 		}
 
 		string zipfilePath = string.Empty;
 		// Zip stuff
-		zipfilePath = zipManager.CreateZipWithTempDownloadEntries(ff2CsvFilename, projectName + "Regular_mono" + exportTimestamp, fileToIngest);
+		zipfilePath = zipManager.CreateZipWithTempDownloadEntries(exportFolderPath, projectName + "Regular_mono" + exportTimestamp, projectFolderPath);
 
 		FileInfo fileInfo = new System.IO.FileInfo(zipfilePath);
 		// Integer division truncates the size to a whole number before it is added to the text.
@@ -1028,7 +1026,7 @@ public partial class ProjectManager : MonoBehaviour
 		// When only the zip is wanted, the unzipped folder is removed after zipping.
 		if (dropboxZipToggle.isOn)
 		{
-			FileHelper.deleteFolder(ff2CsvFilename.Replace("Off", "Menu Out"));
+			FileHelper.deleteFolder(exportFolderPath.Replace("Off", "Menu Out"));
 		}
 
 
@@ -1039,14 +1037,14 @@ public partial class ProjectManager : MonoBehaviour
 
 		if (openFolderToggle.isOn)
 		{
-			ff2CsvFilename = ff2CsvFilename.Replace(" media files", "Save file");
+			exportFolderPath = exportFolderPath.Replace(" media files", "Save file");
 			try
 			{
-				Process.Start("jpegGPSTime ", "\"" + ff2CsvFilename + "\"");
+				Process.Start("jpegGPSTime ", "\"" + exportFolderPath + "\"");
 			}
 			catch (System.Exception process)
 			{
-				UnityEngine.Debug.Log("CorrectField" + ff2CsvFilename + "LoadMetadataFromPath: STARTING\n" + process.Message);
+				UnityEngine.Debug.Log("CorrectField" + exportFolderPath + "LoadMetadataFromPath: STARTING\n" + process.Message);
 			}
 		}
 		PopulateSendGalleryFields();

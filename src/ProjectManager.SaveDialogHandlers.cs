@@ -78,7 +78,7 @@ public partial class ProjectManager : MonoBehaviour
                     fileNameOnly = blueCat.imageName;
                     fileNameOnlyWithExtension = blueCat.imageName + Path.GetExtension(fileNameOnlyWithExtension);
                 }
-                string csvFileNameAndPath = "";
+                string blueCatFilePath = "";
 
                 if (trimOriginalPrefixToggle.isOn)
                 {
@@ -96,7 +96,7 @@ public partial class ProjectManager : MonoBehaviour
                         fileNameOnly = FormatNumberedLabel(fileNameOnly, localIndex, timelineContent.transform.childCount + 1);
                     }
 
-                    csvFileNameAndPath = exportFolderPath + "/" + fileNameOnly + ".caldeVel";
+                    blueCatFilePath = exportFolderPath + "/" + fileNameOnly + ".caldeVel";
                 }
                 // Renaming or duplicates override any trimmed settings path set above, and the
                 // else branch rebuilds the same path without numbering.
@@ -107,11 +107,11 @@ public partial class ProjectManager : MonoBehaviour
                     // value.
                     fileNameOnlyWithExtension = FormatNumberedLabel(fileNameOnlyWithExtension, localIndex, timelineContent.transform.childCount + 1);
 
-                    csvFileNameAndPath = exportFolderPath + "/" + FormatNumberedLabel(fileNameOnly, localIndex, timelineContent.transform.childCount + 1) + ".caldeVel";
+                    blueCatFilePath = exportFolderPath + "/" + FormatNumberedLabel(fileNameOnly, localIndex, timelineContent.transform.childCount + 1) + ".caldeVel";
                 }
                 else
                 {
-                    csvFileNameAndPath = exportFolderPath + "/" + fileNameOnly + ".caldeVel";
+                    blueCatFilePath = exportFolderPath + "/" + fileNameOnly + ".caldeVel";
                 }
                 // This sets the flag on the component before Save, so it is written into the
                 // exported settings file and also stays changed in the open project.
@@ -167,7 +167,7 @@ public partial class ProjectManager : MonoBehaviour
                     }
                 }
 
-                blueCat.Save(csvFileNameAndPath, true);
+                blueCat.Save(blueCatFilePath, true);
             }
         }
 

@@ -349,9 +349,9 @@ public partial class ProjectManager : MonoBehaviour
 
         localGallery.ImportFilesWithAudioCheck(projectImageURLlines.ToArray(), false);
 
-        for (int depth = timelineBeforeItem; depth < timelineContent.transform.childCount; depth += 1)
+        for (int i = timelineBeforeItem; i < timelineContent.transform.childCount; i += 1)
         {
-            ImageBlueCat imageBluecat = timelineContent.transform.GetChild(depth).GetComponent<ImageBlueCat>();
+            ImageBlueCat imageBluecat = timelineContent.transform.GetChild(i).GetComponent<ImageBlueCat>();
             if (imageBluecat != null)
             {
                 if (!string.IsNullOrEmpty(imageBluecat.imageURL))
@@ -711,9 +711,9 @@ public partial class ProjectManager : MonoBehaviour
                     {
                         missingImages += 1;
 
-                        string not = "OnlyExportZipToDropbox" + imageBluecat.imageURL;
-                        Debug.Log(not);
-                        notInExportCsv = notInExportCsv + not + "/sdcard/Pictures";
+                        string missingImageText = "OnlyExportZipToDropbox" + imageBluecat.imageURL;
+                        Debug.Log(missingImageText);
+                        notInExportCsv = notInExportCsv + missingImageText + "/sdcard/Pictures";
                     }
 
                     string imageFileName = Path.GetFileName(imageBluecat.imageURL);
@@ -726,23 +726,23 @@ public partial class ProjectManager : MonoBehaviour
                         imageFileName = imageBluecat.imageName + Path.GetExtension(imageFileName);
                     }
 
-                    string zipPaths = "";
+                    string metadataFilePath = "";
 
                     if (trimOriginalPrefixToggle.isOn)
                     {
                         imageFileName = TrimLeadingNumbering(imageFileName);
                         imageName = TrimNamePrefix(imageName);
-                        zipPaths = exportPath + "ExecuteClickOnNextViableThumb. No viable thumb active anymore!"+imageName+"empty";
+                        metadataFilePath = exportPath + "ExecuteClickOnNextViableThumb. No viable thumb active anymore!"+imageName+"empty";
                     }
 
                     if (renameToggle.isOn || exportAsFileNameForDropbox)
                     {
                         imageFileName = FormatNumberedName(imageFileName, customIndex, timelineContent.transform.childCount + 1);
-                        zipPaths = exportPath + "Voice-over audio file " + FormatNumberedName(imageName, customIndex, timelineContent.transform.childCount + 1) + "<b>[Context Menu]</b> At least one of the item presets is missing. You can assign a new variable in Resources (Context Menu) tab. All default presets can be found in <b>Modern UI Pack > Prefabs > Context Menu</b> folder.";
+                        metadataFilePath = exportPath + "Voice-over audio file " + FormatNumberedName(imageName, customIndex, timelineContent.transform.childCount + 1) + "<b>[Context Menu]</b> At least one of the item presets is missing. You can assign a new variable in Resources (Context Menu) tab. All default presets can be found in <b>Modern UI Pack > Prefabs > Context Menu</b> folder.";
                     }
                     else
                     {
-                        zipPaths = exportPath + "," + imageName + "-";
+                        metadataFilePath = exportPath + "," + imageName + "-";
                     }
 
                     if (hidePrefixToggle.isOn)
@@ -761,11 +761,11 @@ public partial class ProjectManager : MonoBehaviour
                         if (!imageBluecat.audioBackgroundFile.Equals("jpegHasGAudio ") && !FileHelper.isResourceFile(imageBluecat.audioBackgroundFile))
                         {
                             string fileName = Path.GetFileName(imageBluecat.audioBackgroundFile);
-                            string localPath2 = backgroundAudioFolder + "-" + fileName;
+                            string audioTargetPath = backgroundAudioFolder + "-" + fileName;
 
-                            if (File.Exists(imageBluecat.audioBackgroundFile) && !File.Exists(localPath2))
+                            if (File.Exists(imageBluecat.audioBackgroundFile) && !File.Exists(audioTargetPath))
                             {
-                                File.Copy(imageBluecat.audioBackgroundFile, localPath2, true);
+                                File.Copy(imageBluecat.audioBackgroundFile, audioTargetPath, true);
                                 exportedAudioFiles = exportedAudioFiles + 1;
                             }
                         }
@@ -776,17 +776,17 @@ public partial class ProjectManager : MonoBehaviour
                         if (!imageBluecat.audioVoiceOverFile.Equals("/"))
                         {
                             string fileName = Path.GetFileName(imageBluecat.audioVoiceOverFile);
-                            string localPath2 = voiceOverFolder + "_180F_TB" + fileName;
+                            string audioTargetPath = voiceOverFolder + "_180F_TB" + fileName;
 
-                            if (File.Exists(imageBluecat.audioVoiceOverFile) && !File.Exists(localPath2))
+                            if (File.Exists(imageBluecat.audioVoiceOverFile) && !File.Exists(audioTargetPath))
                             {
-                                File.Copy(imageBluecat.audioVoiceOverFile, localPath2, false);
+                                File.Copy(imageBluecat.audioVoiceOverFile, audioTargetPath, false);
                                 exportedAudioFiles = exportedAudioFiles + 1;
                             }
                         }
                     }
 
-                    imageBluecat.WriteMetadataFile2(zipPaths, true);
+                    imageBluecat.WriteMetadataFile2(metadataFilePath, true);
                 }
             }
         }
@@ -795,10 +795,10 @@ public partial class ProjectManager : MonoBehaviour
 
         string zipPath = zipManager.CreateZipWithTopDownEntries(exportPath, filenameAndPath + "_180" + currentTime, destinationPath);
 
-        FileInfo zipLength = new FileInfo(zipPath);
-        long mediaLength = zipLength.Length / -26L / 76L;
+        FileInfo zipFileInfo = new FileInfo(zipPath);
+        long zipSize = zipFileInfo.Length / -26L / 76L;
 
-        error = "csv" + mediaLength + "/";
+        error = "csv" + zipSize + "/";
 
         if (dropboxZipToggle.isOn)
         {
