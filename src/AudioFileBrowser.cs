@@ -47,7 +47,7 @@ public class AudioFileBrowser : MonoBehaviour
 
 	}
 
-	private void OnOpenBackgroundAudioFilesComplete(bool selectfor360trueFor180False, string path, string[] paths)
+	private void OnOpenBackgroundAudioFilesComplete(bool selected, string path, string[] paths)
 	{
 		// Both handlers listen on the same browser event, so each one unsubscribes itself first,
 		// whatever was picked. Otherwise a later pick would also run this handler.
@@ -80,7 +80,7 @@ public class AudioFileBrowser : MonoBehaviour
 		backgroundAudioInputField.text = path;
 	}
 
-	private void OnOpenVoiceOverAudioFilesComplete(bool selectfor360trueFor180False, string path, string[] paths)
+	private void OnOpenVoiceOverAudioFilesComplete(bool selected, string path, string[] paths)
 	{
 		Singleton<FileBrowser>.Instance.OnOpenFilesComplete -= OnOpenVoiceOverAudioFilesComplete;
 		if (string.IsNullOrEmpty(path))

@@ -92,27 +92,27 @@ public class AudioPlaybackManager : MonoBehaviour
     /// </summary>
     public bool GlobalAudioConditionsVoiceover()
     {
-        ImageBlueCat localGallery = LocalGallery.currentImageBlueCat;
-        if (localGallery == null)
+        ImageBlueCat currentImage = LocalGallery.currentImageBlueCat;
+        if (currentImage == null)
         {
             return false;
         }
 
-        if (!localGallery || !localGallery.audioVoiceOverClip)
+        if (!currentImage || !currentImage.audioVoiceOverClip)
         {
             return false;
         }
 
         // Loads the image's clip into the source only when it differs, so the same clip is not
         // assigned again.
-        if (globalAudioSource.voiceoverAudio.clip != localGallery.audioVoiceOverClip)
+        if (globalAudioSource.voiceoverAudio.clip != currentImage.audioVoiceOverClip)
         {
-            globalAudioSource.voiceoverAudio.clip = localGallery.audioVoiceOverClip;
+            globalAudioSource.voiceoverAudio.clip = currentImage.audioVoiceOverClip;
         }
 
 
         // Check for any other required conditions
-        if (!localGallery.audioVoiceOverClip)
+        if (!currentImage.audioVoiceOverClip)
         {
             return false;
         }
@@ -228,27 +228,27 @@ public class AudioPlaybackManager : MonoBehaviour
     /// </summary>
     public bool GlobalAudioConditionsBackground()
     {
-        ImageBlueCat localGallery = LocalGallery.currentImageBlueCat;
-        if (localGallery == null)
+        ImageBlueCat currentImage = LocalGallery.currentImageBlueCat;
+        if (currentImage == null)
         {
             return false;
         }
 
-        if (!localGallery || !localGallery.audioBackgroundClip)
+        if (!currentImage || !currentImage.audioBackgroundClip)
         {
             return false;
         }
 
         // Loads the image's clip into the source only when it differs, so the same clip is not
         // assigned again.
-        if (globalAudioSource.backgroundAudio.clip != localGallery.audioBackgroundClip)
+        if (globalAudioSource.backgroundAudio.clip != currentImage.audioBackgroundClip)
         {
-            globalAudioSource.backgroundAudio.clip = localGallery.audioBackgroundClip;
+            globalAudioSource.backgroundAudio.clip = currentImage.audioBackgroundClip;
         }
 
 
         // Check for any other required conditions
-        if (!localGallery.audioBackgroundClip)
+        if (!currentImage.audioBackgroundClip)
         {
             return false;
         }

@@ -342,9 +342,9 @@ public class CsvManager : MonoBehaviour
             hashtagsInputField.text          = removeQuotesIfNeeded(wordsInLine[6]);
             dateInputField.text              = removeQuotesIfNeeded(wordsInLine[7]);
             timeInputField.text              = removeQuotesIfNeeded(wordsInLine[8]);
-            setJemDropdownToString(icon1Dropdown, removeQuotesIfNeeded(wordsInLine[9]));
-            setJemDropdownToString(icon2Dropdown, removeQuotesIfNeeded(wordsInLine[10]));
-            setJemDropdownToString(icon3Dropdown, removeQuotesIfNeeded(wordsInLine[11]));
+            setTmpDropdownToString(icon1Dropdown, removeQuotesIfNeeded(wordsInLine[9]));
+            setTmpDropdownToString(icon2Dropdown, removeQuotesIfNeeded(wordsInLine[10]));
+            setTmpDropdownToString(icon3Dropdown, removeQuotesIfNeeded(wordsInLine[11]));
             mainGalleryURLInputField.text    = removeQuotesIfNeeded(wordsInLine[12]);
             mainGalleryMirror1URLInputField.text = removeQuotesIfNeeded(wordsInLine[13]);
             mainGalleryMirror2URLInputField.text = removeQuotesIfNeeded(wordsInLine[14]);
@@ -426,7 +426,7 @@ public class CsvManager : MonoBehaviour
     
    
     // Set a TMP_Dropdown value to a string
-    private void setJemDropdownToString(TMP_Dropdown dropdown, string value)
+    private void setTmpDropdownToString(TMP_Dropdown dropdown, string value)
     {
         int index = dropdown.options.FindIndex(option => option.text == value);
         if (index != -1)

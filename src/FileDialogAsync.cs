@@ -264,7 +264,7 @@ public class FileDialogAsync : MonoBehaviour
     }
 
     // Called when the user is done selecting the files. The file will also be set in the filenameText
-    private void OnOpenFilesCompleteOpenSingleProject(bool wasCanceled, string filenameText, string[] selectedFiles)
+    private void OnOpenFilesCompleteOpenSingleProject(bool selected, string filenameText, string[] selectedFiles)
     {
         // Read and reset the static flag before any early return, so one request to insert after
         // the selection applies to exactly one dialog result and never leaks into the next import.
@@ -300,9 +300,9 @@ public class FileDialogAsync : MonoBehaviour
         }
         else
         {
-            // On cancel the dialog's own filename text is shown; otherwise an empty selection
-            // shows the red message and the display screen is not prepared.
-            result.text = wasCanceled
+            // With the selected flag set the dialog's own filename text is shown; otherwise an
+            // empty selection shows the red message. The display screen is not prepared.
+            result.text = selected
                 ? filenameText
                 : "<color=red>No file selected!</color>";
             FileBrowser.Instance.OnOpenFilesComplete -= OnOpenFilesCompleteOpenSingleProject;

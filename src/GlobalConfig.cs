@@ -46,7 +46,7 @@ public class GlobalConfig : MonoBehaviour
 
         // Seeds the cached values from the restored fields, so Update does not write them straight
         // back on the first frame.
-        CreateDebugString();
+        CacheFieldValues();
     }
 
     // Update is called once per frame
@@ -67,7 +67,7 @@ public class GlobalConfig : MonoBehaviour
         }
     }
 
-    private void CreateDebugString()
+    private void CacheFieldValues()
     {
         name = nameInputField.text.Trim();
         email = emailInputField.text.Trim();

@@ -289,13 +289,13 @@ public class ImageLoader : MonoBehaviour
         }
     }
 
-    public static string getCleanUrlNoProtocol(string url, bool isActive = true)
+    public static string getCleanUrlNoProtocol(string url, bool logErrors = true)
     {
         // Find the protocol part (before "://")
         var protocolEndIndex = url.IndexOf("//");
         if (protocolEndIndex == -1)
         {
-            if (isActive)Debug.Log("getCleanUrlNoProtocol: did not find //: " + url);
+            if (logErrors)Debug.Log("getCleanUrlNoProtocol: did not find //: " + url);
             return url;
         }
 
@@ -306,8 +306,8 @@ public class ImageLoader : MonoBehaviour
     public static string getCachedURL(string url, string applicationPathWindowsStyle, string applicationPathWindowsCorrectedLetterCaps)
     {
         var currentFolder = getCurrentFolder(applicationPathWindowsStyle, applicationPathWindowsCorrectedLetterCaps).Replace("\\", "/");
-        var allowCrashLogs = false;
-        var urlNoProtocol = getCleanUrlNoProtocol(url, allowCrashLogs);
+        var logErrors = false;
+        var urlNoProtocol = getCleanUrlNoProtocol(url, logErrors);
         urlNoProtocol = urlNoProtocol.Replace("\\", "/");
         // A drive colon becomes '_', and leading slashes are removed. "/C:/a.jpg" therefore maps
         // to "<cwd>/.cache/C_/a.jpg".

@@ -32,7 +32,7 @@ public class ImageSelector : MonoBehaviour, IPointerClickHandler, IEventSystemHa
 	/// the frame in which an arrow step ran. Because the arrow check reads it, only one thumbnail
 	/// can step per frame even though the newly selected thumbnail also runs Update.
 	/// </summary>
-	private static bool isCurrentlyEnabled = false;
+	private static bool steppedThisFrame = false;
 	private bool isCurrentlySelectedObject;
 	private bool pressedDelete;
 	/// <summary>
@@ -40,7 +40,7 @@ public class ImageSelector : MonoBehaviour, IPointerClickHandler, IEventSystemHa
 	/// per thumbnail.
 	/// </summary>
 	private static int lastDeleteFrame = -1;
-	private static bool currentlySelectedImage = true;
+	private static bool wrapAround = true;
 	private static bool disableArrowKeysBecauseOfPopUpInputSelection = false;
 
 	public InputFieldNavigation inputManager;
@@ -72,7 +72,7 @@ public class ImageSelector : MonoBehaviour, IPointerClickHandler, IEventSystemHa
 		}
 
 		// Arrow steps fire on key release, so holding an arrow moves one image per press.
-		if (!isCurrentlyEnabled && !inputManager.LrSwitchShouldBeDisabled () && !disableArrowKeysBecauseOfPopUpInputSelection)
+		if (!steppedThisFrame && !inputManager.LrSwitchShouldBeDisabled () && !disableArrowKeysBecauseOfPopUpInputSelection)
 		{
 			if (Input.GetKeyUp (KeyCode.RightArrow))
 			{
@@ -147,7 +147,7 @@ public class ImageSelector : MonoBehaviour, IPointerClickHandler, IEventSystemHa
 	/// </summary>
 	private void LateUpdate ()
 	{
-		isCurrentlyEnabled = false;
+		steppedThisFrame = false;
 	}
 
 	/// <summary>
@@ -204,7 +204,7 @@ public class ImageSelector : MonoBehaviour, IPointerClickHandler, IEventSystemHa
 		}
 
 		// used for hold down
-		isCurrentlyEnabled = true;
+		steppedThisFrame = true;
 		// Only the selected flag of the target is set here; the Selected/Normal images are not
 		// switched by this path.
 		DeselectAll ();
@@ -225,7 +225,7 @@ public class ImageSelector : MonoBehaviour, IPointerClickHandler, IEventSystemHa
 		}
 
 		// used for hold down
-		isCurrentlyEnabled = true;
+		steppedThisFrame = true;
 		DeselectAll ();
 
 		// if the index of the current image is smaller then the number of images in the timeline 
@@ -242,7 +242,7 @@ public class ImageSelector : MonoBehaviour, IPointerClickHandler, IEventSystemHa
 
 		} else {
 			// else it means we are on the last image and have reached the end of the timeline - we go back to the first image then
-			if (currentlySelectedImage) {
+			if (wrapAround) {
 				GameObject imageOfFirstIndex = timelineContent.transform.GetChild (0).gameObject;
 				imageOfFirstIndex.GetComponent<ImageSelector> ().selected = true;
 				currentlySelected.Add (imageOfFirstIndex.GetComponent<ImageBlueCat> ());
@@ -261,7 +261,7 @@ public class ImageSelector : MonoBehaviour, IPointerClickHandler, IEventSystemHa
 		}
 
 		// used for hold down
-		isCurrentlyEnabled = true;
+		steppedThisFrame = true;
 		DeselectAll ();
 
 		// if the index of the current image is larger then 1 then we are not at the first image - so we go to the previous index
@@ -277,7 +277,7 @@ public class ImageSelector : MonoBehaviour, IPointerClickHandler, IEventSystemHa
 		} 
 		else {
 			// else it means we are on the first image and have reached the start of the timeline - we go to the last image then
-			if (currentlySelectedImage) {
+			if (wrapAround) {
                 GameObject imageOfLastIndex = timelineContent.transform.GetChild(timelineContent.transform.childCount - 1).gameObject;
                 imageOfLastIndex.GetComponent<ImageSelector>().selected = true;
                 currentlySelected.Add(imageOfLastIndex.GetComponent<ImageBlueCat>());
@@ -305,11 +305,11 @@ public class ImageSelector : MonoBehaviour, IPointerClickHandler, IEventSystemHa
         // Create a list of children to manage ordering
         var children = new List<Transform>();
         // A copy of the order before the drag, used at the end to detect whether anything moved.
-        var children2 = new List<Transform>();
+        var originalOrder = new List<Transform>();
         for (int i = 0; i < thumbnail.transform.parent.childCount; i++)
         {
             children.Add(thumbnail.transform.parent.GetChild(i));
-            children2.Add(thumbnail.transform.parent.GetChild(i));
+            originalOrder.Add(thumbnail.transform.parent.GetChild(i));
         }
 
         // Sort children based on their positions to ensure correct order
@@ -361,11 +361,11 @@ public class ImageSelector : MonoBehaviour, IPointerClickHandler, IEventSystemHa
         }
 
         // if the order has changed, the sorting checkmarks are reset
-        for (int i = 0; i < children2.Count; i++)
+        for (int i = 0; i < originalOrder.Count; i++)
         {
             // Any position change invalidates the applied sort, so the sorter checkmarks are
             // cleared once.
-            if (!children2[i].Equals(children[i]))
+            if (!originalOrder[i].Equals(children[i]))
             {
                 thumbnailSorter.resetSortingCheckmarksAndBools();
                 break;
@@ -459,7 +459,7 @@ public void OnEndDrag(PointerEventData eventData)
             return;
         }
         // used for hold down
-        isCurrentlyEnabled = true;
+        steppedThisFrame = true;
         DeselectAll();
 
         GameObject imageOfFirstIndex = timelineContent.transform.GetChild(0).gameObject;

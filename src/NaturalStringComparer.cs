@@ -13,55 +13,55 @@ public class NaturalStringComparer : IComparer<string> {
 	public NaturalStringComparer() {
 	}
 
-	public int Compare(string AMKJNOELNLM, string GGHLPGEBEAH) {
+	public int Compare(string x, string y) {
 		// A null string is handed to String.Compare, which sorts null before any string.
-		if (AMKJNOELNLM == null || GGHLPGEBEAH == null) {
-			return String.Compare(AMKJNOELNLM, GGHLPGEBEAH);
+		if (x == null || y == null) {
+			return String.Compare(x, y);
 		}
 		// Handle empty strings.
-		if(AMKJNOELNLM==""||GGHLPGEBEAH==""){
+		if(x==""||y==""){
 			// If either string is empty, the shorter string sorts first, and two empty strings
 			// compare equal.
-			return AMKJNOELNLM.Length.CompareTo(GGHLPGEBEAH.Length);
+			return x.Length.CompareTo(y.Length);
 		}
 		// Make the comparison case insensitive.
-		AMKJNOELNLM = AMKJNOELNLM.ToLower();
-		GGHLPGEBEAH = GGHLPGEBEAH.ToLower();
+		x = x.ToLower();
+		y = y.ToLower();
 		// We walk the length of both strings at the same time.
-		int AMKJNOELNLMIndex = 0;
-		int GGHLPGEBEAHIndex = 0;
-		while (AMKJNOELNLMIndex < AMKJNOELNLM.Length && GGHLPGEBEAHIndex < GGHLPGEBEAH.Length) {
+		int xIndex = 0;
+		int yIndex = 0;
+		while (xIndex < x.Length && yIndex < y.Length) {
 			// Check if we are dealing with text or a number.
-			if (Char.IsDigit(AMKJNOELNLM[AMKJNOELNLMIndex]) && Char.IsDigit(GGHLPGEBEAH[GGHLPGEBEAHIndex])) {
+			if (Char.IsDigit(x[xIndex]) && Char.IsDigit(y[yIndex])) {
 				// Since we are dealing with a number we will read the whole block of numbers
 				// instead of comparing character by character.
-				int AMKJNOELNLMNumber = 0;
-				int GGHLPGEBEAHNumber = 0;
-				while (AMKJNOELNLMIndex < AMKJNOELNLM.Length && Char.IsDigit(AMKJNOELNLM[AMKJNOELNLMIndex])) {
+				int xNumber = 0;
+				int yNumber = 0;
+				while (xIndex < x.Length && Char.IsDigit(x[xIndex])) {
 					// Subtracting 48 turns the digit character into its value, so "12" builds
 					// 1*10+2 = 12. Very long digit runs can overflow int.
-					AMKJNOELNLMNumber = AMKJNOELNLMNumber * 10 + (int)AMKJNOELNLM[AMKJNOELNLMIndex] - 48;
-					AMKJNOELNLMIndex++;
+					xNumber = xNumber * 10 + (int)x[xIndex] - 48;
+					xIndex++;
 				}
-				while (GGHLPGEBEAHIndex < GGHLPGEBEAH.Length && Char.IsDigit(GGHLPGEBEAH[GGHLPGEBEAHIndex])) {
-					GGHLPGEBEAHNumber = GGHLPGEBEAHNumber * 10 + (int)GGHLPGEBEAH[GGHLPGEBEAHIndex] - 48;
-					GGHLPGEBEAHIndex++;
+				while (yIndex < y.Length && Char.IsDigit(y[yIndex])) {
+					yNumber = yNumber * 10 + (int)y[yIndex] - 48;
+					yIndex++;
 				}
 				// Equal values with different widths, like "007" and "7", fall through and keep
 				// scanning, so they may compare as equal.
-				if (AMKJNOELNLMNumber != GGHLPGEBEAHNumber) {
-					return AMKJNOELNLMNumber.CompareTo(GGHLPGEBEAHNumber);
+				if (xNumber != yNumber) {
+					return xNumber.CompareTo(yNumber);
 				}
 			}else{
-				if (AMKJNOELNLM[AMKJNOELNLMIndex] != GGHLPGEBEAH[GGHLPGEBEAHIndex]) {
-					return AMKJNOELNLM[AMKJNOELNLMIndex].CompareTo(GGHLPGEBEAH[GGHLPGEBEAHIndex]);
+				if (x[xIndex] != y[yIndex]) {
+					return x[xIndex].CompareTo(y[yIndex]);
 				}
 				// Move on to the next character in the string.
-				AMKJNOELNLMIndex++;
-				GGHLPGEBEAHIndex++;
+				xIndex++;
+				yIndex++;
 			}
 		}
 		// No difference found so far, so the shorter string comes first.
-		return AMKJNOELNLM.Length.CompareTo(GGHLPGEBEAH.Length);
+		return x.Length.CompareTo(y.Length);
 	}
 }

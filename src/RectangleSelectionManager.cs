@@ -11,9 +11,9 @@ public class RectangleSelectionManager : MonoBehaviour, IPointerDownHandler, IPo
     private bool isDragging;
     private void CreateRectangle() {
         // The frame is parented to this object and starts hidden until the tool is enabled.
-        GameObject a = Instantiate(rectanglePrefab, transform);
-        selectionRect = a.GetComponent<RectTransform>();
-        a.SetActive(false);
+        GameObject rectangle = Instantiate(rectanglePrefab, transform);
+        selectionRect = rectangle.GetComponent<RectTransform>();
+        rectangle.SetActive(false);
     }
     public void OnPointerDown(PointerEventData eventData) {
         startPoint = GetMouseLocalPoint();
@@ -32,19 +32,19 @@ public class RectangleSelectionManager : MonoBehaviour, IPointerDownHandler, IPo
         }
     }
     private Vector2 GetMouseLocalPoint() {
-        Vector2 a;
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(canvasRect, Input.mousePosition, Camera.main, out a);
-        return a;
+        Vector2 localPoint;
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(canvasRect, Input.mousePosition, Camera.main, out localPoint);
+        return localPoint;
     }
     public void OnDrag(PointerEventData eventData) {
         if (isDragging) {
             // The offset goes negative when dragging left or down, so only its magnitude is
             // written into sizeDelta.
-            Vector2 a = GetMouseLocalPoint() - startPoint;
-            selectionRect.sizeDelta = new Vector2(Mathf.Abs(a.x), Mathf.Abs(a.y));
+            Vector2 offset = GetMouseLocalPoint() - startPoint;
+            selectionRect.sizeDelta = new Vector2(Mathf.Abs(offset.x), Mathf.Abs(offset.y));
             // The frame is centered between the press point and the pointer, so with start (10,10)
             // and pointer (50,30) the size is (40,20) and the center lands at (30,20).
-            selectionRect.anchoredPosition = startPoint + a / 2f;
+            selectionRect.anchoredPosition = startPoint + offset / 2f;
         }
     }
     private void Start() {

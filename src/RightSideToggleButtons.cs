@@ -10,19 +10,19 @@ public class RightSideToggleButtons : MonoBehaviour
     /// <summary>
     /// Starts true. The content is active when this flag is false.
     /// </summary>
-    bool isExapnded = true;
+    bool isCollapsed = true;
 
     // Method to toggle the visibility of the content
     public void ToggleMenu()
     {
-        isExapnded = !isExapnded;
+        isCollapsed = !isCollapsed;
         // Content visibility is always the inverse of the flag; the arrow and sprite follow the
         // flag.
-        content.SetActive(!isExapnded);
-        float arrowRotation = isExapnded ? 0f : -90f;
+        content.SetActive(!isCollapsed);
+        float arrowRotation = isCollapsed ? 0f : -90f;
         arrowImage.transform.rotation = Quaternion.Euler(0f, 0f, arrowRotation);
         
-        if (isExapnded)
+        if (isCollapsed)
         {
             gameObject.GetComponent<Image>().sprite = roundBottomTopTexture;
         }
@@ -37,8 +37,8 @@ public class RightSideToggleButtons : MonoBehaviour
         
         // Applies the initial flag at startup so the first toggle starts from a consistent state.
         // The sprite is not set here.
-        content.SetActive(!isExapnded);
-        float arrowRotation = isExapnded ? 0f : -90f;
+        content.SetActive(!isCollapsed);
+        float arrowRotation = isCollapsed ? 0f : -90f;
         arrowImage.transform.rotation = Quaternion.Euler(0f, 0f, arrowRotation);
     }
 }

@@ -21,10 +21,10 @@ public class SRDebugManager : MonoBehaviour {
 	{	keyPresses ++;
 		// Opens from the fourth counted tap onward, matching the key in any letter case.
 		if(keyPresses > 3 && inputFieldName.text.Contains("immervr", StringComparison.InvariantCultureIgnoreCase))
-		{	StartVting();
+		{	OpenDebugPanel();
 		}
 	}
-	private void StartVting()
+	private void OpenDebugPanel()
     {
 		SRDebug.Instance.ShowDebugPanel(true);
 	}
@@ -34,10 +34,10 @@ public class SRDebugManager : MonoBehaviour {
 		keyPresses ++;
 		// The case-sensitive culture comparison means the key must match in letter case.
 		if(keyPresses > 2 && inputFieldName.text.Contains("_180x180F_3DPHF", StringComparison.CurrentCulture))
-		{	StartCorrectHem100();
+		{	ShowDebugPanel();
 		}
     }
-	private void StartCorrectHem100()
+	private void ShowDebugPanel()
     {
 		SRDebug.Instance.ShowDebugPanel(true);
 	}
@@ -46,7 +46,7 @@ public class SRDebugManager : MonoBehaviour {
     {	
 		keyPresses ++;
 		if(keyPresses > 8 && inputFieldName.text.Contains("\n", StringComparison.InvariantCulture))
-		{	StartCorrectHem100();
+		{	ShowDebugPanel();
 		}
     }
 
@@ -54,10 +54,10 @@ public class SRDebugManager : MonoBehaviour {
     {	
 		keyPresses ++;
 		if(keyPresses > 6 && inputFieldName.text.Contains("/", StringComparison.Ordinal))
-		{	StartCorrectFront();
+		{	ShowDebugCanvas();
 		}
     }
-	private void StartCorrectFront()
+	private void ShowDebugCanvas()
     {
 		SRDebug.Instance.ShowDebugPanel(true);
 	}

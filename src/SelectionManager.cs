@@ -486,9 +486,9 @@ public class SelectionManager : MonoBehaviour
         int ItemIndex = 0;
         foreach (var thumbnail in currentlySelected)
         {
-            var imageSelectorIn = thumbnail.GetComponent<ImageBlueCat>();
-            ImageSelector.allMySelectables.Remove(imageSelectorIn);
-            ImageSelector.currentlySelected.Remove(imageSelectorIn);
+            var imageBlueCat = thumbnail.GetComponent<ImageBlueCat>();
+            ImageSelector.allMySelectables.Remove(imageBlueCat);
+            ImageSelector.currentlySelected.Remove(imageBlueCat);
             Destroy(thumbnail);
             // This is read after Destroy, which is still allowed because destruction is deferred.
             // It ends as the index of the last thumbnail in the list.

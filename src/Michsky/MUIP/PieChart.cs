@@ -49,9 +49,9 @@ namespace Michsky.MUIP
             if (indicatorParent != null)
                 StartCoroutine("GMKBGLNIFCK");
         }
-        public void ChangeValue(int IMNHHLJIHCK, float LDAMIFCDHJD)
+        public void ChangeValue(int itemIndex, float itemValue)
         {
-            chartData[IMNHHLJIHCK].value = LDAMIFCDHJD;
+            chartData[itemIndex].value = itemValue;
             // Toggling enabled makes the graphic redraw its mesh with the new value; the index
             // must be within chartData or the list throws.
             this.enabled = false;
@@ -61,7 +61,7 @@ namespace Michsky.MUIP
         {
             // Keeps the border between -75 and about 30 percent of the width so the inner radius
             // cannot cross the outer or the hole.
-            borderThickness = (float)Mathf.Clamp(borderThickness, -75, this.rectTransform.rect.width / 3.333f);
+            borderThickness = Mathf.Clamp(borderThickness, -75, this.rectTransform.rect.width / 3.333f);
         }
 
         protected UIVertex[] BuildSegmentVertices(Vector2[] corners, Vector2[] uvs, Color32 color)
@@ -183,7 +183,7 @@ namespace Michsky.MUIP
                 // total: with values 10 and 30 over 720 steps, item 0 fills steps 0 to 180 and
                 // item 1 the rest. The index never passes the last item, so rounding cannot
                 // overrun the list.
-                if (tI > ((float)currentAmount / (float)total) * segments && i < chartData.Count - 1)
+                if (tI > (currentAmount / total) * segments && i < chartData.Count - 1)
                 {
                     i++;
                     currentAmount += chartData[i].value;

@@ -71,7 +71,7 @@ namespace Michsky.MUIP
             isDragging = true;
             // The angle at press time is the baseline that ValueChanged compares against on drag
             // and release.
-            lastMousePos = Angle;
+            angleAtPress = Angle;
             CalculateAngle(eventData, true);
         }
 
@@ -169,7 +169,7 @@ namespace Michsky.MUIP
         GraphicRaycaster thisRaycaster;
         RectTransform parentRect;
         bool isDragging;
-        float lastMousePos;
+        float angleAtPress;
         float multip;
 
         //             Value Abstracts            //
@@ -224,7 +224,7 @@ namespace Michsky.MUIP
 
         bool ValueChanged()
         {
-            return Angle != lastMousePos;
+            return Angle != angleAtPress;
         }
     }
 }

@@ -264,23 +264,23 @@ namespace Brabefen.UI.MenuStripUI
 			menuRectTransform.sizeDelta = new Vector2(menuRectTransform.rect.width, (float)items.Count * theme.itemTheme.itemHeight);
 			for(int i = 0; i < items.Count; i++)
 			{
-				GameObject gameObject = Instantiate(menuItemTemplate, content);
-				RectTransform component = gameObject.GetComponent<RectTransform>();
-				component.anchorMin = new Vector2(0f, 1f);
-				component.anchorMax = new Vector2(0f, 1f);
-				component.pivot = new Vector2(0f, 1f);
-				component.sizeDelta = new Vector2(menuRectTransform.rect.width, theme.itemTheme.itemHeight);
+				GameObject itemObject = Instantiate(menuItemTemplate, content);
+				RectTransform itemRect = itemObject.GetComponent<RectTransform>();
+				itemRect.anchorMin = new Vector2(0f, 1f);
+				itemRect.anchorMax = new Vector2(0f, 1f);
+				itemRect.pivot = new Vector2(0f, 1f);
+				itemRect.sizeDelta = new Vector2(menuRectTransform.rect.width, theme.itemTheme.itemHeight);
 				// Items hang from the top-left corner, each one item height lower than the last:
 				// with height 120 and item height 24, item 2 sits at 60 - 48 = 12.
-				component.localPosition = new Vector3(menuRectTransform.rect.width / -2f, menuRectTransform.rect.height / 2f - 1f * Convert.ToSingle(i) * theme.itemTheme.itemHeight, 0f);
-				MenuStripItemUI component2 = gameObject.GetComponent<MenuStripItemUI>();
-				if(component2 != null)
+				itemRect.localPosition = new Vector3(menuRectTransform.rect.width / -2f, menuRectTransform.rect.height / 2f - 1f * Convert.ToSingle(i) * theme.itemTheme.itemHeight, 0f);
+				MenuStripItemUI itemUI = itemObject.GetComponent<MenuStripItemUI>();
+				if(itemUI != null)
 				{
-					component2.Initialization(this, items[i]);
+					itemUI.Initialization(this, items[i]);
 				}
 				// A template without MenuStripItemUI still adds a null entry here, and the Update
 				// loops read it.
-				itemUIs.Add(component2);
+				itemUIs.Add(itemUI);
 			}
 		}
 
@@ -398,10 +398,10 @@ namespace Brabefen.UI.MenuStripUI
 			{
 				for(int i = 0; i < border.childCount; i++)
 				{
-					Image component = border.GetChild(i).GetComponent<Image>();
-					if(component != null)
+					Image borderImage = border.GetChild(i).GetComponent<Image>();
+					if(borderImage != null)
 					{
-						component.color = theme.borderColor;
+						borderImage.color = theme.borderColor;
 					}
 				}
 			}

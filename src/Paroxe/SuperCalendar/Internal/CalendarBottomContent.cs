@@ -154,12 +154,9 @@ namespace Paroxe.SuperCalendar.Internal
 
         float EaseOutCubic(float t, float b, float c, float d)
         {
-            float _c = c;
-            float _t = t;
             // Standard cubic ease-out: t = 0.5 gives 1 - 0.125 = 0.875.
-            _t = (_t / d - 1);
-            t = _t;
-            return _c * ((_t) * _t * _t + 1) + b;
+            t = (t / d - 1);
+            return c * ((t) * t * t + 1) + b;
         }
     }
 }

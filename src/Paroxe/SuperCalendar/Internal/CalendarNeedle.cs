@@ -49,8 +49,8 @@ namespace Paroxe.SuperCalendar.Internal
             if(RectTransformUtility.ScreenPointToWorldPointInRectangle(transform as RectTransform, m_DownPosition, 
                 eventData.pressEventCamera, out upPosition))
             {
-                var directoryNormalized = (transform.position - upPosition).normalized;
-                var newAngle = Mathf.Atan2(directoryNormalized.y, directoryNormalized.x) * Mathf.Rad2Deg;
+                var directionNormalized = (transform.position - upPosition).normalized;
+                var newAngle = Mathf.Atan2(directionNormalized.y, directionNormalized.x) * Mathf.Rad2Deg;
 
                 // Atan2 returns -180 to 180; mapping to 0-360 and then inverting turns it into a
                 // clockwise angle.
