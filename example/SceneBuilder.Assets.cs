@@ -38,6 +38,10 @@ namespace Example
             Image marker = Place(Part<Image>(area.gameObject, "Indicator"), Vector2.zero, new Vector2(10, 10));
             marker.rectTransform.anchorMin = marker.rectTransform.anchorMax = Vector2.zero;
             area.Let("indicator", marker.rectTransform).Let("indicatorImage", marker);
+            // The bar's marker: a thin line anchored at the bottom centre, where the bar's value is measured from.
+            RectTransform barMarker = Place(Part<Image>(bar.gameObject, "Indicator"), Vector2.zero, new Vector2(20, 4)).rectTransform;
+            barMarker.anchorMin = barMarker.anchorMax = new Vector2(0.5f, 0);
+            bar.Let("indicator", barMarker);
             Eyedropper eyedropper = Place(Part<Image>(panel.gameObject, "Eyedropper"), new Vector2(60, 120), new Vector2(30, 30)).gameObject.AddComponent<Eyedropper>();
 
             // The swatch palette: eight buttons in a grid, three colours saved.

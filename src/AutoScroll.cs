@@ -33,10 +33,10 @@ public class AutoScroll : MonoBehaviour, IBeginDragHandler,IEndDragHandler{
 			{
 				if(timeToReturnToStart<=0)
 				{
-					// Setting 1 jumps back to the start. The initial delay is not reset here, so
-					// scrolling resumes on the next frame.
+					// Setting 1 jumps back to the start, where the initial delay is waited again.
 					autoScrollRect.horizontalScrollbar.value=1;
 					timeToReturnToStart=origTimeToReturnToStart;
+					timeToAutoScroll=origTimeToAutoScroll;
 				}
 				else
 				{

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq; 
+using System.Text.RegularExpressions;
 using TMPro;
 using UnityEngine;
 using Crosstales.FB; // Namespace for File Browser
@@ -319,9 +320,8 @@ public class CsvManager : MonoBehaviour
 
         // Split the file content into lines; then split the data row (the third line, after the
         // title and data-type rows) into words
-        char[] lineDelimiterChars = { ',' };
-        // A comma inside a quoted value also starts a new piece.
-        string[] wordsInLine = (trimmedContentString.Split('\n').Skip(2).FirstOrDefault() ?? "").Split(lineDelimiterChars);
+        // A comma inside a quoted value stays in that value.
+        string[] wordsInLine = Regex.Split(trimmedContentString.Split('\n').Skip(2).FirstOrDefault() ?? "", ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
 
         // Files with too few pieces leave every input field untouched.
         if (wordsInLine.Length < expectedWordsInLine)

@@ -188,7 +188,7 @@ public class IxvatixConverter : MonoBehaviour
           
             var loopCounter = 0;
             // At 7500 frames, about two minutes at 60 fps, the wait is abandoned. The zip file is
-            // still deleted, but the buttons stay disabled.
+            // still deleted, and the controls follow whether the maps folder holds files.
             const int maxLoop = 7500;
             var timedOut = false;
             while (!threadFinished)
@@ -219,8 +219,7 @@ public class IxvatixConverter : MonoBehaviour
 
             downloadTextmesh.text = originalButtonText;
 
-            if (!timedOut)
-                updateIfExrMapsFolderExists(true);
+            updateIfExrMapsFolderExists(!timedOut || isChildDirectoryExistAndHasFiles(pathToCurrentExrMaps));
         }
     }
 

@@ -123,13 +123,10 @@ public class ThumbnailSorter : MonoBehaviour
 
 		for (int i = 0; i < sortedList.Count; i++)
 		{
-			string sortedUrl = sortedList [i].imageURL;
-
 			for (int j = 0; j < imageList.Count; j++) 
 			{
-				// Items are matched by full imageURL, so the first child with that URL is the one
-				// moved.
-				if(imageList[j].imageURL.Equals(sortedUrl))
+				// Items are matched by identity, so children with the same imageURL each move once.
+				if(imageList[j] == sortedList[i])
 				{
 					imageList[j].gameObject.transform.SetSiblingIndex(i);
 					break;

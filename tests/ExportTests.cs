@@ -193,6 +193,12 @@ namespace Tests
             Run("set CsvManager.nameInputField x", "set CsvManager.numberOfImagesInputField 0", "call CsvManager.ImportCSV");
             Assert.Contains("\"Alps\"", Show("CsvManager.nameInputField"));
             Assert.Contains("\"2\"", Show("CsvManager.numberOfImagesInputField"));
+
+            // A quoted value keeps its commas, and the fields after it stay in their places.
+            Run("set CsvManager.descriptionInputField \"Cliffs, water and a boat\"", "set CsvManager.languageInputField no", "call CsvManager.ExportCsv",
+                "set CsvManager.descriptionInputField x", "set CsvManager.languageInputField x", "call CsvManager.ImportCSV");
+            Assert.Contains("\"Cliffs, water and a boat\"", Show("CsvManager.descriptionInputField"));
+            Assert.Contains("\"no\"", Show("CsvManager.languageInputField"));
         }
 
         [Fact]

@@ -93,6 +93,10 @@ namespace Tests
             Assert.Equal(new Vector3(300, 200, 0), shown.transform.position);
             Run("click MenuBarUI.canvasTransform/0/Content/3", "frames 2");
             Assert.Contains("GetMenuClickInfoFile: Save project...", Output.ToString());
+
+            // Held and moved, the menu stays where the button went down.
+            Run("mouse 300 200 rdown", "mouse 600 500", "mouse 600 500 rup");
+            Assert.Equal(new Vector3(300, 200, 0), SceneBuilder.All<MenuStripUI>().Single(m => m.gameObject.activeInHierarchy).transform.position);
         }
 
         [Fact]

@@ -191,6 +191,12 @@ namespace Tests
             Run("call ThumbnailSorter.SortName false");
             Assert.Equal("c.jpg,b.jpg,a.jpg", Names);
             Assert.Equal("Sort\n  nameDescCheck\n", Show("Timeline bar/Sort").Replace("\r", ""));
+
+            // A picture listed twice: each copy moves once.
+            string project = Path.Combine(Temp, "Twice.ixvatixGallery");
+            File.WriteAllText(project, "// ixvatixGenerator Project File.\n" + string.Join("\n", paths[2], paths[1], paths[2], paths[0]) + "\n");
+            Run("call ProjectManager.CloseProject", "call ProjectManager.OpenProject " + project, "wait 3", "call ThumbnailSorter.SortName true");
+            Assert.Equal("a.jpg,a.jpg,b.jpg,c.jpg", Names);
         }
 
         [Fact]

@@ -9,14 +9,10 @@ namespace Brabefen.UI.MenuStripUI
         /// 菜单名
         /// </summary>
         public string menuName;
-        /// <summary>
-        /// GetMouseButton stays true while the right button is held, so ShowMenu runs every frame
-        /// at the current pointer.
-        /// </summary>
         void Update()
         {
             //鼠标按下，显示菜单
-            if (Input.GetMouseButton(1))
+            if (Input.GetMouseButtonDown(1))
             {
                 //设置菜单位置
                 Vector3 pos = Input.mousePosition;
