@@ -44,7 +44,7 @@ namespace Tests
             Assert.Contains("Colour picked: #31BDBD", Output.ToString());
             Assert.Contains("Colour picking cancelled", Output.ToString());
 
-            // The bar's marker stands at R 51 of 255, off the bar's middle: a press there takes the pointer, 100 of 200,
+            // The bar's marker stands low, at R 51: a press at the bar's middle misses it and takes the pointer (100 of 200),
             // and 60 down gives R 51 again.
             Run("set ColorPicker.toggle_RGB_R true", "set ColorPicker.input_Hex 3366CC", "drag ColorPicker.pickBar 0 -60");
             Assert.Equal("3366CC", Field("Hex"));
