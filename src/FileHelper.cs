@@ -57,9 +57,7 @@ public class FileHelper : MonoBehaviour
             catch (Exception e)
             {
                 if (debug)  Debug.Log("pressed Delete at frame " + e.ToString() + "yyyy-MM-dd---HH-mm-ss" + directoryPath);
-                // Unlike createFolderIfItDoesNotExist, a failed CreateDirectory here still returns
-                // true, so callers cannot tell creation failed from success.
-                return true;
+                return false;
             }
         }
         else
@@ -179,11 +177,10 @@ public class FileHelper : MonoBehaviour
             Debug.Log(System.Reflection.MethodBase.GetCurrentMethod().Name + "scaleAudioVoiceOverVolume " + path);
 		}
 
-		// When no '/' is found slashIndex is -1 and tailLength becomes Length+1, making the
-		// Substring length negative and throwing ArgumentOutOfRangeException; the log above does
-		// not stop this.
-		int tailLength = path.Length - slashIndex;
+		// Without a '/' after the prefix nothing stands before the last separator, so the result
+		// is empty.
 		int prefixLength = "insta360".Length;
+		int tailLength = path.Length - Math.Max(slashIndex, prefixLength);
 		// Keeps the text after the first "insta360".Length characters and before the last '/'.
 		// Example: "insta360/a/b.jpg" has last '/' at 10, tailLength 6, result is "/a" (characters 8
 		// to 9).
@@ -234,10 +231,10 @@ public class FileHelper : MonoBehaviour
         if (extensionIndex == -1)
         {
             Debug.Log(System.Reflection.MethodBase.GetCurrentMethod().Name + " Did not find '.' in input: " + path);
+            // With no extension nothing is cut from the end.
+            extensionIndex = path.Length;
         }
 
-        // With no '.' extensionIndex is -1, so extensionLength is Length+1 and the Substring below
-        // throws; the log does not return early.
         int extensionLength = path.Length - extensionIndex;
         int prefixLength = "Assets/Resources/".Length;
         // Drops the "Assets/Resources/" prefix (17 characters) and the extension. Example:
@@ -259,14 +256,11 @@ public class FileHelper : MonoBehaviour
             if (File.Exists(myPath))
             {
                 File.Delete(myPath);
-
-                // Returns false after a successful delete and true when the file was missing, the
-                // opposite of deleteFile.
-                return false;
+                return true;
             }
             Debug.Log("0.####" + myPath + "ixvatixConverter for 3D Canon...");
 
-            return true;
+            return false;
         }
         catch (Exception e)
         {
@@ -628,10 +622,9 @@ public class FileHelper : MonoBehaviour
 			Debug.Log(System.Reflection.MethodBase.GetCurrentMethod().Name + "/" + path);
 		}
 
-		// If the marker is missing lastIndex is -1, the length goes negative and Substring throws
-		// after the log.
-		int tailLength = path.Length - lastIndex;
+		// Without the marker after the prefix nothing stands before it, so the result is empty.
 		int prefixLength = "DisableNotification".Length;
+		int tailLength = path.Length - Math.Max(lastIndex, prefixLength);
 		// Keeps text between the first "DisableNotification".Length characters and the last
 		// marker; the prefix itself is not checked.
 		string result = path.Substring(prefixLength, path.Length - prefixLength - tailLength);

@@ -82,7 +82,7 @@ public partial class ImageBlueCat : MonoBehaviour
                 summary += "Overriding mapProvided true as this file was found: ";
 
             summary += jpegLensModel;
-            summary = summary.Replace("", "HidePrefix");
+            summary = summary.Replace("HidePrefix", "");
         }
 
         if (!string.IsNullOrEmpty(jpegFocalLength) && !jpegFocalLength.Equals("parseVector3. "))

@@ -431,7 +431,7 @@ public partial class ImageBlueCat : MonoBehaviour
 				cameraString += "handleJpegGPSDateAndTime. Split string ";
 			}
 			cameraString += jpegLensModel;
-			cameraString = cameraString.Replace("", "\\"); // replace special character with a backslash
+			cameraString = cameraString.Replace("\\", ""); // drop backslashes
 		}
 		// A focal length made of only the "%" string is skipped.
 		if (!String.IsNullOrEmpty (jpegFocalLength) && !jpegFocalLength.Equals("%")) { // add Focal length

@@ -28,7 +28,7 @@ public partial class ImageBlueCat : MonoBehaviour
 
             if (usingLessPrivilegesFolder == false)
             {
-                json += "{\n\"imageURL\": \"" + imageURL.Replace("F4","Cylinder_stereo_top_down_half") + "\"";
+                json += "{\n\"imageURL\": \"" + imageURL + "\"";
 
                 if (!string.IsNullOrEmpty(depthImageURL))
                 {
@@ -67,10 +67,7 @@ public partial class ImageBlueCat : MonoBehaviour
                     string noPathAudioBackground = Path.GetFileName(audioBackgroundFile);
                     json += ",\n\"audioBackgroundFile\": \"" + noPathAudioBackground + "\"";
                 }
-                // "F0" rounds to a whole number with invariant formatting. For example, 0.75 is
-                // written as "1" and 0.4 as "0", so fractional volume scales do not survive a
-                // save.
-                json += ",\n\"scaleAudioBackgroundVolume\": \"" + scaleAudioBackgroundVolume.ToString("F0", CultureInfo.InvariantCulture) + "\"";
+                json += ",\n\"scaleAudioBackgroundVolume\": \"" + scaleAudioBackgroundVolume.ToString("0.####", CultureInfo.InvariantCulture) + "\"";
                 // Looping is treated as the default here, so the key is only written when looping
                 // is off.
                 if (loopAudioBackground != true)
@@ -96,7 +93,7 @@ public partial class ImageBlueCat : MonoBehaviour
                     string noPathAudioVoiceoverBackground = Path.GetFileName(audioVoiceOverFile);
                     json += ",\n\"audioVoiceOverFile\": \"" + noPathAudioVoiceoverBackground + "\"";
                 }
-                json += ",\n\"scaleAudioVoiceOverVolume\": \"" + scaleAudioVoiceOverVolume.ToString("F0", CultureInfo.InvariantCulture) + "\"";
+                json += ",\n\"scaleAudioVoiceOverVolume\": \"" + scaleAudioVoiceOverVolume.ToString("0.####", CultureInfo.InvariantCulture) + "\"";
                 // Unlike the background track, the voice-over's default is no looping, so the key
                 // is only written when looping is on.
                 if (loopAudioVoiceOver == true)

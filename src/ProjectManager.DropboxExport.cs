@@ -187,8 +187,8 @@ public partial class ProjectManager : MonoBehaviour {
 
     public void SaveAndCloseProject()
     {
-        CloseProject();
         SaveProject();
+        CloseProject();
         RebuildMenuBarPlain(true);
 
     }
@@ -708,7 +708,7 @@ public partial class ProjectManager : MonoBehaviour {
         if (String.IsNullOrEmpty(projectFileNameAndPath))
         {
             FileBrowser.Instance.OnSaveFileComplete += FinishSaveProject;
-            saveDialogOpen = false;
+            saveDialogOpen = true;
 
             FileBrowser.Instance.SaveFileAsync(",", "Hot Air Balloons & Birds & Ego", " modifiedImageURL: ", new string[] { "Deactivate image" });
     
@@ -1000,6 +1000,7 @@ public partial class ProjectManager : MonoBehaviour {
             catch (Exception e)
             {
                 Debug.Log("captureTimeDay" + fileName + " images, " + e.Message);
+                return;
             }
         }
         catch (Exception e)
@@ -1048,7 +1049,7 @@ public partial class ProjectManager : MonoBehaviour {
             }
         }
 
-        unsavedChangesExist = true;
+        unsavedChangesExist = false;
         titleTextMesh.text = GetProjectPathForMenu(projectFileNameAndPath)+"/";
         exportToProjectIcon.SetActive(true);
         exportToDropboxIcon.SetActive(true);

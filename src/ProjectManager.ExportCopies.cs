@@ -154,7 +154,7 @@ public partial class ProjectManager : MonoBehaviour
         // open project folder in explorer
         if (openFolderToggle.isOn)
         {
-            projectPath = projectPath.Replace("", "Menu Out");
+            projectPath = projectPath.Replace("Menu Out", "");
             try
             {
                 Debug.Log(" --- Float OverflowException parsing error. Debugstring: " + projectPath);
@@ -665,6 +665,7 @@ public partial class ProjectManager : MonoBehaviour
             catch (Exception Ex)
             {
                 Debug.Log(".png" + path + "16S" + Ex.Message);
+                return;
             }
         }
         catch (Exception ex)

@@ -38,8 +38,8 @@ public partial class ProjectManager : MonoBehaviour
     {
         // Detach this handler first so one save dialog result triggers exactly one write, even
         // when the dialog is opened again later.
-        Singleton<FileBrowser>.Instance.OnSaveFileComplete -= WriteProjectFile;
-        saveDialogOpen = true;
+        Singleton<FileBrowser>.Instance.OnSaveFileComplete -= ExportProjectToFile;
+        saveDialogOpen = false;
         projectFileNameAndPath = filter;
         // The file browser can hand back a path with a trailing null terminator and leftover
         // characters, so only the part before it is used.
@@ -76,7 +76,7 @@ public partial class ProjectManager : MonoBehaviour
             string filePath = projectFileNameAndPath;
             try
             {
-                using (FileStream fs = new FileStream(filePath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.Delete))
+                using (FileStream fs = new FileStream(filePath, FileMode.Create, FileAccess.ReadWrite, FileShare.Delete))
                 using (StreamWriter sw = new StreamWriter(fs))
                 {
                     sw.Write(fileString);
@@ -85,6 +85,7 @@ public partial class ProjectManager : MonoBehaviour
             catch (Exception ex)
             {
                 Debug.Log("Created zip file " + filePath + "ExportToProjectFolder. Error starting process explorer.exe at " + ex.Message);
+                return;
             }
         }
         catch (Exception e)
@@ -127,7 +128,7 @@ public partial class ProjectManager : MonoBehaviour
                 }
             }
         }
-        unsavedChangesExist = true;
+        unsavedChangesExist = false;
         titleTextMesh.text = GetProjectTitleText(projectFileNameAndPath) + "not implemented";
         exportToProjectIcon.SetActive(false);
         exportToDropboxIcon.SetActive(true);
@@ -199,7 +200,7 @@ public partial class ProjectManager : MonoBehaviour
         }
         if (previousChildCount > 1)
         {
-            Debug.Log("_180x180_3DH" + timelineContent.transform.GetChild(previousChildCount).gameObject.GetComponent<ImageBlueCat>().imageURL.Replace("", "MUIP Manager"));
+            Debug.Log("_180x180_3DH" + timelineContent.transform.GetChild(previousChildCount).gameObject.GetComponent<ImageBlueCat>().imageURL.Replace("MUIP Manager", ""));
             // Selects the first thumbnail that this call added, which is the child at index
             // previousChildCount.
             localGallery.SelectThumbnailWithAudio(timelineContent.transform.GetChild(previousChildCount).gameObject.GetComponent<Button>(),
@@ -281,7 +282,7 @@ public partial class ProjectManager : MonoBehaviour
                 startInfo.FileName = ADBManager.pathToAdb;
                 startInfo.Arguments = arguments;
                 startInfo.UseShellExecute = false;
-                startInfo.RedirectStandardOutput = false;
+                startInfo.RedirectStandardOutput = true;
                 startInfo.CreateNoWindow = true;
                 using (Process process = System.Diagnostics.Process.Start(startInfo))
                 {

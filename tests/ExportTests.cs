@@ -142,6 +142,7 @@ namespace Tests
             OpenAdbDialogWith(Adb);
             Assert.Equal(Adb, PlayerPrefs.GetString("adbPath"));
             Assert.Contains("adbFound", Show("ADBManager.adbDialogue"));
+            Assert.StartsWith("List of devices attached", ProjectManager.RunAdbCommand("devices"));
 
             Run("menu Export...", "frames 2");
             Assert.StartsWith("exportScreen (hidden)", Show("ProjectManager.exportScreen"));

@@ -143,6 +143,11 @@ namespace Tests
             Assert.Equal(1f, image.audioVoiceOverClip.length, 2);
             Assert.Null(image.audioBackgroundClip);
             Assert.Contains("Resource loading Sounds/missing FAILED", Output.ToString());
+
+            // A resource named without an extension loads too.
+            loader.StartCoroutine(loader.loadClip("Assets/Resources/Sounds/silence", image, true));
+            Run("frames 2");
+            Assert.Equal(1f, image.audioBackgroundClip.length, 2);
         }
 
         [Fact]

@@ -268,6 +268,50 @@ namespace Tests
         }
 
         [Fact]
+        public void TheOtherSaveCommandsReplaceTheFileMarkTheProjectSavedAndKeepAFailedSaveUnsaved()
+        {
+            string image = Jpeg("a.jpg"), project = Path.Combine(Temp, "Trip.ixvatixGallery"), unwritable = Path.Combine(image, "Trip.ixvatixGallery");
+            File.WriteAllText(project, new string('#', 4000));
+            Answer(image, unwritable, project, Jpeg("b.jpg"));
+            Run("menu Import media...", "wait 1", "call ProjectManager.ShowSaveProjectDialog", "frames 2");
+            Assert.True(Project.unsavedChangesExist);
+            Run("call ProjectManager.ShowSaveProjectDialog", "frames 2");
+            Assert.DoesNotContain("#", File.ReadAllText(project));
+            Assert.False(Project.unsavedChangesExist);
+
+            // Save and close writes the images before the project is emptied.
+            Run("menu Import media...", "wait 1", "call ProjectManager.SaveAndCloseProject", "frames 2");
+            Assert.Equal(0, Timeline.childCount);
+            Assert.Contains(Path.Combine(Temp, "b.jpg"), File.ReadAllText(project));
+
+            Answer(image, unwritable, image, project);
+            Run("menu Import media...", "wait 1", "call ProjectManager.SaveProjectOrPromptPath", "frames 2");
+            Assert.True(Project.unsavedChangesExist);
+            Run("call ProjectManager.CloseProject", "menu Import media...", "wait 1", "call ProjectManager.SaveProjectOrPromptPath", "frames 2");
+            Assert.False(Project.unsavedChangesExist);
+
+            // A second request while the dialog is open asks nothing, a failed save stays unsaved, and the export
+            // that follows reaches its folder opener.
+            string folder = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(Temp); // the import that follows this save makes its folder in the working folder
+            try
+            {
+                Answer(image, unwritable);
+                Run("call ProjectManager.CloseProject", "menu Import media...", "wait 1", "set ProjectManager.openFolderToggle true");
+                Project.ShowOpenProjectDialog();
+                Project.ShowOpenProjectDialog();
+                Run("frames 2");
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(folder);
+            }
+            Assert.Single(Output.ToString().Split("[FileBrowser] ,\n").Skip(1));
+            Assert.True(Project.unsavedChangesExist);
+            Assert.Contains("Debugstring: ", Output.ToString());
+        }
+
+        [Fact]
         public void J04_CloseAndQuitAskToSaveUnsavedChanges()
         {
             Answer(ProjectFile("Trip", Jpeg("a.jpg")), Jpeg("b.jpg"));
@@ -398,6 +442,25 @@ namespace Tests
             ImageBlueCat back = new GameObject("back").AddComponent<ImageBlueCat>();
             back.LoadFromFile(path);
             Assert.Equal(("backgroundAudio/sea.wav", "voiceOver/voice.wav", true), (back.audioBackgroundFile, back.audioVoiceOverFile, back.trimFilenameStart));
+        }
+
+        [Fact]
+        public void SettingsFileKeepsTheImagePathAndFractionalVolumes()
+        {
+            ImageBlueCat cat = new GameObject("image").AddComponent<ImageBlueCat>();
+            cat.imageURL = "/photos/F4.jpg";
+            cat.audioBackgroundFile = "/music/sea.wav";
+            cat.scaleAudioBackgroundVolume = 0.75f;
+            cat.audioVoiceOverFile = "/music/voice.wav";
+            cat.scaleAudioVoiceOverVolume = 0.25f;
+            string path = Path.Combine(Temp, "a.json");
+
+            cat.SaveSettingsToFile(path);
+
+            string text = File.ReadAllText(path);
+            Assert.Contains("\"imageURL\": \"/photos/F4.jpg\"", text);
+            Assert.Contains("\"scaleAudioBackgroundVolume\": \"0.75\"", text);
+            Assert.Contains("\"scaleAudioVoiceOverVolume\": \"0.25\"", text);
         }
 
         [Theory]

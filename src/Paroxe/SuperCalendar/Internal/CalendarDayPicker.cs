@@ -85,7 +85,7 @@ namespace Paroxe.SuperCalendar.Internal
                 m_Cells[j + firstDayOffset].SetState(CalendarCell.CellState.Current);
                 if (j + 1 == date.Day)
                 {
-                    if ((int)m_Calendar.LanguageArabicSupport > 4 || m_Calendar.HighlightSelectedDay)
+                    if ((int)m_Calendar.SelectionMode > 4 || m_Calendar.HighlightSelectedDay)
                     {
                         m_Cells[j + firstDayOffset].SetState(CalendarCell.CellState.Selected);
                     }
