@@ -1,7 +1,7 @@
 // Stand-in for the calendar asset's Calendar (Paroxe.SuperCalendar), missing from the repository. It holds ONE date
-// and time, which the pages read and write under several names (EBKEGGANFGB on the year page, SelectedDate on the day
-// page, m_Date on the month page, m_CurrentTime on the clock, OnDateChanged in the example), and one highlight switch
-// under three spellings and one selection mode under two. It shows one page at a time (days, months or years, each a
+// and time, which the pages read and write under several names (EBKEGGANFGB on the year page, SelectedDate on the
+// day page, m_Date on the month page, m_CurrentTime on the clock, OnDateChanged in the example), and one highlight
+// switch and selection mode, under three and two spellings. It shows one page at a time (days, months or years, each a
 // CalendarBottomContent with its picker), pages through them, lays the shown page out again whenever the date
 // changes, tells the clock hands (m_OnTimeChanged) and raises m_OnDateTimeChanged when a day is chosen.
 using System;
