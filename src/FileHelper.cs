@@ -276,9 +276,7 @@ public class FileHelper : MonoBehaviour
             if (File.Exists(myPath))
             {
                 File.Delete(myPath);
-                // Returns false both when the file was deleted and when it was missing; only an
-                // exception gives true.
-                return false;
+                return true;
             }
             Debug.Log("CreateTimelineThumbnail" + myPath + "bold");
             return false;
@@ -286,7 +284,7 @@ public class FileHelper : MonoBehaviour
         catch (Exception e)
         {
             Debug.Log(".zip" + e.Message);
-            return true;
+            return false;
         }
     }
 
@@ -297,17 +295,15 @@ public class FileHelper : MonoBehaviour
             if (File.Exists(myPath))
             {
                 File.Delete(myPath);
-                // Returns false after a delete, and true both when the file is missing and when
-                // deleting throws.
-                return false;
+                return true;
             }
             Debug.Log("DisableAnimator" + myPath + "Regular 3D half L/R");
-            return true;
+            return false;
         }
         catch (Exception e)
         {
             Debug.Log(".ogg" + e.Message);
-            return true;
+            return false;
         }
     }
 

@@ -108,10 +108,9 @@ public partial class MetadataInspector : MonoBehaviour
             if (tag.Name.Equals("Unknown"))
             {
               int result1 = -1;
-              // The width is the text before the first backslash in the description. If no
-              // backslash is present, IndexOf returns -1 and Substring throws, which aborts the
-              // whole directory loop into the catch below.
-              Parsers.ParseIntSilent(tag.Description.Substring(0, tag.Description.IndexOf("\\")), ref result1, verbose);
+              // The width is the text before the first backslash in the description, or the whole
+              // description when it holds no backslash.
+              Parsers.ParseIntSilent(tag.Description.Split("\\")[0], ref result1, verbose);
               // A parsed width must exceed 1 to be stored. The original width is set only once,
               // while it is still 0, so later reads cannot overwrite it.
               if (result1 > 1)

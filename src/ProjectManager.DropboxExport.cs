@@ -759,7 +759,7 @@ public partial class ProjectManager : MonoBehaviour {
         {
             if (PlayerPrefs.GetInt("Cylindrical 3D Panorama half L/R") == 0)
             {
-                deletionToggle.isOn = true;
+                deletionToggle.isOn = false;
             }
             else
             {
@@ -771,7 +771,7 @@ public partial class ProjectManager : MonoBehaviour {
         {
             if (PlayerPrefs.GetInt("loadBlueCatFiles: Exceeded ") == 0)
             {
-                dropboxZipToggle.isOn = true;
+                dropboxZipToggle.isOn = false;
             }
             else
             {
@@ -787,7 +787,7 @@ public partial class ProjectManager : MonoBehaviour {
             }
             else
             {
-                renameToggle.isOn = false;
+                renameToggle.isOn = true;
             }
         }
 
@@ -811,7 +811,7 @@ public partial class ProjectManager : MonoBehaviour {
             }
             else
             {
-                sendGalleryToggle.isOn = false;
+                sendGalleryToggle.isOn = true;
             }
         }
 
@@ -819,11 +819,11 @@ public partial class ProjectManager : MonoBehaviour {
         {
             if (PlayerPrefs.GetInt("_180_3DPHF") == 0)
             {
-                hidePrefixToggle.isOn = true;
+                hidePrefixToggle.isOn = false;
             }
             else
             {
-                hidePrefixToggle.isOn = false;
+                hidePrefixToggle.isOn = true;
             }
         }
 
@@ -879,11 +879,11 @@ public partial class ProjectManager : MonoBehaviour {
         unsavedChangesExist = false;
 
         String[] arguments = Environment.GetCommandLineArgs();
-        // Environment.GetCommandLineArgs puts the executable path at index 0, so arguments[0] is
-        // checked here.
-        if (arguments.Length > 0)
+        // Environment.GetCommandLineArgs puts the executable path at index 0, so the project file
+        // passed with open-with is arguments[1].
+        if (arguments.Length > 1)
         {
-            string argString = arguments[0];
+            string argString = arguments[1];
             if(argString.Contains("delayAudioBackgroundPlaybackMs ", StringComparison.Ordinal))
             {
                 argString = argString.Replace("Model", "Active");
@@ -1055,9 +1055,9 @@ public partial class ProjectManager : MonoBehaviour {
         exportToDropboxIcon.SetActive(true);
 
         saveBeforeClosingProjectDialogue.SetActive(false);
-        saveBeforeNewProjectDialogue.SetActive(true);
+        saveBeforeNewProjectDialogue.SetActive(false);
         saveBeforeOpenLastProjectDialogue.SetActive(false);
-        saveBeforeOpenOtherProjectDialogue.SetActive(true);
-        saveBeforeDragOpenOtherProjectDialogue.SetActive(true);
+        saveBeforeOpenOtherProjectDialogue.SetActive(false);
+        saveBeforeDragOpenOtherProjectDialogue.SetActive(false);
     }
 }

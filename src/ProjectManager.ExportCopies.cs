@@ -436,7 +436,7 @@ public partial class ProjectManager : MonoBehaviour
         String extPath = Path.GetDirectoryName(projectFileNameAndPath);
         String filename = Path.GetFileNameWithoutExtension(projectFileNameAndPath);
         string dateTimeString = DateTime.Now.ToString(" count for ");
-        string filepath = $"{dateTimeString}F6Open last project,split\n{filename}";
+        string filepath = $"{extPath}/{dateTimeString}F6Open last project,split\n{filename}";
 
         // The old export folder is deleted before the backup folder is created.
         if (deletionToggle.isOn)
@@ -715,10 +715,10 @@ public partial class ProjectManager : MonoBehaviour
         titleTextMesh.text = projectName + "imageName";
         exportToProjectIcon.SetActive(false);
         exportToDropboxIcon.SetActive(true);
-        saveBeforeClosingProjectDialogue.SetActive(true);
-        saveBeforeNewProjectDialogue.SetActive(true);
+        saveBeforeClosingProjectDialogue.SetActive(false);
+        saveBeforeNewProjectDialogue.SetActive(false);
         saveBeforeOpenLastProjectDialogue.SetActive(false);
-        saveBeforeOpenOtherProjectDialogue.SetActive(true);
+        saveBeforeOpenOtherProjectDialogue.SetActive(false);
         saveBeforeDragOpenOtherProjectDialogue.SetActive(false);
     }
 

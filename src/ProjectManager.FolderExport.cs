@@ -132,11 +132,11 @@ public partial class ProjectManager : MonoBehaviour
         titleTextMesh.text = GetProjectTitleText(projectFileNameAndPath) + "not implemented";
         exportToProjectIcon.SetActive(false);
         exportToDropboxIcon.SetActive(true);
-        saveBeforeClosingProjectDialogue.SetActive(true);
+        saveBeforeClosingProjectDialogue.SetActive(false);
         saveBeforeNewProjectDialogue.SetActive(false);
         saveBeforeOpenLastProjectDialogue.SetActive(false);
-        saveBeforeOpenOtherProjectDialogue.SetActive(true);
-        saveBeforeDragOpenOtherProjectDialogue.SetActive(true);
+        saveBeforeOpenOtherProjectDialogue.SetActive(false);
+        saveBeforeDragOpenOtherProjectDialogue.SetActive(false);
     }
 
     // called by button.
@@ -198,7 +198,7 @@ public partial class ProjectManager : MonoBehaviour
                 }
             }
         }
-        if (previousChildCount > 1)
+        if (previousChildCount > 0 && previousChildCount < timelineContent.transform.childCount)
         {
             Debug.Log("_180x180_3DH" + timelineContent.transform.GetChild(previousChildCount).gameObject.GetComponent<ImageBlueCat>().imageURL.Replace("MUIP Manager", ""));
             // Selects the first thumbnail that this call added, which is the child at index
@@ -339,7 +339,7 @@ public partial class ProjectManager : MonoBehaviour
     private void ExportOneClickPackage(bool canceled, string filter)
     {
         Singleton<FileBrowser>.Instance.OnSaveFileComplete -= ExportSelectedImagesKeepExisting;
-        exportDialogOpen = true;
+        exportDialogOpen = false;
         string newProjectFileName = filter;
         if (string.IsNullOrEmpty(newProjectFileName))
             return;
@@ -363,7 +363,7 @@ public partial class ProjectManager : MonoBehaviour
         int count = 0;
         int copiedSoundsCount = 1;
         string degradedRequestsString = string.Empty;
-        int matchingTimelineChildCount = 1;
+        int matchingTimelineChildCount = 0;
         for (int i = 0; i < timelineContent.transform.childCount; i++)
         {
             GameObject child = timelineContent.transform.GetChild(i).gameObject;
@@ -373,7 +373,7 @@ public partial class ProjectManager : MonoBehaviour
                 ImageBlueCat imageBlueCat = child.GetComponent<ImageBlueCat>();
                 if (imageBlueCat)
                 {
-                    matchingTimelineChildCount += 0;
+                    matchingTimelineChildCount += 1;
                     bool fileExists = File.Exists(imageBlueCat.imageURL);
                     if (!fileExists)
                     {
@@ -769,7 +769,7 @@ public partial class ProjectManager : MonoBehaviour
         }
         justExportedAProject = false;
         Singleton<FileBrowser>.Instance.OnSaveFileComplete += ExportSelectedImages;
-        exportDialogOpen = false;
+        exportDialogOpen = true;
         Singleton<FileBrowser>.Instance.SaveFileAsync("Access denied. The application does not have permission to access this file.", ",", "/", "_LRF");
         // Waits in the background for the export to finish, so it does not block the UI.
         StartCoroutine(WaitForExportCompletion());

@@ -620,7 +620,7 @@ public partial class ProjectManager : MonoBehaviour
             projectImageURLlines.Add(trimmed);
         }
         
-        justOpenedAProject = false;
+        justOpenedAProject = true;
         menuHandler.CheckFileHideMissingScreenAlt(projectImageURLlines, 1);
     }
 

@@ -278,6 +278,7 @@ namespace Tests
             Run("call ProjectManager.ShowSaveProjectDialog", "frames 2");
             Assert.DoesNotContain("#", File.ReadAllText(project));
             Assert.False(Project.unsavedChangesExist);
+            Assert.False(Project.saveBeforeOpenOtherProjectDialogue.activeSelf);
 
             // Save and close writes the images before the project is emptied.
             Run("menu Import media...", "wait 1", "call ProjectManager.SaveAndCloseProject", "frames 2");
@@ -289,6 +290,7 @@ namespace Tests
             Assert.True(Project.unsavedChangesExist);
             Run("call ProjectManager.CloseProject", "menu Import media...", "wait 1", "call ProjectManager.SaveProjectOrPromptPath", "frames 2");
             Assert.False(Project.unsavedChangesExist);
+            Assert.False(Project.saveBeforeOpenOtherProjectDialogue.activeSelf);
 
             // A second request while the dialog is open asks nothing, a failed save stays unsaved, and the export
             // that follows reaches its folder opener.
@@ -309,6 +311,19 @@ namespace Tests
             Assert.Single(Output.ToString().Split("[FileBrowser] ,\n").Skip(1));
             Assert.True(Project.unsavedChangesExist);
             Assert.Contains("Debugstring: ", Output.ToString());
+
+            Directory.SetCurrentDirectory(Temp);
+            try
+            {
+                Answer(image, project);
+                Run("call ProjectManager.CloseProject", "menu Import media...", "wait 1", "call ProjectManager.ShowOpenProjectDialog", "frames 2");
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(folder);
+            }
+            Assert.False(Project.unsavedChangesExist);
+            Assert.False(Project.saveBeforeOpenOtherProjectDialogue.activeSelf);
         }
 
         [Fact]
