@@ -303,18 +303,10 @@ namespace Tests
                 Project.ShowOpenProjectDialog();
                 Project.ShowOpenProjectDialog();
                 Run("frames 2");
-            }
-            finally
-            {
-                Directory.SetCurrentDirectory(folder);
-            }
-            Assert.Single(Output.ToString().Split("[FileBrowser] ,\n").Skip(1));
-            Assert.True(Project.unsavedChangesExist);
-            Assert.Contains("Debugstring: ", Output.ToString());
+                Assert.Single(Output.ToString().Split("[FileBrowser] ,\n").Skip(1));
+                Assert.True(Project.unsavedChangesExist);
+                Assert.Contains("Debugstring: ", Output.ToString());
 
-            Directory.SetCurrentDirectory(Temp);
-            try
-            {
                 Answer(image, project);
                 Run("call ProjectManager.CloseProject", "menu Import media...", "wait 1", "call ProjectManager.ShowOpenProjectDialog", "frames 2");
             }
